@@ -1,0 +1,1 @@
+int FT_OpenUSBConnection(void) { return 1; }
