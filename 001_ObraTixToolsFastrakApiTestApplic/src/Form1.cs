@@ -11,8 +11,6 @@ using devDept.Eyeshot.Entities;
 using devDept.Eyeshot.Translators;
 using log4net;
 using ObraTix.Polhemus.Fastrak;
-using ObraTix.Polhemus.Fastrak.Packet;
-using ObraTix.Polhemus.Fastrak.USBDriver;
 using System.Drawing.Imaging;
 
 namespace ObraTix.Tools.FastrakApiTestApplication
@@ -179,7 +177,7 @@ public static class LayerNumber
 
 public static class SelectedIDsList
 {
-    public static List<uint> IDlist { get; set; }
+    public static List<uint> IDlist { get; set; } = new List<uint>();
 }
 public static class PollingData
 {

@@ -9,7 +9,6 @@ using ObraTix.Polhemus.Fastrak;
 using devDept.Eyeshot;
 using devDept.Eyeshot.Entities;
 using devDept.Eyeshot.Translators;
-using devDept.Graphics;
 using devDept.Geometry;
 using System.IO;
 using System.Xml;

@@ -15,13 +15,8 @@ using System.Timers;
 
 using devDept.Eyeshot;                                    // from Eyeshot reference
 using devDept.Eyeshot.Entities;                           // from Eyeshot reference
-using devDept.Eyeshot.Entities.Interfaces;                // from Eyeshot reference
-using devDept.Eyeshot.Labels;                             // from Eyeshot reference
 using devDept.Eyeshot.Translators;                        // from Eyeshot reference
-using devDept.Eyeshot.Control;							 // from Eyeshot reference
-using devDept.LinearAlgebra;                              // from Eyeshot reference
 using devDept.Geometry;                                   // from Eyeshot reference
-using devDept.Eyeshot.Graph;                              // from Eyeshot reference
 
 namespace ObraTix.Tools.FastrakApiTestApplication
 {

@@ -3,18 +3,16 @@ using System.Collections.Generic;
 using System.Threading;
 using System.ComponentModel;
 using System.Windows.Forms;
-using Psurovy;
+using Dordetia;
 using System.Linq;
 using System.IO;
 
-using devDept;
 using devDept.Geometry;
-using devDept.Graphics;
 using devDept.Eyeshot;
 using devDept.Eyeshot.Entities;
-using devDept.Eyeshot.Labels;
 using devDept.Eyeshot.Translators;
 using System.Collections.Concurrent;
+using Point3D = devDept.Geometry.Point3D;
 
 namespace ObraTix.Tools.FastrakApiTestApplication
 {
@@ -38,9 +36,8 @@ namespace ObraTix.Tools.FastrakApiTestApplication
         {
             #region [Modo de funcionamento]
 
-            // c is always 1, 4 or 8. With 2 or 3 processors it stays at 1, with 4 to 7 it is 4,
-            // and with 8 or more it is 8.
-            int c = 1;
+            // c is always 4 or 8: 8 with 8 or more processors, otherwise 4.
+            int c = 4;
             if (Environment.ProcessorCount >= 4)
             {
                 c = 4;
@@ -396,7 +393,7 @@ namespace ObraTix.Tools.FastrakApiTestApplication
         /// <summary>
         /// 4 thread B
         /// </summary>
-        private void threaderB(List<Point3D> inputVerticalList, List<Point3D> inputVerticesList, List<IndexTriangle> inputTrianglesList, int start, int end, out double minimDistance, out double minimSquareDistance)
+        internal static void threaderB(List<Point3D> inputVerticalList, List<Point3D> inputVerticesList, List<IndexTriangle> inputTrianglesList, int start, int end, out double minimDistance, out double minimSquareDistance)
         {
             // Unlike threaderA, the outputs stay sums over the range and are never divided by
             // counter.

@@ -8,7 +8,6 @@ using devDept.Eyeshot;
 using devDept.Eyeshot.Entities;
 using devDept.Eyeshot.Translators;
 using devDept.Geometry;
-using devDept.Graphics;
 using log4net;
 using log4net.Config;
 using log4net.Layout;
@@ -405,9 +404,8 @@ namespace ObraTix.Tools.FastrakApiTestApplication
                             ThreadStart ts7 = null;
                             ThreadStart ts8 = null;
                             #endregion
-                            // Uses MeshUnit2 for the workers in this search, with the same fields
-                            // set as in the coarse one.
-                            MeshUnit2 myMU = new MeshUnit2();
+                            // The same MeshUnit workers and fields as in the coarse search.
+                            MeshUnit myMU = new MeshUnit();
                             myMU.VerticalPoints = VerticalPoints;
                             Transformation xRot = new Transformation();
                             Transformation yRot = new Transformation();

@@ -7,11 +7,9 @@ using System.Threading;
 using System.Windows.Forms;
 using devDept.Eyeshot;
 using devDept.Eyeshot.Entities;
+using devDept.Eyeshot.Translators;
 using devDept.Geometry;
-using Psurovy;
-using Psurovy.IO;
-using Psurovy.Fastrak;
-using ObraTix.Polhemus.Fastrak.Samples;
+using Dordetia;
 using Font = System.Drawing.Font;
 using System.Data;
 
@@ -296,7 +294,7 @@ namespace ObraTix.Tools.FastrakApiTestApplication
                         }
                     }
 
-                    List<Psurovy.Point3D> pListT = new List<Psurovy.Point3D>();
+                    List<Dordetia.Point3D> pListT = new List<Dordetia.Point3D>();
                     foreach (int clist in ListCuts)
                     {
                         pListT.Clear();
@@ -304,7 +302,7 @@ namespace ObraTix.Tools.FastrakApiTestApplication
                         {
                             if (Convert.ToInt32(rowone[1]) == clist)
                             {
-                                Psurovy.Point3D pointt = new Psurovy.Point3D();
+                                Dordetia.Point3D pointt = new Dordetia.Point3D();
                                 pointt.X = Convert.ToDouble(rowone[2]);
                                 pointt.Y = Convert.ToDouble(rowone[3]);
                                 pointt.Z = Convert.ToDouble(rowone[4]);
@@ -409,7 +407,7 @@ namespace ObraTix.Tools.FastrakApiTestApplication
                         }
                     }
 
-                    List<Psurovy.Point3D> pList = new List<Psurovy.Point3D>();
+                    List<Dordetia.Point3D> pList = new List<Dordetia.Point3D>();
                     foreach (int cList in Qlist)
                     {
                         pList.Clear();
@@ -417,7 +415,7 @@ namespace ObraTix.Tools.FastrakApiTestApplication
                         {
                             if (Convert.ToInt32(rowone[1]) == cList)
                             {
-                                Psurovy.Point3D pointt = new Psurovy.Point3D();
+                                Dordetia.Point3D pointt = new Dordetia.Point3D();
                                 pointt.X = Convert.ToDouble(rowone[2]);
                                 pointt.Y = Convert.ToDouble(rowone[3]);
                                 pointt.Z = Convert.ToDouble(rowone[4]);

@@ -13,8 +13,7 @@ using devDept.Eyeshot;
 using devDept.Eyeshot.Entities;
 using devDept.Eyeshot.Translators;
 using devDept.Geometry;
-using devDept.Eyeshot.Control;
-using devDept.Graphics;
+using Point3D = devDept.Geometry.Point3D;
 
 
 namespace ObraTix.Tools.FastrakApiTestApplication
@@ -147,10 +146,10 @@ namespace ObraTix.Tools.FastrakApiTestApplication
 
                         {
 
-                            // The thread count is 8 with at least eight cores and 4 with four to
-                            // seven. The branch below starts eight threads only when the count is
-                            // 8, and four threads otherwise.
-                            int threads = 1;
+                            // The thread count is 8 with at least eight cores and 4 otherwise. The
+                            // branch below starts eight threads only when the count is 8, and four
+                            // threads otherwise.
+                            int threads = 4;
                             if (System.Environment.ProcessorCount >= 4
                                 ) { threads = 4; }
 
@@ -216,7 +215,7 @@ namespace ObraTix.Tools.FastrakApiTestApplication
             
                             Thread thread1 = new Thread(() => Thr1(half * 0, half + half * 0, PointsOnStem, VerticesList, MeshTriangles, ref distances, ref squaredDistances));
                             thread1.Start();
-                            Thread thread2 = new Thread(() => Thr2(half, half, PointsOnStem, VerticesList, MeshTriangles, ref distances, ref squaredDistances));
+                            Thread thread2 = new Thread(() => Thr2(half, half + half, PointsOnStem, VerticesList, MeshTriangles, ref distances, ref squaredDistances));
                             thread2.Start();
                             Thread thread3 = new Thread(() => Thr3(half * 2, half + half * 2, PointsOnStem, VerticesList, MeshTriangles, ref distances, ref squaredDistances));
                             thread3.Start();
@@ -579,7 +578,7 @@ namespace ObraTix.Tools.FastrakApiTestApplication
                     // outside that band are never hit.
                     Segment3D segment = new Segment3D(new Point3D(fmPoint.X, fmPoint.Y, -100), new Point3D(fmPoint.X, fmPoint.Y, 2000));
                     Point3D intersPoint = new Point3D();
-                    if (segment.IntersectWith(p1, p2, p3, out intersPoint))
+                    if (segment.IntersectWith(p1, p2, p3, ref intersPoint))
                     {
 
                         // This is a signed vertical gap: positive when the surface lies above the
@@ -764,7 +763,7 @@ namespace ObraTix.Tools.FastrakApiTestApplication
                             p3.Z = VerticesList1[triangle.V3].Z;
 
                             Point3D intersPoint = new Point3D();
-                            if (segment.IntersectWith(p1, p2, p3, out intersPoint))
+                            if (segment.IntersectWith(p1, p2, p3, ref intersPoint))
                             {
 
                                 // A triangle that has a vertex exactly at the tested point does

@@ -43,9 +43,9 @@ namespace ObraTix.Tools.FastrakApiTestApplication {
 
         private void UpdateDeviceControlState() {
             FtApi.ConnectionResult connectionResult = FtDevice.IsConnected();
-            // Only ColdConnection counts as disconnected. Every other result enables the
+            // Only FT_NO_CONNECTION counts as disconnected. Every other result enables the
             // connected-only controls.
-            bool isConnected = connectionResult != FtApi.ConnectionResult.ColdConnection;
+            bool isConnected = connectionResult != FtApi.ConnectionResult.FT_NO_CONNECTION;
 
             toolStripStatusLabelConnection.Text = string.Format("Connection state: {0}", connectionResult);
             buttonOpenUSB.Enabled = !isConnected;
@@ -216,13 +216,13 @@ namespace ObraTix.Tools.FastrakApiTestApplication {
 
         private void buttonGetBoresight_Click(object sender, EventArgs e) {
             ExecuteAction(delegate {
-                LogFormat("GetBoresightRefAngles: {0}", FtDevice.GetBoresightRefAngles(FtApi.Station.AllStations));
+                LogFormat("GetBoresightRefAngles: {0}", FtDevice.GetBoresightRefAngles(FtApi.Station.STATION_ALL));
             });
         }
 
         private void buttonGetPnoAsc_Click(object sender, EventArgs e) {
             ExecuteAction(delegate {
-                LogFormat("GetPnoAsc: {0}", FtDevice.GetPnoAsc());
+                LogFormat("GetPnoAsc: {0}", FtDevice.GetPnoAsc(FtApi.Station.STATION_ALL));
             });
         }
 
@@ -279,17 +279,17 @@ namespace ObraTix.Tools.FastrakApiTestApplication {
                 boresight.roll = 45.0f;
 
                 LogFormat("SetBoresight = {0}", boresight);
-                FtDevice.SetBoresight(true, FtApi.Station.AllStations, boresight);
+                FtDevice.SetBoresight(true, FtApi.Station.STATION_ALL, boresight);
             });
         }
 
         private void buttonSetOutputFormat_Click(object sender, EventArgs e) {
             ExecuteAction(delegate {
                 FtApi.FT_OUTPUTDESC_STRUCT outDesc = new FtApi.FT_OUTPUTDESC_STRUCT();
-                outDesc.bmStations = FtApi.Station.AllStations;
+                outDesc.bmStations = FtApi.Station.STATION_ALL;
                 outDesc.bBinary = false;
                 outDesc.bMetric = true;
-                outDesc.outputFlags = FtApi.OutputFlags.FT_OUTPUT_ORIENT | FtApi.OutputFlags.FT_OUTPUT_POSITION | FtApi.OutputFlags.FT_OUTPUT_TIME;
+                outDesc.outputFlags = FtApi.OutputFlags.ODS_AER | FtApi.OutputFlags.ODS_XYZ;
 
                 FtApi.FT_OUTPUTDESC_STRUCT actualOutputFormat =  FtDevice.SetOutputFormat(outDesc);
                 LogFormat("SetOutputFormat Old OutputFlags: {0}, Binary: {1}, Metric: {2}", actualOutputFormat.outputFlags, actualOutputFormat.bBinary, actualOutputFormat.bMetric);
@@ -342,7 +342,7 @@ namespace ObraTix.Tools.FastrakApiTestApplication {
                 boresight.roll = 45.0f;
 
                 LogFormat("SetBoresight = {0}", boresight);
-                FtDevice.SetBoresight(true, FtApi.Station.AllStations, boresight);
+                FtDevice.SetBoresight(true, FtApi.Station.STATION_ALL, boresight);
             });
         }
 
@@ -357,10 +357,10 @@ namespace ObraTix.Tools.FastrakApiTestApplication {
         private void outFormatToolStripMenuItem_Click(object sender, EventArgs e) {
             ExecuteAction(delegate {
                 FtApi.FT_OUTPUTDESC_STRUCT outDesc = new FtApi.FT_OUTPUTDESC_STRUCT();
-                outDesc.bmStations = FtApi.Station.AllStations;
+                outDesc.bmStations = FtApi.Station.STATION_ALL;
                 outDesc.bBinary = false;
                 outDesc.bMetric = true;
-                outDesc.outputFlags = FtApi.OutputFlags.FT_OUTPUT_ORIENT | FtApi.OutputFlags.FT_OUTPUT_POSITION | FtApi.OutputFlags.FT_OUTPUT_TIME;
+                outDesc.outputFlags = FtApi.OutputFlags.ODS_AER | FtApi.OutputFlags.ODS_XYZ;
 
                 FtApi.FT_OUTPUTDESC_STRUCT actualOutputFormat =  FtDevice.SetOutputFormat(outDesc);
                 LogFormat("SetOutputFormat Old OutputFlags: {0}, Binary: {1}, Metric: {2}", actualOutputFormat.outputFlags, actualOutputFormat.bBinary, actualOutputFormat.bMetric);
@@ -387,13 +387,13 @@ namespace ObraTix.Tools.FastrakApiTestApplication {
 
         private void boresightToolStripMenuItem1_Click(object sender, EventArgs e) {
             ExecuteAction(delegate {
-                LogFormat("GetBoresightRefAngles: {0}", FtDevice.GetBoresightRefAngles(FtApi.Station.AllStations));
+                LogFormat("GetBoresightRefAngles: {0}", FtDevice.GetBoresightRefAngles(FtApi.Station.STATION_ALL));
             });
         }
 
         private void pnoAscToolStripMenuItem_Click(object sender, EventArgs e) {
             ExecuteAction(delegate {
-                LogFormat("GetPnoAsc: {0}", FtDevice.GetPnoAsc());
+                LogFormat("GetPnoAsc: {0}", FtDevice.GetPnoAsc(FtApi.Station.STATION_ALL));
             });
         }
 

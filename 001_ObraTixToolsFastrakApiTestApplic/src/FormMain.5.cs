@@ -6,7 +6,6 @@ using System.Windows.Forms;
 using devDept.Eyeshot;
 using devDept.Eyeshot.Entities;
 using devDept.Geometry;
-using devDept.Graphics;
 using log4net;
 using ObraTix.Polhemus.Fastrak;
 using IOPath = System.IO.Path;

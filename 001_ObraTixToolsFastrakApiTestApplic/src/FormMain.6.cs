@@ -396,7 +396,7 @@ namespace ObraTix.Tools.FastrakApiTestApplication
     				// between entries.
     				if (found)
     				{
-    					constraint.Append(ft[f].name + " overlaps " + ft[h].name); 
+    					constraint.Append(ft[f].ID + " overlaps " + ft[h].ID); 
     					
     					ft[f].overlapCount++;
     				}

@@ -5,7 +5,6 @@ using System.IO;
 using System.Drawing;
 using System.Runtime.InteropServices;
 using ObraTix.Polhemus.Fastrak;
-using ObraTix.Polhemus.Fastrak.Enums;
 using log4net;
 using devDept.Eyeshot;
 using devDept.Eyeshot.Entities;
@@ -14,6 +13,7 @@ using devDept.Geometry;
 using Dordetia;
 using Mesh = devDept.Eyeshot.Entities.Mesh;
 using IndexTriangle = devDept.Geometry.IndexTriangle;
+using Point3D = devDept.Geometry.Point3D;
 
 namespace ObraTix.Tools.FastrakApiTestApplication
 {

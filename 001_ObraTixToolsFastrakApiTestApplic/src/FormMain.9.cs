@@ -4,17 +4,12 @@ using System.Linq;
 using System.Windows.Forms;
 using Dordetia;
 using ObraTix.Polhemus.Fastrak;
-using ObraTix.Polhemus.Fastrak.DataTransferObject;
-using ObraTix.Polhemus.Fastrak.Utilities;
 using System.Drawing;
 using System.IO;
 
 using devDept.Eyeshot;
-using devDept.Eyeshot.Control;
 using devDept.Eyeshot.Entities;
-using devDept.Graphics;
 using devDept.Geometry;
-using devDept.Eyeshot.Labels;
 using Point3D = devDept.Geometry.Point3D;
 
 using System.Diagnostics;

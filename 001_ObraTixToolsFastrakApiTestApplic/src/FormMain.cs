@@ -4,9 +4,7 @@ using System.Data;
 using System.Drawing;
 using System.Text;
 using System.Windows.Forms;
-using ArduinoSimple;
 using System.Diagnostics;
-using ThreeRingsHeightMeasure;
 using System.Threading;
 using devDept.Eyeshot;
 using devDept.Eyeshot.Entities;
@@ -17,13 +15,9 @@ using System.Linq;
 using System.Resources;
 using ObraTix.Polhemus.Fastrak;
 using System.Media;
-using PastaRecente;
 
 using Point = System.Drawing.Point;
 using Timer = System.Windows.Forms.Timer;
-using devDept.Graphics;
-using devDept.Eyeshot.Heal;
-using devDept.Data;
 
 
 

@@ -1,0 +1,113 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using ObraTix.Tools.FastrakApiTestApplication;
+
+/// <summary>
+/// Runs FormMain's jobs as a user does, in a fresh working folder, and answers the modal dialogs
+/// they open from a UI-thread timer: a file dialog takes the next file name of the answers, another
+/// dialog of the program the next Action&lt;Form&gt;, and a message box is read and closed.
+/// </summary>
+static class FormHarness
+{
+	public static string Folder;
+
+	public static FormMain Open()
+	{
+		Folder = Path.Combine(Path.GetTempPath(), "fastrak-" + Guid.NewGuid().ToString("N"));
+		Directory.CreateDirectory(Folder);
+		Directory.SetCurrentDirectory(Folder);
+		// The program is started from its folder, where its beep lies.
+		File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "alarm_beep2.wav"), "alarm_beep2.wav");
+		var form = new FormMain();
+		form.Show();
+		Application.DoEvents();
+		return form;
+	}
+
+	/// <summary>A field of a form (its controls and data) or, given a Type, a static field.</summary>
+	public static T Get<T>(object owner, string name)
+	{
+		Type type = owner as Type ?? owner.GetType();
+		return (T)type.GetField(name, BindingFlags.Instance | BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public).GetValue(owner is Type ? null : owner);
+	}
+
+	/// <summary>The program's user settings (Properties.Settings.Default).</summary>
+	public static System.Configuration.ApplicationSettingsBase Settings()
+	{
+		Type settings = typeof(FormMain).Assembly.GetType("ObraTix.Tools.FastrakApiTestApplication.Properties.Settings");
+		return (System.Configuration.ApplicationSettingsBase)settings.GetProperty("Default").GetValue(null);
+	}
+
+	/// <summary>Clicks a menu item or button of the form by its field name; returns the message boxes shown.</summary>
+	public static List<string> Click(FormMain form, string name, params object[] answers)
+	{
+		object item = Get<object>(form, name);
+		return Run(() =>
+		{
+			if (item is ToolStripItem) ((ToolStripItem)item).PerformClick();
+			else ((Button)item).PerformClick();
+		}, answers);
+	}
+
+	public static List<string> Run(Action job, params object[] answers)
+	{
+		var messages = new List<string>();
+		var pending = new Queue<object>(answers);
+		var answered = new HashSet<Form>();
+		var timer = new Timer { Interval = 50 };
+		timer.Tick += (s, e) =>
+		{
+			foreach (Form dialog in Application.OpenForms.Cast<Form>().Where(f => f.Modal && !answered.Contains(f)).ToList())
+			{
+				answered.Add(dialog);
+				var controls = All(dialog).ToList();
+				Button button;
+				if (dialog.GetType().Name == "MessageBoxForm")
+				{
+					messages.Add((string)dialog.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(dialog));
+					button = controls.OfType<Button>().First();
+				}
+				else if (controls.Any(c => c.GetType().Name == "MWFFileView"))
+				{
+					controls.OfType<ComboBox>().First(c => c.DropDownStyle != ComboBoxStyle.DropDownList && c.GetType() == typeof(ComboBox)).Text = (string)pending.Dequeue();
+					button = controls.OfType<Button>().First(b => b.Text == "Open" || b.Text == "Save");
+				}
+				else
+				{
+					var answer = pending.Count > 0 ? pending.Dequeue() as Action<Form> : null;
+					dialog.BeginInvoke((Action)(() => { if (answer != null) answer(dialog); dialog.Close(); }));
+					continue;
+				}
+				// Clicked after the tick returns, so a dialog opened by the click is answered too.
+				dialog.BeginInvoke((Action)(() => button.PerformClick()));
+			}
+		};
+		timer.Start();
+		try
+		{
+			job();
+			Application.DoEvents();
+		}
+		finally
+		{
+			timer.Dispose();
+		}
+		return messages;
+	}
+
+	static IEnumerable<Control> All(Control parent)
+	{
+		foreach (Control c in parent.Controls)
+		{
+			yield return c;
+			foreach (Control d in All(c))
+			{
+				yield return d;
+			}
+		}
+	}
+}
