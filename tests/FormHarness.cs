@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using ObraTix.Tools.FastrakApiTestApplication;
 
@@ -15,6 +16,15 @@ static class FormHarness
 {
 	public static string Folder;
 
+	[DllImport("libX11.so.6")]
+	static extern IntPtr XOpenDisplay(IntPtr name);
+
+	[DllImport("libX11.so.6")]
+	static extern int XSetInputFocus(IntPtr display, IntPtr window, int revertTo, IntPtr time);
+
+	[DllImport("libX11.so.6")]
+	static extern int XCloseDisplay(IntPtr display);
+
 	public static FormMain Open()
 	{
 		Folder = Path.Combine(Path.GetTempPath(), "fastrak-" + Guid.NewGuid().ToString("N"));
@@ -24,6 +34,11 @@ static class FormHarness
 		File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "alarm_beep2.wav"), "alarm_beep2.wav");
 		var form = new FormMain();
 		form.Show();
+		Application.DoEvents();
+		// Xvfb has no window manager to make the form active (Form.ActiveForm): give it the input focus.
+		IntPtr display = XOpenDisplay(IntPtr.Zero);
+		XSetInputFocus(display, form.Handle, 2, IntPtr.Zero);
+		XCloseDisplay(display);
 		Application.DoEvents();
 		return form;
 	}

@@ -1,0 +1,99 @@
+using System;
+using System.Data;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using System.Windows.Forms;
+using devDept.Eyeshot;
+using devDept.Eyeshot.Entities;
+using ObraTix.Tools.FastrakApiTestApplication;
+using Xunit;
+
+namespace Tests
+{
+	public class AnalysisMembersTests
+	{
+		// Writes the rows (layer, X, Y, Z, caption) as the program saves its point table and opens
+		// the file as a user does.
+		static FormMain OpenPoints(params object[][] rows)
+		{
+			FormMain form = FormHarness.Open();
+			DataTable table = new DataTable("Table1");
+			foreach (string column in new[] { "id", "layer", "X", "Y", "Z", "az", "el", "roll", "Caption" })
+				table.Columns.Add(column);
+			for (int i = 0; i < rows.Length; i++)
+				table.Rows.Add(i, rows[i][0], rows[i][1], rows[i][2], rows[i][3], 0, 0, 0, rows[i][4]);
+			string file = Path.Combine(FormHarness.Folder, "points.xml");
+			table.WriteXml(file);
+			FormHarness.Click(form, "openXmlToolStripMenuItem", file);
+			return form;
+		}
+
+		[Fact]
+		public void AllAsymmetriesSelectsTheFarthestAndNearestPointOfTheCutAndLogsTheirRatio()
+		{
+			// Centre (0.5, -0.5): row 2 lies farthest (sqrt 110.5), row 4 nearest (sqrt 30.5).
+			FormMain form = OpenPoints(
+				new object[] { 1, 50, 50, 20, "Stem" },
+				new object[] { 201, -9, 0, 20, "Cut" },
+				new object[] { 201, 11, 0, 20, "Cut" },
+				new object[] { 201, 0, -7, 20, "Cut" },
+				new object[] { 201, 0, 5, 20, "Cut" });
+
+			FormHarness.Click(form, "allAssymetriesToolStripMenuItem");
+
+			DataGridView grid = FormHarness.Get<DataGridView>(form, "dataGridView1");
+			Assert.Equal(new[] { 2, 4 }, grid.SelectedRows.Cast<DataGridViewRow>().Select(r => Convert.ToInt32(r.Cells[0].Value)).OrderBy(i => i));
+			Assert.Contains("ratio " + Math.Sqrt(110.5 / 30.5).ToString("0.00"), FormHarness.Get<TextBox>(form, "textBoxLog").Text);
+		}
+
+		[Fact]
+		public void CutNorthEastSouthWestAddsTheFourVerticalSidesOfTheStemSurfaceAsLayers()
+		{
+			// Three octagonal stem rings of radius 10 at heights 10, 20 and 30 around the Z axis;
+			// create mesh 2 joins them into surface, whose flat faces the cuts meet at 10 cos 22.5°.
+			object[][] rings = Enumerable.Range(0, 24).Select(i => new object[] { 1 + i / 8,
+				10 * Math.Cos((22.5 + 45 * i) * Math.PI / 180), 10 * Math.Sin((22.5 + 45 * i) * Math.PI / 180), 10 + 10 * (i / 8), "Stem" }).ToArray();
+			FormMain form = OpenPoints(rings);
+			FormHarness.Click(form, "createMesh2ToolStripMenuItem");
+
+			FormHarness.Click(form, "cutNorthEastSouthWestToolStripMenuItem");
+
+			DataTable table = FormHarness.Get<DataSet>(form, "ds").Tables[0];
+			double r = 10 * Math.Cos(Math.PI / 8);
+			var sides = new[] { Tuple.Create("North", 0.0, r), Tuple.Create("East", r, 0.0), Tuple.Create("South", 0.0, -r), Tuple.Create("West", -r, 0.0) };
+			for (int d = 0; d < 4; d++)
+			{
+				var rows = table.Rows.Cast<DataRow>().Where(row => Convert.ToInt32(row[1]) == 301 + d).ToList();
+				// Sampled every 0.5 from the bottom ring to the top one.
+				Assert.Equal(Enumerable.Range(0, 41).Select(i => 10 + 0.5 * i), rows.Select(row => Math.Round(Convert.ToDouble(row[4]), 9)).OrderBy(z => z));
+				Assert.All(rows, row =>
+				{
+					Assert.Equal(sides[d].Item1, row[8].ToString());
+					Assert.Equal(sides[d].Item2, Convert.ToDouble(row[2]), 9);
+					Assert.Equal(sides[d].Item3, Convert.ToDouble(row[3]), 9);
+				});
+			}
+			Assert.Equal(24 + 4 * 41, table.Rows.Count);
+		}
+
+		[Fact]
+		public void CreateMeshTriangulatesTheGridPointsInTheBackgroundIntoTheScene()
+		{
+			// A 4 x 4 square grid of spacing 10: 18 triangles of area 50.
+			FormMain form = OpenPoints(Enumerable.Range(0, 16).Select(i => new object[] { 1, 10 + 10 * (i % 4), 10 + 10 * (i / 4), 5, "" }).ToArray());
+			SingleViewportLayout view = FormHarness.Get<SingleViewportLayout>(form, "singleViewportLayout1");
+
+			FormHarness.Click(form, "createMeshToolStripMenuItem");
+			for (int i = 0; i < 500 && !view.Entities.OfType<Mesh>().Any(); i++)
+			{
+				Application.DoEvents();
+				Thread.Sleep(20);
+			}
+
+			Mesh mesh = view.Entities.OfType<Mesh>().Single();
+			Assert.Equal(18, mesh.Triangles.Length);
+			Assert.All(mesh.Triangles, t => Assert.Equal(50, Triangle.Area(mesh.Vertices[t.V1], mesh.Vertices[t.V2], mesh.Vertices[t.V3]), 9));
+		}
+	}
+}
