@@ -280,17 +280,17 @@ namespace ObraTix.Tools.FastrakApiTestApplication
                             // larger j and then the larger k.
                             if (rotationAngle2DX <= xRotation)
                             {
-                                xRotation = rotationAngle2DX;
+                                xRotation = yRotation = rotationAngle2DX;
                                 minrotationX = j;
                                 minrotationY = k;
                             }
                             Transformation xRott = new Transformation(), yRott = new Transformation();
-                            // Rotates back by the negated angles, X first and then Y, before the
+                            // Rotates back by the negated angles, Y first and then X, before the
                             // next candidate is tried.
                             xRott.Rotation(-j, Vector3D.AxisX, centroidPoint);
                             yRott.Rotation(-k, Vector3D.AxisY, centroidPoint);
-                            tempEntity.TransformBy(xRott);
                             tempEntity.TransformBy(yRott);
+                            tempEntity.TransformBy(xRott);
 
                             #endregion
 
@@ -555,17 +555,17 @@ namespace ObraTix.Tools.FastrakApiTestApplication
                             // A tie goes to the later candidate, as in the coarse search.
                             if (rotationAngle2DX <= xRotation)
                             {
-                                xRotation = rotationAngle2DX;
+                                xRotation = yRotation = rotationAngle2DX;
                                 minrotationX = j;
                                 minrotationY = k;
                             }
                             Transformation xRott = new Transformation(), yRott = new Transformation();
-                            // Rotates back by the negated angles, X first and then Y, before the
+                            // Rotates back by the negated angles, Y first and then X, before the
                             // next candidate.
                             xRott.Rotation(-j, Vector3D.AxisX, centroidPoint);
                             yRott.Rotation(-k, Vector3D.AxisY, centroidPoint);
-                            tempEntity.TransformBy(xRott);
                             tempEntity.TransformBy(yRott);
+                            tempEntity.TransformBy(xRott);
 
 
 

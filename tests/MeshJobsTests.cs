@@ -1,0 +1,241 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using devDept.Eyeshot;
+using devDept.Eyeshot.Entities;
+using ObraTix.Tools.FastrakApiTestApplication;
+using Xunit;
+
+namespace Tests
+{
+	// The mesh and model jobs (M1, M4, M6, M7) run from FormMain's menu on files made in the working folder.
+	public class MeshJobsTests
+	{
+		// A points file as the program saves it; a row is "layer x y z [caption [az cameras]]", captions in all rows or none.
+		static string Points(string file, params string[] rows)
+		{
+			var table = new DataTable("Points");
+			foreach (string column in "id layer X Y Z az el roll Caption".Split(' ').Take(rows[0].Split(' ').Length > 4 ? 9 : 8))
+				table.Columns.Add(column);
+			foreach (string row in rows)
+			{
+				string[] f = row.Split(' ');
+				table.Rows.Add(new object[] { table.Rows.Count + 1, f[0], f[1], f[2], f[3], f.Length > 5 ? f[5] : "0", f.Length > 6 ? f[6] : "0", "0", f.Length > 4 ? f[4] : null }.Take(table.Columns.Count).ToArray());
+			}
+			table.WriteXml(file);
+			return Path.GetFullPath(file);
+		}
+
+		// An OBJ model of quads (1-based vertex numbers).
+		static string Obj(string file, IEnumerable<double[]> vertices, IEnumerable<int[]> quads)
+		{
+			File.WriteAllLines(file, new[] { "# model", "o model" }
+				.Concat(vertices.Select(v => string.Format(CultureInfo.InvariantCulture, "v {0} {1} {2}", v[0], v[1], v[2])))
+				.Concat(quads.Select(q => "f " + string.Join(" ", q))));
+			return Path.GetFullPath(file);
+		}
+
+		// The plane z = h from 0 to 40 in 10 x 10 squares.
+		static string Plane(string file, double h)
+		{
+			var v = from i in Enumerable.Range(0, 5) from j in Enumerable.Range(0, 5) select new double[] { 10 * i, 10 * j, h };
+			var q = from i in Enumerable.Range(0, 4) from j in Enumerable.Range(0, 4) let a = 5 * i + j + 1 select new[] { a, a + 5, a + 6, a + 1 };
+			return Obj(file, v, q);
+		}
+
+		// The open sides of the square prism |x|, |y| <= 5, 20 <= z <= 60, in 10 x 10 squares, moved by place.
+		static string Prism(string file, Func<double[], double[]> place)
+		{
+			double[][] corners = { new double[] { -5, -5 }, new double[] { 5, -5 }, new double[] { 5, 5 }, new double[] { -5, 5 } };
+			var v = from k in Enumerable.Range(0, 5) from c in corners select place(new[] { c[0], c[1], 20 + 10.0 * k });
+			var q = from k in Enumerable.Range(0, 4) from c in Enumerable.Range(0, 4) select new[] { 4 * k + c + 1, 4 * k + (c + 1) % 4 + 1, 4 * k + (c + 1) % 4 + 5, 4 * k + c + 5 };
+			return Obj(file, v, q);
+		}
+
+		// Points on the four sides of the prism above Z 30, and two "point" rows around (0, 0, 40).
+		static string PrismPoints(string file)
+		{
+			var rows = from z in new[] { 35, 45, 55 } from s in new[] { "5 1", "-5 -2", "1 5", "-2 -5" } select "1 " + s + " " + z + " Vertical";
+			return Points(file, rows.Concat(new[] { "1 0 0 30 point1", "1 0 0 50 point2" }).ToArray());
+		}
+
+		static double After(string message, string label) =>
+			double.Parse(message.Substring(message.IndexOf(label) + label.Length).Split(',')[0], CultureInfo.InvariantCulture);
+
+		static Mesh Model(FormMain form) => FormHarness.Get<SingleViewportLayout>(form, "singleViewportLayout1").Entities.OfType<Mesh>().First();
+
+		[Fact]
+		public void Mesh2AndMesh3StitchTwoRingsIntoAClosedBandWithItsArea()
+		{
+			FormMain form = FormHarness.Open();
+			// A square ring of 4 points at Z 0 and one of 8 (corners and midpoints) at Z 10, leaning 0.5 in Y: two sides
+			// 2 x 10 and two 2 x sqrt(100.25), 80.05 in all; 40 inside, less the 4 x 10 / 3 cone of the top from a base point.
+			string rings = Points("rings.xml", "1 1 1 0 Stem", "1 -1 1 0 Stem", "1 -1 -1 0 Stem", "1 1 -1 0 Stem",
+				"2 1 0.5 10 Stem", "2 1 1.5 10 Stem", "2 0 1.5 10 Stem", "2 -1 1.5 10 Stem", "2 -1 0.5 10 Stem", "2 -1 -0.5 10 Stem", "2 0 -0.5 10 Stem", "2 1 -0.5 10 Stem");
+			FormHarness.Click(form, "openXmlToolStripMenuItem", rings);
+			var messages = FormHarness.Click(form, "createMesh2ToolStripMenuItem");
+			messages.AddRange(FormHarness.Click(form, "meshSurfaceToolStripMenuItem"));
+			FormHarness.Click(form, "createMesh3ToolStripMenuItem");
+			messages.AddRange(FormHarness.Click(form, "meshSurfaceToolStripMenuItem"));
+			form.Close();
+			Assert.Equal(80 / 3.0, double.Parse(messages[0], CultureInfo.InvariantCulture), 9);
+			Assert.Equal(new[] { "surface: 80.05, volume:26.67", "surface: 80.05, volume:26.67" }, messages.Skip(1));
+		}
+
+		[Fact]
+		public void WithoutCaptionsMesh2AndMesh3StitchLayersOneToSeven()
+		{
+			FormMain form = FormHarness.Open();
+			// Eight square rings 10 apart, each leaning 0.5 in Y on the one below: 80.05 a band.
+			var rings = from layer in Enumerable.Range(1, 8) from c in new[] { "1 1", "-1 1", "-1 -1", "1 -1" }
+						let xy = c.Split(' ') select string.Format(CultureInfo.InvariantCulture, "{0} {1} {2} {3}", layer, xy[0], double.Parse(xy[1]) + 0.5 * layer, 10 * layer);
+			FormHarness.Click(form, "openXmlToolStripMenuItem", Points("rings.xml", rings.ToArray()));
+			FormHarness.Click(form, "createMesh2ToolStripMenuItem");
+			var messages = FormHarness.Click(form, "meshSurfaceToolStripMenuItem");
+			FormHarness.Click(form, "createMesh3ToolStripMenuItem");
+			messages.AddRange(FormHarness.Click(form, "meshSurfaceToolStripMenuItem"));
+			form.Close();
+			Assert.All(messages, m => Assert.StartsWith("surface: 480.30,", m));
+		}
+
+		[Fact]
+		public void CompareModelWithPointsGivesTheirMeanDistanceAndWritesEachError()
+		{
+			FormMain form = FormHarness.Open();
+			var rows = from i in Enumerable.Range(0, 4) from j in Enumerable.Range(0, 4)
+					   select string.Format("1 {0} {1} {2} {3} {4} {5}", 3 + 10 * i, 6 + 10 * j, i % 2 == 0 ? 1 : -1, j % 2 == 0 ? "Stem" : "Vertical", 10 * i, j);
+			FormHarness.Click(form, "openXmlToolStripMenuItem", Points("points.xml", rows.Concat(new[] { "1 3 6 50 Reference" }).ToArray()));
+			FormHarness.Click(form, "importModelToolStripMenuItem", Plane("plane.obj", 0));
+			var messages = FormHarness.Click(form, "compareModelWithPointsToolStripMenuItem");
+			form.Close();
+			Assert.Equal(new[] { "1, 1" }, messages);
+			string[] lines = File.ReadAllLines("pitorito.txt");
+			Assert.Equal("height   azimuth    amountofCameras    error   Caption", lines[0]);
+			Assert.Equal(rows.Select(r => r.Split(' ')).Select(f => f[3] + "   " + f[5] + "    " + f[6] + "    1   " + f[4]).OrderBy(l => l), lines.Skip(1).OrderBy(l => l));
+		}
+
+		[Fact]
+		public void CompareModelMacroWritesTheErrorsOfEachTreeAgainstItsModel()
+		{
+			FormMain form = FormHarness.Open();
+			var rows = (from i in Enumerable.Range(0, 4) from j in Enumerable.Range(0, 2) select string.Format("1 {0} {1} 1 Stem", 3 + 10 * i, 6 + 10 * j)).ToArray();
+			Points(@"c:\temp\MyWork\digit\Chiba\out\tree14N_pointsAzimCams.xml", rows);
+			// Over no triangle within 20: the distance to the nearest vertex (40, 10, 3).
+			Points(@"c:\temp\MyWork\digit\Chiba\out\tree20N_pointsAzimCams.xml", rows.Concat(new[] { "1 45 6 1 Vertical" }).ToArray());
+			Plane(@"c:\temp\MyWork\digit\Chiba\Objects\Tree14withpoints.OBJ", 0);
+			Plane(@"c:\temp\MyWork\digit\Chiba\Objects\Tree14withpointsRotated.OBJ", -0.5);
+			Plane(@"c:\temp\MyWork\digit\Chiba\Objects\Tree20withpoints.OBJ", 3);
+			FormHarness.Click(form, "compareModelMacroToolStripMenuItem");
+			form.Close();
+			string[] lines = File.ReadAllLines("pitorito2.txt");
+			Assert.Equal("name  height   azimuth    amountofCameras    error   Caption", lines[0]);
+			Assert.Equal(Enumerable.Repeat(@"c:\temp\MyWork\digit\Chiba\Objects\Tree14withpointsRotated.OBJ 1   0    0    1.5   Stem", 8)
+				.Concat(Enumerable.Repeat(@"c:\temp\MyWork\digit\Chiba\Objects\Tree20withpoints.OBJ 1   0    0    2   Stem", 8))
+				.Concat(new[] { @"c:\temp\MyWork\digit\Chiba\Objects\Tree20withpoints.OBJ 1   0    0    " + Math.Sqrt(45) + "   Vertical" }).OrderBy(l => l, StringComparer.Ordinal), lines.Skip(1).OrderBy(l => l, StringComparer.Ordinal));
+		}
+
+		[Fact]
+		public void AdjustToPointsCoarseThenFineTurnsTheModelUpright()
+		{
+			FormMain form = FormHarness.Open();
+			double a = 0.023, b = -0.031;
+			// Tilted about X, then about Y, through (0, 0, 40).
+			Func<double[], double[]> tilt = p =>
+			{
+				double y = p[1] * Math.Cos(a) - (p[2] - 40) * Math.Sin(a), z = p[1] * Math.Sin(a) + (p[2] - 40) * Math.Cos(a);
+				return new[] { p[0] * Math.Cos(b) + z * Math.Sin(b), y, 40 - p[0] * Math.Sin(b) + z * Math.Cos(b) };
+			};
+			FormHarness.Click(form, "openXmlToolStripMenuItem", PrismPoints("points.xml"));
+			FormHarness.Click(form, "importModelToolStripMenuItem", Prism("stem.obj", tilt));
+			var coarse = FormHarness.Click(form, "adjustToPointsToolStripMenuItem");
+			var fine = FormHarness.Click(form, "adjustToPointsFineAngleToolStripMenuItem");
+			Mesh model = Model(form);
+			form.Close();
+			Assert.Equal(-0.02, After(coarse[0], "at rotation X: "), 9);
+			Assert.Equal(0.03, After(coarse[1], "at rotation Y: "), 9);
+			Assert.Equal(After(coarse[0], "best error X: "), After(coarse[1], "best error Y: "));
+			Assert.Equal(-0.003, After(fine[0], "at rotation X: "), 9);
+			Assert.Equal(0.001, After(fine[1], "at rotation Y: "), 9);
+			Assert.Equal(5, model.BoxMax.X, 2);
+			Assert.Equal(5, model.BoxMax.Y, 2);
+		}
+
+		[Fact]
+		public void AdjustToPointsByTranslationFindsTheShiftOfTheModel()
+		{
+			FormMain form = FormHarness.Open();
+			FormHarness.Click(form, "openXmlToolStripMenuItem", PrismPoints("points.xml"));
+			FormHarness.Click(form, "importModelToolStripMenuItem", Prism("stem.obj", p => new[] { p[0] - 0.2, p[1] + 0.35, p[2] }));
+			var messages = FormHarness.Click(form, "adjustToPointsTranslateToolStripMenuItem");
+			Mesh model = Model(form);
+			form.Close();
+			Assert.Equal(0.2, After(messages[0], "translation X: "), 9);
+			Assert.Equal(-0.35, After(messages[0], "Y:"), 9);
+			Assert.Equal(0, After(messages[0], "best error: "), 9);
+			Assert.Equal(-5, model.BoxMin.X, 9);
+			Assert.Equal(5, model.BoxMax.Y, 9);
+		}
+
+		[Fact]
+		public void ImportModelSaveModelObjectVolumeAndMaxZ()
+		{
+			FormMain form = FormHarness.Open();
+			// A box 2 x 3 x 4 from Z 1 to 5, faces outwards.
+			double[][] v = { new double[] { 0, 0, 1 }, new double[] { 2, 0, 1 }, new double[] { 2, 3, 1 }, new double[] { 0, 3, 1 },
+				new double[] { 0, 0, 5 }, new double[] { 2, 0, 5 }, new double[] { 2, 3, 5 }, new double[] { 0, 3, 5 } };
+			int[][] q = { new[] { 1, 4, 3, 2 }, new[] { 5, 6, 7, 8 }, new[] { 1, 2, 6, 5 }, new[] { 2, 3, 7, 6 }, new[] { 3, 4, 8, 7 }, new[] { 4, 1, 5, 8 } };
+			FormHarness.Click(form, "importModelToolStripMenuItem", Obj("box.obj", v, q));
+			var messages = FormHarness.Click(form, "objectVolumeToolStripMenuItem");
+			messages.AddRange(FormHarness.Click(form, "getMaxDisToolStripMenuItem"));
+			string saved = Path.GetFullPath("saved.obj");
+			FormHarness.Click(form, "saveModelFileOBJToolStripMenuItem", saved);
+			form.Close();
+			Assert.Equal(new[] { "surface: 0.00, volume:24.00", "Min Z: 1, Max Z: 5" }, messages);
+
+			form = FormHarness.Open();
+			FormHarness.Click(form, "importModelToolStripMenuItem", saved);
+			messages = FormHarness.Click(form, "objectVolumeToolStripMenuItem");
+			Assert.Equal(12, Model(form).Triangles.Length);
+			form.Close();
+			Assert.Equal(new[] { "surface: 0.00, volume:24.00" }, messages);
+		}
+
+		static Action<Form> Rate(int rating) => dialog => dialog.Controls.OfType<Button>().First(b => b.Text == rating.ToString()).PerformClick();
+
+		[Fact]
+		public void ShapeValuationKeepsTheRatingGiven()
+		{
+			FormMain form = FormHarness.Open();
+			FormHarness.Click(form, "asdToolStripMenuItem", Rate(4));
+			form.Close();
+			Assert.Equal(4, ShapeVisualValue.Value);
+		}
+
+		[Fact]
+		public void TreeMacroWritesOneLinePerTreeWithItsRating()
+		{
+			FormMain form = FormHarness.Open();
+			Directory.CreateDirectory("c:/temp/mywork/digit/Tohoku/TohokuSite01/out");
+			Directory.CreateDirectory("c:/temp/MyWork/digit");
+			File.WriteAllText("c:/temp/MyWork/digit/outputTotalTrees.txt", "old\n");
+			string[] ring = { "1 0 0 0 Stem", "1 4 0 0 Stem", "1 4 2 0 Stem", "1 0 2 0 Stem" };
+			// The path keeps its trailing space; File.Exists looks in the folders, ReadXml (through a file URI) at the name with backslashes.
+			foreach (string tree in new[] { "1", "3" })
+			{
+				Points("c:/temp/mywork/digit/Tohoku/TohokuSite01/out/tree" + tree + "NC.xml ", ring);
+				Points(@"c:\temp\mywork\digit\Tohoku\TohokuSite01\out\tree" + tree + "NC.xml ", ring);
+			}
+			FormHarness.Click(form, "macroToolStripMenuItem", Rate(2), Rate(5));
+			form.Close();
+			// Path, area and volume of the form's surface mesh, rating.
+			string[] lines = File.ReadAllLines("c:/temp/MyWork/digit/outputTotalTrees.txt");
+			Assert.Equal(2, lines.Length);
+			Assert.Matches(@"^c:/temp/mywork/digit/Tohoku/TohokuSite01/out/tree1NC\.xml  \t \d+\.\d\d \t \d+\.\d\d \t 2$", lines[0]);
+			Assert.Matches(@"^c:/temp/mywork/digit/Tohoku/TohokuSite01/out/tree3NC\.xml  \t \d+\.\d\d \t \d+\.\d\d \t 5$", lines[1]);
+		}
+	}
+}
