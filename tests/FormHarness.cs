@@ -5,6 +5,7 @@ using System.Linq;
 using System.Reflection;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
+using ObraTix.Polhemus.Fastrak;
 using ObraTix.Tools.FastrakApiTestApplication;
 
 /// <summary>
@@ -25,22 +26,51 @@ static class FormHarness
 	[DllImport("libX11.so.6")]
 	static extern int XCloseDisplay(IntPtr display);
 
+	[DllImport("libX11.so.6")]
+	static extern IntPtr XInternAtom(IntPtr display, string name, bool onlyIfExists);
+
+	[DllImport("libX11.so.6")]
+	static extern int XChangeProperty(IntPtr display, IntPtr window, IntPtr property, IntPtr type, int format, int mode, ref IntPtr data, int count);
+
+	[DllImport("libX11.so.6")]
+	static extern IntPtr XDefaultRootWindow(IntPtr display);
+
 	public static FormMain Open()
 	{
+		ReleaseDevice();
 		Folder = Path.Combine(Path.GetTempPath(), "fastrak-" + Guid.NewGuid().ToString("N"));
 		Directory.CreateDirectory(Folder);
 		Directory.SetCurrentDirectory(Folder);
 		// The program is started from its folder, where its beep lies.
 		File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "alarm_beep2.wav"), "alarm_beep2.wav");
 		var form = new FormMain();
+		form.FormClosed += (s, e) => ReleaseDevice();
 		form.Show();
 		Application.DoEvents();
-		// Xvfb has no window manager to make the form active (Form.ActiveForm): give it the input focus.
+		// Xvfb has no window manager to make the form active (Form.ActiveForm): give it the input focus,
+		// and name it the active window on the root as a window manager does (Mono reads that first;
+		// the focus alone moves to the form's controls).
 		IntPtr display = XOpenDisplay(IntPtr.Zero);
 		XSetInputFocus(display, form.Handle, 2, IntPtr.Zero);
+		IntPtr window = form.Handle;
+		XChangeProperty(display, XDefaultRootWindow(display), XInternAtom(display, "_NET_ACTIVE_WINDOW", false), (IntPtr)33, 32, 0, ref window, 1);
 		XCloseDisplay(display);
 		Application.DoEvents();
 		return form;
+	}
+
+	/// <summary>
+	/// Ends what a form leaves in the static FtDevice as the end of the program would: the connection,
+	/// the form's event handlers and the event context, so that no later test gets them.
+	/// </summary>
+	public static void ReleaseDevice()
+	{
+		FtDevice.CloseConnection();
+		foreach (string name in new[] { "stylusIntercept", "stylusPollingIntercept", "threadException" })
+		{
+			typeof(FtDevice).GetField(name, BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
+		}
+		FtDevice.EventsSynchronizationContext = null;
 	}
 
 	/// <summary>A field of a form (its controls and data) or, given a Type, a static field.</summary>

@@ -275,8 +275,8 @@ namespace ObraTix.Tools.FastrakApiTestApplication
                 ds2.Tables[0].Rows.Remove(rrr);
             }
             RedrawCylinders(0, SelectedIDsList.IDlist, 0);
-            // The threshold grows by 0.2 on each click. Starting from 1.0, repeated clicks remove
-            // diameters up to 1.0, then 1.2, then 1.4.
+            // The threshold grows by 0.2 on each click. Starting from 0.5, repeated clicks remove
+            // diameters up to 0.5, then 0.7, then 0.9.
             diameterToRemove += 0.2;
         }
 
@@ -575,11 +575,11 @@ namespace ObraTix.Tools.FastrakApiTestApplication
                     row[3] = p.Y + y1;
                     row[4] = p.Z + z1;
                 }
-                // There is no return here, so in cylinder mode the point redraws also run.
                 if (WorkingWithCylinder)
                 {
                     RedrawCylinders(0, SelectedIDsList.IDlist, 0);
                     RedrawAppendingCylinders();
+                    return;
                 }
                 RedrawPoints(0);
                 RedrawAppendingPoints();
@@ -683,7 +683,7 @@ namespace ObraTix.Tools.FastrakApiTestApplication
                 {
                     // Joints and segment bars are matched through the id in their SegmentData
                     // against the ID in column 0 of the row.
-                    if (en.GetType() == typeof(Joint) || (en.GetType() == typeof(Bar) && en.EntityData != null && en.EntityData.GetType() == typeof(SegmentData)))
+                    if ((en.GetType() == typeof(Joint) || en.GetType() == typeof(Bar)) && en.EntityData != null && en.EntityData.GetType() == typeof(SegmentData))
                     {
                         SegmentData dt = (SegmentData)en.EntityData;
                         uint ddid = (uint)dt.id;
@@ -717,7 +717,9 @@ namespace ObraTix.Tools.FastrakApiTestApplication
             {
                 if (dataGridView2.Rows[index].Selected)
                 {
-                    dataGridView2.Rows.Remove(dataGridView2.Rows[index]);
+                    // The row is removed from the bound table: Mono's grid ignores Rows.Remove on
+                    // a bound grid.
+                    ds2.Tables[0].Rows.Remove(((DataRowView)dataGridView2.Rows[index].DataBoundItem).Row);
                 }
             }
             RedrawCylinders(0, SelectedIDsList.IDlist, 0);

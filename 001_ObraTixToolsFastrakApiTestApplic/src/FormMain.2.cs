@@ -83,8 +83,9 @@ namespace ObraTix.Tools.FastrakApiTestApplication {
 
         private void buttonContinuousModeStart_Click(object sender, EventArgs e) {
             // No device command is sent here. timer1 does the polling, and points from this run
-            // get a new layer value.
+            // get a new layer value. Stopky times the run for the switch to stylus polling.
             PointsLayer++;
+            Stopky.Restart();
             timer1.Enabled = true;
             buttonContinuousModeStart.Enabled = false;
             buttonContinuousModeStop.Enabled = true;                
@@ -430,7 +431,8 @@ namespace ObraTix.Tools.FastrakApiTestApplication {
             // not since the run began.
             if (Distance < 0.1 && Stopky.ElapsedMilliseconds>5000)
             {
-                ExecuteAction(() => FtDevice.StartStylusPolling());
+                // Started as by its Start button, which also builds the axis table the samples go to.
+                buttonStylusPollingModeStart_Click(sender, e);
                 // These run after ExecuteAction has refreshed the buttons, so both stay enabled
                 // whatever the device state is.
                 buttonContinuousModeStop.Enabled = true;

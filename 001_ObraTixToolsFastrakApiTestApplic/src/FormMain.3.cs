@@ -88,9 +88,10 @@ namespace ObraTix.Tools.FastrakApiTestApplication
 						SensorCoordinate1y = Convert.ToDouble (row [5]);
 					}
 				}
-				// If Y is 0, the division gives an infinity and Atan returns ±π/2. If X and Y are
-				// both 0, the angle is NaN.
-				double Angle = - Math.Atan (SensorCoordinate1x / SensorCoordinate1y);
+				// Sensor 1's angle clockwise from +Y: the counter-clockwise turn below by it puts
+				// sensor 1 on +Y. If Y is 0, the division gives an infinity and Atan returns ±π/2.
+				// If X and Y are both 0, the angle is NaN.
+				double Angle = Math.Atan (SensorCoordinate1x / SensorCoordinate1y);
 
 
 

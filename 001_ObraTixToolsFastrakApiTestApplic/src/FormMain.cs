@@ -76,7 +76,7 @@ namespace ObraTix.Tools.FastrakApiTestApplication
             singleViewportLayout1.Entities.Clear();
             double volume = 0;
             double length = 0;
-            for (int i = 1; i < ds2.Tables[0].Rows.Count - 1; i++)
+            for (int i = 1; i < ds2.Tables[0].Rows.Count; i++)
             {
                 string beforeType = ds2.Tables[0].Rows[i - 1][1].ToString();
                 string type = ds2.Tables[0].Rows[i][1].ToString();
@@ -188,7 +188,7 @@ namespace ObraTix.Tools.FastrakApiTestApplication
         /// </summary>
         public void RedrawAppendingCylinders()
         {
-            for (int i = 1; i < apendingDS.Tables[0].Rows.Count - 1; i++)
+            for (int i = 1; i < apendingDS.Tables[0].Rows.Count; i++)
             {
                 string beforeType = apendingDS.Tables[0].Rows[i - 1][1].ToString();
                 string type = apendingDS.Tables[0].Rows[i][1].ToString();
@@ -270,7 +270,7 @@ namespace ObraTix.Tools.FastrakApiTestApplication
         public void RedrawCylinders(double limitBottomDiameter, List<UInt32> SelectedIDs, int limityear)
         {
             singleViewportLayout1.Entities.Clear();
-            for (int i = 1; i < ds2.Tables[0].Rows.Count - 1; i++)
+            for (int i = 1; i < ds2.Tables[0].Rows.Count; i++)
             {
                 string beforeType = ds2.Tables[0].Rows[i - 1][1].ToString();
                 string type = ds2.Tables[0].Rows[i][1].ToString();
@@ -776,7 +776,7 @@ namespace ObraTix.Tools.FastrakApiTestApplication
         private void FormMain_Load(object sender, EventArgs e)
         {
             FtDevice.ThreadError += ex =>
-                LogFormat("ThreadError", ex);
+                LogFormat("ThreadError: {0}", ex);
 
             FtDevice.ContinuousDataReceived += data =>
             {

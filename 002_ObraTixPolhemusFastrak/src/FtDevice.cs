@@ -592,9 +592,9 @@ namespace ObraTix.Polhemus.Fastrak
 		{
 			CheckIsOpen(false);
 			FtApi.FT_EULER_STRUCT result;
-			// The station is cast to a single byte, so only one station flag should be passed
-			// here.
-			CheckFtApiResult(FtApi.FT_GetBoresightRefAngles(out result, (byte)station));
+			// The device takes a station number (STATION_3 is station 3); of several flags the
+			// lowest station is read, of none station 0, which the device refuses.
+			CheckFtApiResult(FtApi.FT_GetBoresightRefAngles(out result, (short)Enumerable.Range(1, 4).FirstOrDefault(n => station.HasFlag((FtApi.Station)(1 << n - 1)))));
 			return result;
 		}
 
