@@ -103,6 +103,17 @@ namespace ObraTix.Tools.FastrakApiTestApplication
     	
     	int best_yaw = 0;
     	
+    	// The sweep left the points turned 361 degrees: the yaw is scored on them turned by best_i.
+    	cos_p = Math.Cos((best_i - 361) * Math.PI / 180);
+    	sin_p = Math.Sin((best_i - 361) * Math.PI / 180);
+    	foreach (Point3D p in list)
+    	{
+    		y = p.Y;
+    		p.Y = y * cos_p - p.Z * sin_p;
+    		p.Z = y * sin_p + p.Z * cos_p;
+    	}
+    	cos_p = Math.Cos(pitch/180*Math.PI);
+    	sin_p = Math.Sin(pitch/180*Math.PI);
     	
     	min_diff = 100000;
     	  	
