@@ -11,8 +11,10 @@ if [ -z "$DISPLAY" ]; then
 	export DISPLAY=:99
 	sleep 1
 fi
-# -noshadow: the native stand-ins and their Mono maps must stay beside the assemblies.
-mono "${NUGET_PACKAGES:-$HOME/.nuget/packages}/xunit.runner.console/2.9.3/tools/net472/xunit.console.exe" tests/bin/Debug/net48/Tests.dll -noshadow 2>&1 | tee "$log/test"
+# -noshadow: the native stand-ins and their Mono maps must stay beside the assemblies. HOME is a
+# fresh folder: the program's settings and Mono's file dialog history start anew and stay out of the user's.
+runner="${NUGET_PACKAGES:-$HOME/.nuget/packages}/xunit.runner.console/2.9.3/tools/net472/xunit.console.exe"
+HOME="$log" mono "$runner" tests/bin/Debug/net48/Tests.dll -noshadow 2>&1 | tee "$log/test"
 rc=${PIPESTATUS[0]}
 summary=$(grep -o "Total: [0-9]*, Errors: [0-9]*, Failed: [0-9]*, Skipped: [0-9]*" "$log/test" | tail -1)
 read -r total errors failed skipped <<< "$(echo "$summary" | tr -cs '0-9' ' ')"

@@ -1,8 +1,6 @@
 using System;
 using System.Data;
-using System.IO;
 using System.Linq;
-using System.Threading;
 using System.Windows.Forms;
 using devDept.Eyeshot;
 using devDept.Eyeshot.Entities;
@@ -13,37 +11,15 @@ namespace Tests
 {
 	public class AnalysisMembersTests
 	{
-		// Writes the rows (layer, X, Y, Z, caption) as the program saves its point table and opens
-		// the file as a user does.
-		static FormMain OpenPoints(params object[][] rows)
-		{
-			FormMain form = FormHarness.Open();
-			DataTable table = new DataTable("Table1");
-			foreach (string column in new[] { "id", "layer", "X", "Y", "Z", "az", "el", "roll", "Caption" })
-				table.Columns.Add(column);
-			for (int i = 0; i < rows.Length; i++)
-				table.Rows.Add(i, rows[i][0], rows[i][1], rows[i][2], rows[i][3], 0, 0, 0, rows[i][4]);
-			string file = Path.Combine(FormHarness.Folder, "points.xml");
-			table.WriteXml(file);
-			FormHarness.Click(form, "openXmlToolStripMenuItem", file);
-			return form;
-		}
-
 		[Fact]
 		public void AllAsymmetriesSelectsTheFarthestAndNearestPointOfTheCutAndLogsTheirRatio()
 		{
 			// Centre (0.5, -0.5): row 2 lies farthest (sqrt 110.5), row 4 nearest (sqrt 30.5).
-			FormMain form = OpenPoints(
-				new object[] { 1, 50, 50, 20, "Stem" },
-				new object[] { 201, -9, 0, 20, "Cut" },
-				new object[] { 201, 11, 0, 20, "Cut" },
-				new object[] { 201, 0, -7, 20, "Cut" },
-				new object[] { 201, 0, 5, 20, "Cut" });
+			FormMain form = FormHarness.OpenPoints(0, "1 50 50 20 Stem", "201 -9 0 20 Cut", "201 11 0 20 Cut", "201 0 -7 20 Cut", "201 0 5 20 Cut");
 
 			FormHarness.Click(form, "allAssymetriesToolStripMenuItem");
 
-			DataGridView grid = FormHarness.Get<DataGridView>(form, "dataGridView1");
-			Assert.Equal(new[] { 2, 4 }, grid.SelectedRows.Cast<DataGridViewRow>().Select(r => Convert.ToInt32(r.Cells[0].Value)).OrderBy(i => i));
+			Assert.Equal(new[] { 2, 4 }, FormHarness.Grid(form).SelectedRows.Cast<DataGridViewRow>().Select(r => Convert.ToInt32(r.Cells[0].Value)).OrderBy(i => i));
 			Assert.Contains("ratio " + Math.Sqrt(110.5 / 30.5).ToString("0.00"), FormHarness.Get<TextBox>(form, "textBoxLog").Text);
 		}
 
@@ -52,14 +28,13 @@ namespace Tests
 		{
 			// Three octagonal stem rings of radius 10 at heights 10, 20 and 30 around the Z axis;
 			// create mesh 2 joins them into surface, whose flat faces the cuts meet at 10 cos 22.5°.
-			object[][] rings = Enumerable.Range(0, 24).Select(i => new object[] { 1 + i / 8,
-				10 * Math.Cos((22.5 + 45 * i) * Math.PI / 180), 10 * Math.Sin((22.5 + 45 * i) * Math.PI / 180), 10 + 10 * (i / 8), "Stem" }).ToArray();
-			FormMain form = OpenPoints(rings);
+			FormMain form = FormHarness.OpenPoints(0, Enumerable.Range(0, 24).Select(i => (1 + i / 8) + " "
+				+ 10 * Math.Cos((22.5 + 45 * i) * Math.PI / 180) + " " + 10 * Math.Sin((22.5 + 45 * i) * Math.PI / 180) + " " + (10 + 10 * (i / 8)) + " Stem").ToArray());
 			FormHarness.Click(form, "createMesh2ToolStripMenuItem");
 
 			FormHarness.Click(form, "cutNorthEastSouthWestToolStripMenuItem");
 
-			DataTable table = FormHarness.Get<DataSet>(form, "ds").Tables[0];
+			DataTable table = FormHarness.Table(form);
 			double r = 10 * Math.Cos(Math.PI / 8);
 			var sides = new[] { Tuple.Create("North", 0.0, r), Tuple.Create("East", r, 0.0), Tuple.Create("South", 0.0, -r), Tuple.Create("West", -r, 0.0) };
 			for (int d = 0; d < 4; d++)
@@ -81,15 +56,11 @@ namespace Tests
 		public void CreateMeshTriangulatesTheGridPointsInTheBackgroundIntoTheScene()
 		{
 			// A 4 x 4 square grid of spacing 10: 18 triangles of area 50.
-			FormMain form = OpenPoints(Enumerable.Range(0, 16).Select(i => new object[] { 1, 10 + 10 * (i % 4), 10 + 10 * (i / 4), 5, "" }).ToArray());
-			SingleViewportLayout view = FormHarness.Get<SingleViewportLayout>(form, "singleViewportLayout1");
+			FormMain form = FormHarness.OpenPoints(0, Enumerable.Range(0, 16).Select(i => "1 " + (10 + 10 * (i % 4)) + " " + (10 + 10 * (i / 4)) + " 5 ").ToArray());
+			SingleViewportLayout view = FormHarness.View(form);
 
 			FormHarness.Click(form, "createMeshToolStripMenuItem");
-			for (int i = 0; i < 500 && !view.Entities.OfType<Mesh>().Any(); i++)
-			{
-				Application.DoEvents();
-				Thread.Sleep(20);
-			}
+			FormHarness.Pump(() => view.Entities.OfType<Mesh>().Any(), 10000);
 
 			Mesh mesh = view.Entities.OfType<Mesh>().Single();
 			Assert.Equal(18, mesh.Triangles.Length);

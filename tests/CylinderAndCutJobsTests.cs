@@ -9,6 +9,7 @@ using devDept.Eyeshot;
 using devDept.Eyeshot.Entities;
 using ObraTix.Tools.FastrakApiTestApplication;
 using Xunit;
+using static FormHarness;
 
 namespace Tests
 {
@@ -18,50 +19,14 @@ namespace Tests
 	{
 		const string Pfd = "Topo\tX\tY\tZ\taz\tel\troll\tdiameter\tcode1\tcode2";
 
-		static string Write(string name, params string[] lines)
-		{
-			string path = Path.Combine(FormHarness.Folder, name);
-			File.WriteAllText(path, string.Join("\n", lines) + "\n");
-			return path;
-		}
-
 		static string Read(string name) => File.ReadAllText(Path.Combine(FormHarness.Folder, name)).Replace("\r", "");
 
-		// A saved point table: rows "id layer x y z caption [az roll]".
-		static string PointsXml(string name, params string[] rows) => Write(name, "<NewDataSet>" + string.Concat(rows.Select(r =>
-		{
-			string[] f = r.Split(' ');
-			return "<Table1><id>" + f[0] + "</id><layer>" + f[1] + "</layer><X>" + f[2] + "</X><Y>" + f[3] + "</Y><Z>" + f[4] + "</Z><az>"
-				+ (f.Length > 6 ? f[6] : "0") + "</az><el>0</el><roll>" + (f.Length > 6 ? f[7] : "0") + "</roll><Caption>" + f[5] + "</Caption></Table1>";
-		})) + "</NewDataSet>");
-
-		static string F(object v) => (Math.Round(Convert.ToDouble(v), 4) + 0.0).ToString(CultureInfo.InvariantCulture);
-
-		static string Rows(DataTable t, params int[] cols) => string.Join("|", t.Rows.Cast<DataRow>().Select(r => string.Join(" ", cols.Select(c => r[c] is double ? F(r[c]) : r[c].ToString()))));
-
-		static DataTable Table(FormMain form, string name) => FormHarness.Get<DataSet>(form, name).Tables[0];
-
-		static List<Entity> View(FormMain form) => FormHarness.Get<SingleViewportLayout>(form, "singleViewportLayout1").Entities;
-
-		static string Bars(FormMain form) => string.Join("|", View(form).OfType<Bar>().Select(b => string.Join(" ", b.Vertices.Select(p => F(p.X) + "," + F(p.Y) + "," + F(p.Z)))));
-
-		// The cylinder table is built when stylus polling starts, so the user connects the device
-		// (the stand-in, no button pressed) and starts and stops polling first.
-		static FormMain OpenCylinders()
-		{
-			FormMain form = FormHarness.Open();
-			SelectedIDsList.IDlist.Clear(); // static: one run of the program starts with it empty
-			Environment.SetEnvironmentVariable("FASTRAK_SAMPLES", Write("samples.txt", "1 0 0 0 0 0 0 0"));
-			FormHarness.Get<TabControl>(form, "tabControl1").SelectedIndex = 2;
-			foreach (string button in new[] { "buttonOpenUSB", "buttonStylusPollingModeStart", "buttonStylusPollingModeStop", "buttonClose" })
-				FormHarness.Click(form, button);
-			return form;
-		}
+		static string Bars(FormMain form) => string.Join("|", View(form).Entities.OfType<Bar>().Select(b => string.Join(" ", b.Vertices.Select(p => F(p.X, 4) + "," + F(p.Y, 4) + "," + F(p.Z, 4)))));
 
 		// Rows of a PFD file imported and merged into the cylinder table.
 		static FormMain Axes(params string[] rows)
 		{
-			FormMain form = OpenCylinders();
+			FormMain form = OpenCylinders(false);
 			FormHarness.Click(form, "importPfdToolStripMenuItem", Write("axes.pfd", new[] { Pfd }.Concat(rows).ToArray()));
 			FormHarness.Click(form, "button9");
 			// Mono's grid starts a new row of its own when the first rows reach the empty bound table
@@ -77,7 +42,7 @@ namespace Tests
 
 		static void Select(FormMain form, params int[] rows)
 		{
-			DataGridView grid = FormHarness.Get<DataGridView>(form, "dataGridView2");
+			DataGridView grid = Grid(form, 2);
 			grid.ClearSelection();
 			foreach (int row in rows)
 				grid.Rows[row].Selected = true;
@@ -105,22 +70,22 @@ namespace Tests
 		[Fact]
 		public void C1_ImportedPfdAndXmlAxesAreAppendedAboveTheHighestIdAndMerged()
 		{
-			FormMain form = OpenCylinders();
+			FormMain form = OpenCylinders(false);
 			FormHarness.Click(form, "importPfdToolStripMenuItem", Write("axes.pfd", Pfd,
 				"*^/A1/S1\t0\t0\t0\t0\t0\t0\t4\t2006\t", "/S2\t0\t0\t-30\t0\t0\t0\t4\t2006\t", "/S3\t0\t5\t-40\t0\t0\t0\t3\t2007\t"));
-			Assert.Equal("1 *^/A1/S1 0 4 2006|2 /S2 -30 4 2006|3 /S3 -40 3 2007", Rows(form.apendingDS.Tables[0], 0, 1, 4, 8, 9));
+			Assert.Equal("1 *^/A1/S1 0 4 2006|2 /S2 -30 4 2006|3 /S3 -40 3 2007", Rows(4, form.apendingDS.Tables[0], 0, 1, 4, 8, 9));
 			Assert.Equal("0,0,0 0,0,-30|0,0,-30 0,5,-40", Bars(form));
 			FormHarness.Click(form, "button9");
 			Assert.Equal(3, Table(form, "ds2").Rows.Count);
 
 			// A saved cylinder table: its own ids are replaced by ids above the highest one (3).
-			Write("axes.xml", "<NewDataSet><Table1><id>9</id><Topo>*^/A2/S1</Topo><X>10</X><Y>0</Y><Z>-10</Z><az>0</az><el>0</el><roll>0</roll><diameter>1</diameter><code1>2008</code1><code2 /></Table1>"
+			string xml = Write("axes.xml", "<NewDataSet><Table1><id>9</id><Topo>*^/A2/S1</Topo><X>10</X><Y>0</Y><Z>-10</Z><az>0</az><el>0</el><roll>0</roll><diameter>1</diameter><code1>2008</code1><code2 /></Table1>"
 				+ "<Table1><id>9</id><Topo>/S2</Topo><X>20</X><Y>0</Y><Z>-10</Z><az>0</az><el>0</el><roll>0</roll><diameter>1</diameter><code1>2008</code1><code2 /></Table1></NewDataSet>");
-			FormHarness.Click(form, "importCylindersXmlToolStripMenuItem", Path.Combine(FormHarness.Folder, "axes.xml"));
-			Assert.Equal("4 *^/A2/S1 10 1|5 /S2 20 1", Rows(form.apendingDS.Tables[0], 0, 1, 2, 8));
+			FormHarness.Click(form, "importCylindersXmlToolStripMenuItem", xml);
+			Assert.Equal("4 *^/A2/S1 10 1|5 /S2 20 1", Rows(4, form.apendingDS.Tables[0], 0, 1, 2, 8));
 			Assert.Equal("0,0,0 0,0,-30|0,0,-30 0,5,-40|10,0,-10 20,0,-10", Bars(form));
 			FormHarness.Click(form, "button9");
-			Assert.Equal("1 2 3 4 5", Rows(Table(form, "ds2"), 0).Replace('|', ' '));
+			Assert.Equal("1 2 3 4 5", Rows(4, Table(form, "ds2"), 0).Replace('|', ' '));
 			form.Close();
 		}
 
@@ -139,7 +104,7 @@ namespace Tests
 			FormHarness.Click(form, "onlySelectedRecordsToolStripMenuItem");
 			Assert.Equal(a2, Bars(form));
 			FormHarness.Click(form, "allPointsToolStripMenuItem");
-			Assert.Equal(3, View(form).OfType<Bar>().Count());
+			Assert.Equal(3, View(form).Entities.OfType<Bar>().Count());
 
 			// Remove takes rows up to 0.5 (as the program starts), then up to 0.7: the end row of A2
 			// then joins the end row of A3 in one segment.
@@ -147,7 +112,7 @@ namespace Tests
 			Assert.Equal(new[] { "1" }, FormHarness.Click(form, "removeToolStripMenuItem"));
 			Assert.Equal(a1 + "|" + a2 + "|20,0,-10 30,0,-5", Bars(form));
 			Assert.Equal(new[] { "1" }, FormHarness.Click(form, "removeToolStripMenuItem"));
-			Assert.Equal("4 4 1 1", Rows(Table(form, "ds2"), 8).Replace('|', ' '));
+			Assert.Equal("4 4 1 1", Rows(4, Table(form, "ds2"), 8).Replace('|', ' '));
 
 			// Year views (2007, 2008, 2005) scale the diameters by 0.8 (2005 does not) and show the
 			// years before theirs.
@@ -157,7 +122,7 @@ namespace Tests
 			Assert.Equal(a1 + "|" + a2, Bars(form));
 			FormHarness.Click(form, "toolStripMenuItem17");
 			Assert.Equal("", Bars(form));
-			Assert.Equal("2.56 2.56 0.64 0.64", Rows(Table(form, "ds2"), 8).Replace('|', ' '));
+			Assert.Equal("2.56 2.56 0.64 0.64", Rows(4, Table(form, "ds2"), 8).Replace('|', ' '));
 			form.Close();
 		}
 
@@ -190,7 +155,7 @@ namespace Tests
 
 		static double[][] Xyz(DataTable t) => t.Rows.Cast<DataRow>().Select(r => new[] { (double)r[2], (double)r[3], (double)r[4] }).ToArray();
 
-		static string Xyz(IEnumerable<double[]> rows) => string.Join("|", rows.Select(p => F(p[0]) + " " + F(p[1]) + " " + F(p[2])));
+		static string Xyz(IEnumerable<double[]> rows) => string.Join("|", rows.Select(p => F(p[0], 4) + " " + F(p[1], 4) + " " + F(p[2], 4)));
 
 		[Fact]
 		public void C3_TranslateNorthVerticalAndMirrorReorientTheCylinderRows()
@@ -199,14 +164,14 @@ namespace Tests
 				"*^/A2/S1\t13\t4\t5\t0\t0\t0\t1\t\t", "/S2\t13\t4\t-5\t0\t0\t0\t1\t\t");
 			DataTable axes = Table(form, "ds2");
 			FormHarness.Click(form, "translateTo00ToolStripMenuItem");
-			Assert.Equal("0 0 0|5 -4.6631 8.6603|10 0 0|10 0 -10", Rows(axes, 2, 3, 4));
+			Assert.Equal("0 0 0|5 -4.6631 8.6603|10 0 0|10 0 -10", Rows(4, axes, 2, 3, 4));
 
 			// Rows 1 and 3 (along X) are turned about Z onto the Y axis (90° or its twin 270°, whose
 			// X spread is as small), and every row with them.
 			Select(form, 0, 2);
 			FormHarness.Click(form, "selectedPointsToNorthToolStripMenuItem");
 			int s = Math.Sign((double)axes.Rows[2][3]);
-			Assert.Equal(Xyz(new[] { new[] { 0, 0, 0.0 }, new[] { 4.663077 * s, 5 * s, 8.660254 }, new[] { 0, 10.0 * s, 0 }, new[] { 0, 10.0 * s, -10 } }), Rows(axes, 2, 3, 4));
+			Assert.Equal(Xyz(new[] { new[] { 0, 0, 0.0 }, new[] { 4.663077 * s, 5 * s, 8.660254 }, new[] { 0, 10.0 * s, 0 }, new[] { 0, 10.0 * s, -10 } }), Rows(4, axes, 2, 3, 4));
 
 			// Rows 1 and 2 are made vertical: about X by the whole degree that zeroes the Y spread
 			// (row 2 leans 30° in Y), then about Y by the one that zeroes the X spread of the pitched
@@ -221,13 +186,13 @@ namespace Tests
 			{
 				double y = r[1] * Math.Cos(p) - r[2] * Math.Sin(p), z = r[1] * Math.Sin(p) + r[2] * Math.Cos(p);
 				return new[] { r[0] * Math.Cos(w) + z * Math.Sin(w), y, -r[0] * Math.Sin(w) + z * Math.Cos(w) };
-			})), Rows(axes, 2, 3, 4));
+			})), Rows(4, axes, 2, 3, 4));
 			Assert.True(Math.Abs((double)axes.Rows[1][2]) < 0.01 && Math.Abs((double)axes.Rows[1][3]) < 0.01);
 
 			// Mirror Z turns every row half a turn about X.
 			before = Xyz(axes);
 			FormHarness.Click(form, "mirrorZToolStripMenuItem1");
-			Assert.Equal(Xyz(before.Select(r => new[] { r[0], -r[1], -r[2] })), Rows(axes, 2, 3, 4));
+			Assert.Equal(Xyz(before.Select(r => new[] { r[0], -r[1], -r[2] })), Rows(4, axes, 2, 3, 4));
 			form.Close();
 		}
 
@@ -272,10 +237,8 @@ namespace Tests
 		[Fact]
 		public void M3_ProcessOneOnPointsCutsTheStemSurfaceEvery10Sampled05Apart()
 		{
-			FormMain form = FormHarness.Open();
 			// Two square stem rings of side 10: layer 1 at Z 45 (its lowest Z ends the cuts), layer 2 at 0.
-			FormHarness.Click(form, "openXmlToolStripMenuItem", PointsXml("stem.xml", "1 1 2 1 45 Stem", "2 1 12 1 45 Stem", "3 1 12 11 45 Stem",
-				"4 1 2 11 45 Stem", "5 2 0 0 0 Stem", "6 2 10 0 0 Stem", "7 2 10 10 0 Stem", "8 2 0 10 0 Stem"));
+			FormMain form = OpenPoints("1 2 1 45 Stem", "1 12 1 45 Stem", "1 12 11 45 Stem", "1 2 11 45 Stem", "2 0 0 0 Stem", "2 10 0 0 Stem", "2 10 10 0 Stem", "2 0 10 0 Stem");
 			FormHarness.Click(form, "createMesh2ToolStripMenuItem");
 			FormHarness.Click(form, "processOneToolStripMenuItem");
 			DataRow[] cut = Table(form, "ds").Rows.Cast<DataRow>().Skip(8).ToArray();
@@ -294,9 +257,9 @@ namespace Tests
 		public void M3_ProcessAllWritesTheMeasuresOfTheCutsOfEveryTreeFile()
 		{
 			FormMain form = FormHarness.Open();
-			string[] kite = { "5 202 -10 0 30 Cut", "6 202 0 3 30 Cut", "7 202 10 0 30 Cut", "8 202 0 -3 30 Cut" };
-			PointsXml(@"c:\temp\Mywork\digit\Tsuruoka\out\tree4NCuts.xml", new[] { "1 201 0 0 20 Cut", "2 201 80 0 20 Cut", "3 201 0 60 20 Cut", "4 5 1 1 1 Stem" }.Concat(kite).ToArray());
-			PointsXml(@"c:\temp\Mywork\digit\Tsuruoka\out\tree7NCuts.xml", kite);
+			string[] kite = { "202 -10 0 30 Cut", "202 0 3 30 Cut", "202 10 0 30 Cut", "202 0 -3 30 Cut" };
+			PointsXml(@"c:\temp\Mywork\digit\Tsuruoka\out\tree4NCuts.xml", new[] { "201 0 0 20 Cut", "201 80 0 20 Cut", "201 0 60 20 Cut", "5 1 1 1 Stem" }.Concat(kite).ToArray());
+			PointsXml(@"c:\temp\Mywork\digit\Tsuruoka\out\tree7NCuts.xml", 5, kite);
 			Assert.Equal(new[] { "2" }, FormHarness.Click(form, "processAllToolStripMenuItem"));
 			// Kite: diagonals 20 and 6, sides √109; its narrowest width is 60 / √109. Triangle: 48 / 100.
 			string header = "treetreeNr\theight\tarea\tperimeter\tcircularity\tazimuth\tFeretRatio\tsmaller diameter\n";
@@ -322,16 +285,15 @@ namespace Tests
 		[Fact]
 		public void M5_CamerasToCylindersCountsSeeingCamerasAndCalculateAboveDistanceTheGapsToTheSurface()
 		{
-			FormMain form = FormHarness.Open();
 			// A stem of diamond rings: half-diagonal 10 at Z 0, 5 at 10 and 9 at 20.
 			var rows = new List<string>();
 			int[] z = { 0, 10, 20 }, r = { 10, 5, 9 };
 			for (int k = 0; k < 12; k++)
-				rows.Add((k + 1) + " " + (k / 4 + 1) + " " + new[] { r[k / 4] + " 0", "0 " + r[k / 4], -r[k / 4] + " 0", "0 " + -r[k / 4] }[k % 4] + " " + z[k / 4] + " Stem");
+				rows.Add((k / 4 + 1) + " " + new[] { r[k / 4] + " 0", "0 " + r[k / 4], -r[k / 4] + " 0", "0 " + -r[k / 4] }[k % 4] + " " + z[k / 4] + " Stem");
 			// Cameras looking along +X and +Y (yaw in az, roll -90 keeps them level), points between.
-			rows.AddRange(new[] { "13 60 -50 0 5 Camera 0 -90", "14 60 0 -50 5 Camera 90 -90", "15 61 -20 0 5 P", "16 61 20 0 5 P", "17 61 -20 30 5 P" });
-			rows.AddRange(new[] { "18 50 6 1 10 Reference", "19 50 8.75 0.75 -3 Reference", "20 50 8.75 0.75 3 Reference", "21 50 1 1 5 Reference" });
-			FormHarness.Click(form, "openXmlToolStripMenuItem", PointsXml("stem.xml", rows.ToArray()));
+			rows.AddRange(new[] { "60 -50 0 5 Camera 0 0 -90", "60 0 -50 5 Camera 90 0 -90", "61 -20 0 5 P", "61 20 0 5 P", "61 -20 30 5 P" });
+			rows.AddRange(new[] { "50 6 1 10 Reference", "50 8.75 0.75 -3 Reference", "50 8.75 0.75 3 Reference", "50 1 1 5 Reference" });
+			FormMain form = OpenPoints(rows.ToArray());
 			FormHarness.Click(form, "createMesh2ToolStripMenuItem");
 			DataTable points = Table(form, "ds");
 
@@ -351,13 +313,12 @@ namespace Tests
 		[Fact]
 		public void M5_PlaneFromReferencePointsDrawsTheLineEquallyFarFromEachThree()
 		{
-			FormMain form = FormHarness.Open();
 			var refs = new[] { new[] { 1.0, 2, 3 }, new[] { 3.0, 5, 4 }, new[] { 6.0, 4, 8 } };
-			FormHarness.Click(form, "openXmlToolStripMenuItem", PointsXml("refs.xml", refs.Select((p, i) => i + " 1 " + string.Join(" ", p) + " Reference").ToArray()));
+			FormMain form = OpenPoints(0, refs.Select(p => "1 " + string.Join(" ", p) + " Reference").ToArray());
 			List<string> messages = FormHarness.Click(form, "planeToolStripMenuItem1");
 			Assert.Equal("Intersecting", messages[0]);
 			Assert.StartsWith("Cross1:", messages[1]);
-			Line line = View(form).OfType<Line>().Single();
+			Line line = View(form).Entities.OfType<Line>().Single();
 			Assert.All(line.Vertices, end =>
 			{
 				double[] d = refs.Select(p => Math.Sqrt(Math.Pow(end.X - p[0], 2) + Math.Pow(end.Y - p[1], 2) + Math.Pow(end.Z - p[2], 2))).ToArray();

@@ -3,15 +3,14 @@ using System.Collections.Generic;
 using System.Data;
 using System.Diagnostics;
 using System.Drawing;
-using System.IO;
 using System.Linq;
 using System.Threading;
 using System.Windows.Forms;
-using devDept.Eyeshot;
 using devDept.Eyeshot.Entities;
 using ObraTix.Polhemus.Fastrak;
 using ObraTix.Tools.FastrakApiTestApplication;
 using Xunit;
+using static FormHarness;
 
 namespace Tests
 {
@@ -32,8 +31,7 @@ namespace Tests
 			SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
 			FormMain.Counter = FormMain.PointsLayer = 0;
 			FormMain form = FormHarness.Open();
-			File.WriteAllLines("samples.txt", samples);
-			Environment.SetEnvironmentVariable("FASTRAK_SAMPLES", Path.GetFullPath("samples.txt"));
+			Environment.SetEnvironmentVariable("FASTRAK_SAMPLES", Write("samples.txt", samples));
 			return form;
 		}
 
@@ -47,14 +45,6 @@ namespace Tests
 		internal static string S(double x, double y, double z, double roll = 0, int button = 0)
 		{
 			return FormattableString.Invariant($"1 {x} {y} {z} 0 0 {roll} {button}");
-		}
-
-		internal static void Pump(Func<bool> until, int ms = 3000)
-		{
-			for (Stopwatch watch = Stopwatch.StartNew(); !until() && watch.ElapsedMilliseconds < ms; Thread.Sleep(5))
-			{
-				Application.DoEvents();
-			}
 		}
 
 		T Get<T>(string name)
@@ -84,18 +74,18 @@ namespace Tests
 
 		DataTable Points()
 		{
-			return (DataTable)Get<DataGridView>("dataGridView1").DataSource;
+			return (DataTable)Grid(form).DataSource;
 		}
 
 		DataTable Axes()
 		{
-			return (DataTable)((BindingSource)Get<DataGridView>("dataGridView2").DataSource).DataSource;
+			return (DataTable)((BindingSource)Grid(form, 2).DataSource).DataSource;
 		}
 
 		// The joints that the device jobs add (the grid's own redraw adds joints tagged with their row).
 		IEnumerable<Joint> Joints()
 		{
-			return Get<SingleViewportLayout>("singleViewportLayout1").Entities.OfType<Joint>().Where(j => j.EntityData == null);
+			return View(form).Entities.OfType<Joint>().Where(j => j.EntityData == null);
 		}
 
 		static string Rows(DataTable table, int columns)
@@ -253,7 +243,7 @@ namespace Tests
 			}));
 			DataTable axes = Axes();
 			Assert.Equal("1 *^/A1/S1 10 0 0 0 0 0 2; 2 /S2 10 0 5 0 0 10 2; 3 /S3 10 0 10 0 0 20 2", Rows(axes, 9));
-			Assert.Equal("10 0 0>10 0 5; 10 0 5>10 0 10", string.Join("; ", Get<SingleViewportLayout>("singleViewportLayout1").Entities.OfType<Bar>().Select(b => string.Join(">", b.Vertices.Select(v => v.X + " " + v.Y + " " + v.Z)))));
+			Assert.Equal("10 0 0>10 0 5; 10 0 5>10 0 10", string.Join("; ", View(form).Entities.OfType<Bar>().Select(b => string.Join(">", b.Vertices.Select(v => v.X + " " + v.Y + " " + v.Z)))));
 			Assert.Equal(new[] { "StylusForm" }, shown);
 			Assert.Equal(3, PollingData.Diameter);
 			Assert.True(FtDevice.IsInContinuousMode() && !FtDevice.IsInStylusPollingMode() && Get<bool>("PointerOn"));

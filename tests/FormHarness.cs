@@ -1,10 +1,14 @@
 using System;
 using System.Collections.Generic;
+using System.Data;
+using System.Diagnostics;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
+using devDept.Eyeshot;
 using ObraTix.Polhemus.Fastrak;
 using ObraTix.Tools.FastrakApiTestApplication;
 
@@ -87,6 +91,95 @@ static class FormHarness
 		return (System.Configuration.ApplicationSettingsBase)settings.GetProperty("Default").GetValue(null);
 	}
 
+	// The form's point table (another by its DataSet field's name), its grid n and its 3D view.
+	public static DataTable Table(FormMain form, string name = "ds") => Get<DataSet>(form, name).Tables[0];
+
+	public static DataGridView Grid(FormMain form, int n = 1) => Get<DataGridView>(form, "dataGridView" + n);
+
+	public static SingleViewportLayout View(FormMain form) => Get<SingleViewportLayout>(form, "singleViewportLayout1");
+
+	/// <summary>A number, or a string that holds one, rounded to digits decimals as invariant text (no -0); another value as it is.</summary>
+	public static string F(object v, int digits = 3)
+	{
+		double d;
+		return v is double || v is string && double.TryParse((string)v, NumberStyles.Float, CultureInfo.InvariantCulture, out d)
+			? (Math.Round(Convert.ToDouble(v, CultureInfo.InvariantCulture), digits) + 0.0).ToString(CultureInfo.InvariantCulture) : v.ToString();
+	}
+
+	/// <summary>The rows of a table as "a b c|...": these columns (by default id, layer, X, Y, Z, Caption), each by F.</summary>
+	public static string Rows(DataTable t, params int[] cols) => Rows(3, t, cols);
+
+	public static string Rows(int digits, DataTable t, params int[] cols) =>
+		string.Join("|", t.Rows.Cast<DataRow>().Select(r => string.Join(" ", (cols.Length > 0 ? cols : new[] { 0, 1, 2, 3, 4, 8 }).Select(i => F(r[i], digits)))));
+
+	/// <summary>Writes a text file of these lines, each ending in \n, in the working folder; returns its path.</summary>
+	public static string Write(string name, params string[] lines)
+	{
+		string path = Path.Combine(Folder, name);
+		File.WriteAllText(path, string.Join("\n", lines) + "\n");
+		return path;
+	}
+
+	/// <summary>
+	/// Writes a point table in the working folder as the program saves it and returns its path: a row is
+	/// "layer x y z [caption [az [el [roll]]]]" (a trailing space gives an empty caption), the ids count from first.
+	/// </summary>
+	public static string PointsXml(string name, params string[] rows) => PointsXml(name, 1, rows);
+
+	public static string PointsXml(string name, int first, params string[] rows)
+	{
+		var table = new DataTable("Table1");
+		foreach (string column in "id layer X Y Z az el roll Caption".Split(' '))
+		{
+			table.Columns.Add(column);
+		}
+		foreach (string[] f in rows.Select(r => r.Split(' ')))
+		{
+			table.Rows.Add(first + table.Rows.Count, f[0], f[1], f[2], f[3], f.Length > 5 ? f[5] : "0", f.Length > 6 ? f[6] : "0", f.Length > 7 ? f[7] : "0", f.Length > 4 ? f[4] : null);
+		}
+		string path = Path.Combine(Folder, name);
+		table.WriteXml(path);
+		return path;
+	}
+
+	/// <summary>A fresh program that has opened these points (PointsXml, as points.xml) through File &gt; Open XML.</summary>
+	public static FormMain OpenPoints(params string[] rows) => OpenPoints(1, rows);
+
+	public static FormMain OpenPoints(int first, params string[] rows)
+	{
+		FormMain form = Open();
+		Click(form, "openXmlToolStripMenuItem", PointsXml("points.xml", first, rows));
+		return form;
+	}
+
+	/// <summary>
+	/// A fresh program with its cylinder table, which is built when stylus polling starts: the user connects the device
+	/// stand-in (one sample at the origin, its button pressed or not), starts polling, waits for the row that a pressed
+	/// button records and stops.
+	/// </summary>
+	public static FormMain OpenCylinders(bool pressed)
+	{
+		FormMain form = Open();
+		SelectedIDsList.IDlist.Clear(); // static: one run of the program starts with it empty
+		Environment.SetEnvironmentVariable("FASTRAK_SAMPLES", Write("samples.txt", "1 0 0 0 0 0 0 " + (pressed ? 1 : 0)));
+		Get<TabControl>(form, "tabControl1").SelectedIndex = 2;
+		Click(form, "buttonOpenUSB");
+		Click(form, "buttonStylusPollingModeStart");
+		Pump(() => !pressed || Table(form, "ds2").Rows.Count > 0, 2000);
+		Click(form, "buttonStylusPollingModeStop");
+		Click(form, "buttonClose");
+		return form;
+	}
+
+	/// <summary>Runs the UI's events until the condition holds or ms milliseconds have passed.</summary>
+	public static void Pump(Func<bool> until, int ms = 3000)
+	{
+		for (Stopwatch watch = Stopwatch.StartNew(); !until() && watch.ElapsedMilliseconds < ms; System.Threading.Thread.Sleep(5))
+		{
+			Application.DoEvents();
+		}
+	}
+
 	/// <summary>Clicks a menu item or button of the form by its field name; returns the message boxes shown.</summary>
 	public static List<string> Click(FormMain form, string name, params object[] answers)
 	{
@@ -102,34 +195,45 @@ static class FormHarness
 	{
 		var messages = new List<string>();
 		var pending = new Queue<object>(answers);
-		var answered = new HashSet<Form>();
+		var given = new Dictionary<Form, object>();
 		var timer = new Timer { Interval = 50 };
 		timer.Tick += (s, e) =>
 		{
-			foreach (Form dialog in Application.OpenForms.Cast<Form>().Where(f => f.Modal && !answered.Contains(f)).ToList())
+			// The newest modal dialog waits for the answer (a message box over a file dialog). A file
+			// dialog or message box is answered again on each tick until it closes, as one may not yet
+			// take it while it opens; another dialog of the program is given its answer once.
+			Form dialog = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Modal && f.Visible && !f.IsDisposed);
+			if (dialog == null || given.ContainsKey(dialog) && given[dialog] is Action<Form>)
+				return;
+			var controls = All(dialog).ToList();
+			Button button;
+			if (dialog.GetType().Name == "MessageBoxForm")
 			{
-				answered.Add(dialog);
-				var controls = All(dialog).ToList();
-				Button button;
-				if (dialog.GetType().Name == "MessageBoxForm")
-				{
+				if (!given.ContainsKey(dialog))
 					messages.Add((string)dialog.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(dialog));
-					button = controls.OfType<Button>().First();
-				}
-				else if (controls.Any(c => c.GetType().Name == "MWFFileView"))
-				{
-					controls.OfType<ComboBox>().First(c => c.DropDownStyle != ComboBoxStyle.DropDownList && c.GetType() == typeof(ComboBox)).Text = (string)pending.Dequeue();
-					button = controls.OfType<Button>().First(b => b.Text == "Open" || b.Text == "Save");
-				}
-				else
-				{
-					var answer = pending.Count > 0 ? pending.Dequeue() as Action<Form> : null;
-					dialog.BeginInvoke((Action)(() => { if (answer != null) answer(dialog); dialog.Close(); }));
-					continue;
-				}
-				// Clicked after the tick returns, so a dialog opened by the click is answered too.
-				dialog.BeginInvoke((Action)(() => button.PerformClick()));
+				given[dialog] = "";
+				button = controls.OfType<Button>().FirstOrDefault();
 			}
+			else if (controls.Any(c => c.GetType().Name == "MWFFileView"))
+			{
+				ComboBox name = controls.OfType<ComboBox>().FirstOrDefault(c => c.DropDownStyle != ComboBoxStyle.DropDownList && c.GetType() == typeof(ComboBox));
+				button = controls.OfType<Button>().FirstOrDefault(b => b.Text == "Open" || b.Text == "Save");
+				if (name == null || button == null)
+					return;
+				if (!given.ContainsKey(dialog))
+					given[dialog] = pending.Dequeue();
+				name.Text = (string)given[dialog];
+			}
+			else
+			{
+				var answer = pending.Count > 0 ? pending.Dequeue() as Action<Form> : null;
+				given[dialog] = answer ?? (f => { });
+				dialog.BeginInvoke((Action)(() => { if (answer != null) answer(dialog); dialog.Close(); }));
+				return;
+			}
+			// Clicked after the tick returns, so a dialog opened by the click is answered too.
+			if (button != null)
+				dialog.BeginInvoke((Action)(() => { if (!dialog.IsDisposed && dialog.Visible) button.PerformClick(); }));
 		};
 		timer.Start();
 		try

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Data;
 using System.Diagnostics;
 using System.Globalization;
 using System.IO;
@@ -23,15 +22,8 @@ namespace Tests
 		// Opens the rings ("layer x y z" a row) as the user does, creates the LP and solves it.
 		static FormMain Solve(params string[] rows)
 		{
-			FormMain form = FormHarness.Open();
+			FormMain form = FormHarness.OpenPoints(rows.Select(r => r + " Stem").ToArray());
 			Directory.CreateDirectory(Out);
-			var table = new DataTable("Points");
-			foreach (string column in "id layer X Y Z az el roll Caption".Split(' '))
-				table.Columns.Add(column);
-			foreach (string row in rows)
-				table.Rows.Add(new object[] { table.Rows.Count + 1 }.Concat(row.Split(' ')).Concat(new object[] { 0, 0, 0, "Stem" }).ToArray());
-			table.WriteXml("rings.xml");
-			FormHarness.Click(form, "openXmlToolStripMenuItem", Path.GetFullPath("rings.xml"));
 			FormHarness.Click(form, "createLPToolStripMenuItem");
 			string solver = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../stubs/gurobi/gurobi_cl");
 			var start = new ProcessStartInfo("sh", solver + " Threads=8 ResultFile=" + Out + "riesko.sol " + Out + "output2.lp") { UseShellExecute = false, RedirectStandardOutput = true };

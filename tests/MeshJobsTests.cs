@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Data;
 using System.Globalization;
 using System.IO;
 using System.Linq;
@@ -9,34 +8,19 @@ using devDept.Eyeshot;
 using devDept.Eyeshot.Entities;
 using ObraTix.Tools.FastrakApiTestApplication;
 using Xunit;
+using static FormHarness;
 
 namespace Tests
 {
 	// The mesh and model jobs (M1, M4, M6, M7) run from FormMain's menu on files made in the working folder.
 	public class MeshJobsTests
 	{
-		// A points file as the program saves it; a row is "layer x y z [caption [az cameras]]", captions in all rows or none.
-		static string Points(string file, params string[] rows)
-		{
-			var table = new DataTable("Points");
-			foreach (string column in "id layer X Y Z az el roll Caption".Split(' ').Take(rows[0].Split(' ').Length > 4 ? 9 : 8))
-				table.Columns.Add(column);
-			foreach (string row in rows)
-			{
-				string[] f = row.Split(' ');
-				table.Rows.Add(new object[] { table.Rows.Count + 1, f[0], f[1], f[2], f[3], f.Length > 5 ? f[5] : "0", f.Length > 6 ? f[6] : "0", "0", f.Length > 4 ? f[4] : null }.Take(table.Columns.Count).ToArray());
-			}
-			table.WriteXml(file);
-			return Path.GetFullPath(file);
-		}
-
 		// An OBJ model of quads (1-based vertex numbers).
 		static string Obj(string file, IEnumerable<double[]> vertices, IEnumerable<int[]> quads)
 		{
-			File.WriteAllLines(file, new[] { "# model", "o model" }
+			return Write(file, new[] { "# model", "o model" }
 				.Concat(vertices.Select(v => string.Format(CultureInfo.InvariantCulture, "v {0} {1} {2}", v[0], v[1], v[2])))
-				.Concat(quads.Select(q => "f " + string.Join(" ", q))));
-			return Path.GetFullPath(file);
+				.Concat(quads.Select(q => "f " + string.Join(" ", q))).ToArray());
 		}
 
 		// The plane z = h from 0 to 40 in 10 x 10 squares.
@@ -57,26 +41,24 @@ namespace Tests
 		}
 
 		// Points on the four sides of the prism above Z 30, and two "point" rows around (0, 0, 40).
-		static string PrismPoints(string file)
+		static string[] PrismPoints()
 		{
 			var rows = from z in new[] { 35, 45, 55 } from s in new[] { "5 1", "-5 -2", "1 5", "-2 -5" } select "1 " + s + " " + z + " Vertical";
-			return Points(file, rows.Concat(new[] { "1 0 0 30 point1", "1 0 0 50 point2" }).ToArray());
+			return rows.Concat(new[] { "1 0 0 30 point1", "1 0 0 50 point2" }).ToArray();
 		}
 
 		static double After(string message, string label) =>
 			double.Parse(message.Substring(message.IndexOf(label) + label.Length).Split(',')[0], CultureInfo.InvariantCulture);
 
-		static Mesh Model(FormMain form) => FormHarness.Get<SingleViewportLayout>(form, "singleViewportLayout1").Entities.OfType<Mesh>().First();
+		static Mesh Model(FormMain form) => View(form).Entities.OfType<Mesh>().First();
 
 		[Fact]
 		public void Mesh2AndMesh3StitchTwoRingsIntoAClosedBandWithItsArea()
 		{
-			FormMain form = FormHarness.Open();
 			// A square ring of 4 points at Z 0 and one of 8 (corners and midpoints) at Z 10, leaning 0.5 in Y: two sides
 			// 2 x 10 and two 2 x sqrt(100.25), 80.05 in all; 40 inside, less the 4 x 10 / 3 cone of the top from a base point.
-			string rings = Points("rings.xml", "1 1 1 0 Stem", "1 -1 1 0 Stem", "1 -1 -1 0 Stem", "1 1 -1 0 Stem",
+			FormMain form = OpenPoints("1 1 1 0 Stem", "1 -1 1 0 Stem", "1 -1 -1 0 Stem", "1 1 -1 0 Stem",
 				"2 1 0.5 10 Stem", "2 1 1.5 10 Stem", "2 0 1.5 10 Stem", "2 -1 1.5 10 Stem", "2 -1 0.5 10 Stem", "2 -1 -0.5 10 Stem", "2 0 -0.5 10 Stem", "2 1 -0.5 10 Stem");
-			FormHarness.Click(form, "openXmlToolStripMenuItem", rings);
 			var messages = FormHarness.Click(form, "createMesh2ToolStripMenuItem");
 			messages.AddRange(FormHarness.Click(form, "meshSurfaceToolStripMenuItem"));
 			FormHarness.Click(form, "createMesh3ToolStripMenuItem");
@@ -89,11 +71,10 @@ namespace Tests
 		[Fact]
 		public void WithoutCaptionsMesh2AndMesh3StitchLayersOneToSeven()
 		{
-			FormMain form = FormHarness.Open();
 			// Eight square rings 10 apart, each leaning 0.5 in Y on the one below: 80.05 a band.
 			var rings = from layer in Enumerable.Range(1, 8) from c in new[] { "1 1", "-1 1", "-1 -1", "1 -1" }
 						let xy = c.Split(' ') select string.Format(CultureInfo.InvariantCulture, "{0} {1} {2} {3}", layer, xy[0], double.Parse(xy[1]) + 0.5 * layer, 10 * layer);
-			FormHarness.Click(form, "openXmlToolStripMenuItem", Points("rings.xml", rings.ToArray()));
+			FormMain form = OpenPoints(rings.ToArray());
 			FormHarness.Click(form, "createMesh2ToolStripMenuItem");
 			var messages = FormHarness.Click(form, "meshSurfaceToolStripMenuItem");
 			FormHarness.Click(form, "createMesh3ToolStripMenuItem");
@@ -105,10 +86,9 @@ namespace Tests
 		[Fact]
 		public void CompareModelWithPointsGivesTheirMeanDistanceAndWritesEachError()
 		{
-			FormMain form = FormHarness.Open();
 			var rows = from i in Enumerable.Range(0, 4) from j in Enumerable.Range(0, 4)
 					   select string.Format("1 {0} {1} {2} {3} {4} {5}", 3 + 10 * i, 6 + 10 * j, i % 2 == 0 ? 1 : -1, j % 2 == 0 ? "Stem" : "Vertical", 10 * i, j);
-			FormHarness.Click(form, "openXmlToolStripMenuItem", Points("points.xml", rows.Concat(new[] { "1 3 6 50 Reference" }).ToArray()));
+			FormMain form = OpenPoints(rows.Concat(new[] { "1 3 6 50 Reference" }).ToArray());
 			FormHarness.Click(form, "importModelToolStripMenuItem", Plane("plane.obj", 0));
 			var messages = FormHarness.Click(form, "compareModelWithPointsToolStripMenuItem");
 			form.Close();
@@ -123,9 +103,9 @@ namespace Tests
 		{
 			FormMain form = FormHarness.Open();
 			var rows = (from i in Enumerable.Range(0, 4) from j in Enumerable.Range(0, 2) select string.Format("1 {0} {1} 1 Stem", 3 + 10 * i, 6 + 10 * j)).ToArray();
-			Points(@"c:\temp\MyWork\digit\Chiba\out\tree14N_pointsAzimCams.xml", rows);
+			PointsXml(@"c:\temp\MyWork\digit\Chiba\out\tree14N_pointsAzimCams.xml", rows);
 			// Over no triangle within 20: the distance to the nearest vertex (40, 10, 3).
-			Points(@"c:\temp\MyWork\digit\Chiba\out\tree20N_pointsAzimCams.xml", rows.Concat(new[] { "1 45 6 1 Vertical" }).ToArray());
+			PointsXml(@"c:\temp\MyWork\digit\Chiba\out\tree20N_pointsAzimCams.xml", rows.Concat(new[] { "1 45 6 1 Vertical" }).ToArray());
 			Plane(@"c:\temp\MyWork\digit\Chiba\Objects\Tree14withpoints.OBJ", 0);
 			Plane(@"c:\temp\MyWork\digit\Chiba\Objects\Tree14withpointsRotated.OBJ", -0.5);
 			Plane(@"c:\temp\MyWork\digit\Chiba\Objects\Tree20withpoints.OBJ", 3);
@@ -141,7 +121,7 @@ namespace Tests
 		[Fact]
 		public void AdjustToPointsCoarseThenFineTurnsTheModelUpright()
 		{
-			FormMain form = FormHarness.Open();
+			FormMain form = OpenPoints(PrismPoints());
 			double a = 0.023, b = -0.031;
 			// Tilted about X, then about Y, through (0, 0, 40).
 			Func<double[], double[]> tilt = p =>
@@ -149,7 +129,6 @@ namespace Tests
 				double y = p[1] * Math.Cos(a) - (p[2] - 40) * Math.Sin(a), z = p[1] * Math.Sin(a) + (p[2] - 40) * Math.Cos(a);
 				return new[] { p[0] * Math.Cos(b) + z * Math.Sin(b), y, 40 - p[0] * Math.Sin(b) + z * Math.Cos(b) };
 			};
-			FormHarness.Click(form, "openXmlToolStripMenuItem", PrismPoints("points.xml"));
 			FormHarness.Click(form, "importModelToolStripMenuItem", Prism("stem.obj", tilt));
 			var coarse = FormHarness.Click(form, "adjustToPointsToolStripMenuItem");
 			var fine = FormHarness.Click(form, "adjustToPointsFineAngleToolStripMenuItem");
@@ -167,8 +146,7 @@ namespace Tests
 		[Fact]
 		public void AdjustToPointsByTranslationFindsTheShiftOfTheModel()
 		{
-			FormMain form = FormHarness.Open();
-			FormHarness.Click(form, "openXmlToolStripMenuItem", PrismPoints("points.xml"));
+			FormMain form = OpenPoints(PrismPoints());
 			FormHarness.Click(form, "importModelToolStripMenuItem", Prism("stem.obj", p => new[] { p[0] - 0.2, p[1] + 0.35, p[2] }));
 			var messages = FormHarness.Click(form, "adjustToPointsTranslateToolStripMenuItem");
 			Mesh model = Model(form);
@@ -226,8 +204,8 @@ namespace Tests
 			// The path keeps its trailing space; File.Exists looks in the folders, ReadXml (through a file URI) at the name with backslashes.
 			foreach (string tree in new[] { "1", "3" })
 			{
-				Points("c:/temp/mywork/digit/Tohoku/TohokuSite01/out/tree" + tree + "NC.xml ", ring);
-				Points(@"c:\temp\mywork\digit\Tohoku\TohokuSite01\out\tree" + tree + "NC.xml ", ring);
+				PointsXml("c:/temp/mywork/digit/Tohoku/TohokuSite01/out/tree" + tree + "NC.xml ", ring);
+				PointsXml(@"c:\temp\mywork\digit\Tohoku\TohokuSite01\out\tree" + tree + "NC.xml ", ring);
 			}
 			FormHarness.Click(form, "macroToolStripMenuItem", Rate(2), Rate(5));
 			form.Close();

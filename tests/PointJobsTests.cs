@@ -1,73 +1,22 @@
 using System;
 using System.Data;
-using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using devDept.Eyeshot;
 using devDept.Eyeshot.Entities;
-using ObraTix.Polhemus.Fastrak;
 using ObraTix.Tools.FastrakApiTestApplication;
 using Xunit;
+using static FormHarness;
 
 namespace Tests
 {
 	// The point-data jobs P1..P10 of JOBS.md, run through FormMain's menu items, buttons and grids.
 	public class PointJobsTests
 	{
-		// The rows a user saved before: id, layer, X, Y, Z, Caption.
-		static readonly object[][] Saved =
-		{
-			new object[] { 1, 1, 0.0, 0.0, 10.0, "Stem" }, new object[] { 2, 1, 2.0, 0.0, 10.0, "Stem" },
-			new object[] { 3, 2, 0.0, 2.0, 5.0, "point" }, new object[] { 4, 2, 2.0, 2.0, 5.0, "point" },
-		};
-
-		// A points file as saveDataToXml writes it; returns its full path.
-		static string PointsXml(string name, params object[][] rows)
-		{
-			var t = new DataTable("Table1");
-			foreach (string c in "id layer X Y Z az el roll".Split(' '))
-				t.Columns.Add(c, c.Length > 2 ? typeof(int) : typeof(double));
-			t.Columns.Add("Caption");
-			foreach (object[] r in rows)
-				t.Rows.Add(r[0], r[1], r[2], r[3], r[4], 0, 0, 0, r[5]);
-			string path = Path.Combine(FormHarness.Folder, name);
-			t.WriteXml(path);
-			return path;
-		}
-
-		static string File(string name, string text)
-		{
-			string path = Path.Combine(FormHarness.Folder, name);
-			System.IO.File.WriteAllText(path, text);
-			return path;
-		}
-
-		static FormMain OpenPoints(params object[][] rows)
-		{
-			FormMain form = FormHarness.Open();
-			// Opening titles the active form: with no window manager the form is active only when told.
-			form.Activate();
-			Application.DoEvents();
-			FormHarness.Click(form, "openXmlToolStripMenuItem", PointsXml("points.xml", rows.Length > 0 ? rows : Saved));
-			return form;
-		}
-
-		static DataTable Table(FormMain form, string name = "ds") => FormHarness.Get<DataSet>(form, name).Tables[0];
-		static DataGridView Grid(FormMain form, int n = 1) => FormHarness.Get<DataGridView>(form, "dataGridView" + n);
-		static SingleViewportLayout View(FormMain form) => FormHarness.Get<SingleViewportLayout>(form, "singleViewportLayout1");
-
-		static string F(object v)
-		{
-			double d;
-			return v is double || v is string && double.TryParse((string)v, NumberStyles.Float, CultureInfo.InvariantCulture, out d)
-				? (Math.Round(Convert.ToDouble(v, CultureInfo.InvariantCulture), 3) + 0.0).ToString(CultureInfo.InvariantCulture) : v.ToString();
-		}
-
-		// Rows as "id layer x y z [caption]|...", coordinates to 3 decimals.
-		static string Rows(DataTable t, params int[] cols) =>
-			string.Join("|", t.Rows.Cast<DataRow>().Select(r => string.Join(" ", (cols.Length > 0 ? cols : new[] { 0, 1, 2, 3, 4, 8 }).Select(i => F(r[i])))));
+		// The rows a user saved before: layer, X, Y, Z, Caption (ids 1 to 4).
+		static readonly string[] Saved = { "1 0 0 10 Stem", "1 2 0 10 Stem", "2 0 2 5 point", "2 2 2 5 point" };
 
 		static string Ids(SingleViewportLayout view, Func<Entity, bool> which) =>
 			string.Join(" ", view.Entities.Where(which).Select(e => e.EntityData.GetType().GetField("id").GetValue(e.EntityData)));
@@ -102,20 +51,7 @@ namespace Tests
 		// (sample at the origin), then three more axis points imported from XML and merged.
 		static FormMain Cylinders()
 		{
-			// FtDevice's events are static: the forms of earlier tests must not take them.
-			foreach (string name in new[] { "stylusPollingIntercept", "threadException" })
-				typeof(FtDevice).GetField(name, BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
-			FormMain form = FormHarness.Open();
-			Environment.SetEnvironmentVariable("FASTRAK_SAMPLES", File("samples.txt", "1 0 0 0 0 0 0 1\n"));
-			FormHarness.Click(form, "buttonOpenUSB");
-			FormHarness.Click(form, "buttonStylusPollingModeStart");
-			for (int i = 0; i < 200 && Table(form, "ds2").Rows.Count == 0; i++)
-			{
-				System.Threading.Thread.Sleep(10);
-				Application.DoEvents();
-			}
-			FormHarness.Click(form, "buttonStylusPollingModeStop");
-			FormHarness.Click(form, "buttonClose");
+			FormMain form = OpenCylinders(true);
 			FormHarness.Click(form, "importCylindersXmlToolStripMenuItem", CylindersXml(form, "cylinders.xml", "S 0 0 10", "S 0 0 20", "S 0 0 30"));
 			FormHarness.Click(form, "button9");
 			return form;
@@ -135,7 +71,7 @@ namespace Tests
 		[Fact]
 		public void SavedPointsOpenAgainIntoGridAndView()
 		{
-			FormMain form = OpenPoints();
+			FormMain form = OpenPoints(Saved);
 			string path = Path.Combine(FormHarness.Folder, "points.xml");
 			Assert.Equal("1 1 0 0 10 Stem|2 1 2 0 10 Stem|3 2 0 2 5 point|4 2 2 2 5 point", Rows(Table(form)));
 			Assert.Equal(5, Grid(form).RowCount);
@@ -154,9 +90,8 @@ namespace Tests
 		[Fact]
 		public void AppendedPointsAreFittedOnTheReferencePointsAndMerged()
 		{
-			FormMain form = OpenPoints();
-			FormHarness.Click(form, "appendPointsXmlToolStripMenuItem", PointsXml("scan2.xml",
-				new object[] { 1, 5, 11.0, 12.0, 15.0, "point" }, new object[] { 2, 5, 13.0, 12.0, 15.0, "point" }, new object[] { 3, 5, 20.0, 20.0, 20.0, "Stem" }));
+			FormMain form = OpenPoints(Saved);
+			FormHarness.Click(form, "appendPointsXmlToolStripMenuItem", PointsXml("scan2.xml", "5 11 12 15 point", "5 13 12 15 point", "5 20 20 20 Stem"));
 			DataTable appended = form.apendingDS.Tables[0];
 			Assert.Equal("5 5 11 12 15 point|6 5 13 12 15 point|7 5 20 20 20 Stem", Rows(appended));
 			Assert.Equal("1 2 3 4 5 6 7", Ids(View(form), e => e is Joint));
@@ -172,7 +107,7 @@ namespace Tests
 			Assert.Equal(7, View(form).Entities.Count);
 
 			// A disk text file of x y z az el roll lines (any of comma, space, tab) goes to layer 99.
-			FormHarness.Click(form, "importTxtDiskToolStripMenuItem", File("disk.txt", "1 2 3 10 20 30\n4,5,6\t40,50,60\n"));
+			FormHarness.Click(form, "importTxtDiskToolStripMenuItem", Write("disk.txt", "1 2 3 10 20 30", "4,5,6\t40,50,60"));
 			Assert.Equal("8 99 1 2 3 10 20 30|9 99 4 5 6 40 50 60", Rows(form.apendingDS.Tables[0], 0, 1, 2, 3, 4, 5, 6, 7));
 			FormHarness.Click(form, "button9");
 			Assert.Equal("1 2 3 4 5 6 7 8 9", Ids(View(form), e => e is Joint));
@@ -183,7 +118,7 @@ namespace Tests
 		public void ColouredPointsFromTextAreDrawn()
 		{
 			FormMain form = FormHarness.Open();
-			FormHarness.Click(form, "importPointsFromTxtToolStripMenuItem", File("coloured.txt", "1,2,3,255,0,0\n4 5 6 0 128 255\n"));
+			FormHarness.Click(form, "importPointsFromTxtToolStripMenuItem", Write("coloured.txt", "1,2,3,255,0,0", "4 5 6 0 128 255"));
 			Assert.Equal(new[] { "1 2 3", "4 5 6" }, View(form).Entities.OfType<Joint>().Select(Xyz));
 			PointRGB[] points = FormHarness.Get<PointRGB[]>(typeof(FormMain), "coloredPoints");
 			Assert.Equal(new[] { 255, 0, 0, 0, 128, 255 }, points.SelectMany(p => new int[] { p.Color.R, p.Color.G, p.Color.B }));
@@ -195,13 +130,12 @@ namespace Tests
 		{
 			// Ring 1 is centred on (10, 20, 30) and tilted: its point left of the centre lies 3 up
 			// and 4 out, so the disks are turned by asin(0.6) about Y.
-			FormMain form = OpenPoints(new object[] { 1, 1, 6.0, 20.0, 33.0, "Stem" }, new object[] { 2, 1, 14.0, 20.0, 27.0, "Stem" },
-				new object[] { 3, 1, 10.0, 25.0, 30.0, "Stem" }, new object[] { 4, 1, 10.0, 15.0, 30.0, "Stem" }, new object[] { 5, 2, 0.0, 0.0, 0.0, "Stem" });
+			FormMain form = OpenPoints("1 6 20 33 Stem", "1 14 20 27 Stem", "1 10 25 30 Stem", "1 10 15 30 Stem", "2 0 0 0 Stem");
 			// Columns: n, t, sensor, disk, x, y, z, q, lateral flag; a Windows text file. Sensor 1
 			// points lie along (0.6, 0.8) around the origin: turned onto +Y, scaled by 1/0.14, and
 			// shifted so that the last sensor (3) sits at the ring centre.
-			string disks = File("disks.txt", "n\tt\tsensor\tdisk\tx\ty\tz\tq\tflag\r\n1\t0\t1\t1\t-0.042\t-0.056\t0.5\t0\t0\r\n" +
-				"2\t0\t1\t1\t0.042\t0.056\t0.5\t0\t1\r\n3\t0\t3\t2\t0.112\t-0.084\t0.5\t0\t0\r\n");
+			string disks = Write("disks.txt", "n\tt\tsensor\tdisk\tx\ty\tz\tq\tflag\r", "1\t0\t1\t1\t-0.042\t-0.056\t0.5\t0\t0\r",
+				"2\t0\t1\t1\t0.042\t0.056\t0.5\t0\t1\r", "3\t0\t3\t2\t0.112\t-0.084\t0.5\t0\t0\r");
 			Action<Form> ring1 = d =>
 			{
 				d.Controls.OfType<ComboBox>().Single().SelectedItem = 1;
@@ -216,7 +150,7 @@ namespace Tests
 		[Fact]
 		public void SelectedRowsAreTaggedReferenceClearedOrCamera()
 		{
-			FormMain form = OpenPoints();
+			FormMain form = OpenPoints(Saved);
 			Select(Grid(form), 0, 2);
 			FormHarness.Click(form, "referenceToolStripMenuItem");
 			Assert.Equal("Reference Stem Reference point", Rows(Table(form), 8).Replace('|', ' '));
@@ -231,7 +165,7 @@ namespace Tests
 		[Fact]
 		public void OnlyTheSelectedRowsLayerOrAllLayersAreShown()
 		{
-			FormMain form = OpenPoints();
+			FormMain form = OpenPoints(Saved);
 			Select(Grid(form), 2);
 			FormHarness.Click(form, "onlyThisLayerToolStripMenuItem");
 			Assert.Equal("3 4", Ids(View(form), e => e.Visible));
@@ -243,7 +177,7 @@ namespace Tests
 		[Fact]
 		public void SelectionFollowsBetweenPointGridAndView()
 		{
-			FormMain form = OpenPoints();
+			FormMain form = OpenPoints(Saved);
 			SingleViewportLayout view = View(form);
 			Select(Grid(form), 1);
 			Assert.Equal("2", Ids(view, e => e.Selected));
@@ -283,7 +217,7 @@ namespace Tests
 		[Fact]
 		public void SelectedPointsTurnAboutTheirTopLayerCentre()
 		{
-			FormMain form = OpenPoints();
+			FormMain form = OpenPoints(Saved);
 			// Rows 1 and 3: the centre is (0, 2, 5) of layer 2; row 1 at (0, -2, 5) from it turns by
 			// 0.1 about X.
 			FormHarness.Get<TabControl>(form, "tabControl1").SelectedIndex = 3;
@@ -322,9 +256,8 @@ namespace Tests
 		[Fact]
 		public void AppendedPointsMainTableAndMeshesAreMovedAndTurned()
 		{
-			FormMain form = OpenPoints();
-			FormHarness.Click(form, "appendPointsXmlToolStripMenuItem", PointsXml("scan2.xml",
-				new object[] { 1, 5, 1.0, 1.0, 1.0, "point" }, new object[] { 2, 5, 2.0, 1.0, 1.0, "point" }));
+			FormMain form = OpenPoints(Saved);
+			FormHarness.Click(form, "appendPointsXmlToolStripMenuItem", PointsXml("scan2.xml", "5 1 1 1 point", "5 2 1 1 point"));
 			FormHarness.Get<NumericUpDown>(form, "numericUpDown4").Value = 2;
 			FormHarness.Click(form, "button19");
 			FormHarness.Click(form, "button10");
@@ -339,7 +272,7 @@ namespace Tests
 			FormHarness.Click(form, "button15");
 			Assert.Equal("0 -2 10|2 -2 10|0 0 5|2 0 5", Rows(Table(form), 2, 3, 4));
 
-			FormHarness.Click(form, "importModelToolStripMenuItem", File("model.obj", "v 0 0 0\nv 1 0 0\nv 0 1 0\nf 1 2 3\n"));
+			FormHarness.Click(form, "importModelToolStripMenuItem", Write("model.obj", "v 0 0 0", "v 1 0 0", "v 0 1 0", "f 1 2 3"));
 			FormHarness.Get<CheckBox>(form, "ObjectCheckbox").Checked = true;
 			FormHarness.Click(form, "button11");
 			FormHarness.Get<NumericUpDown>(form, "numericUpDown3").Value = (decimal)Math.Round(Math.PI / 2, 3);
@@ -352,8 +285,7 @@ namespace Tests
 		[Fact]
 		public void OrganizeTableNumbersStemLayersFromTheTop()
 		{
-			FormMain form = OpenPoints(new object[] { 1, 4, 0.0, 0.0, 1.0, "Stem" }, new object[] { 2, 2, 0.0, 0.0, 9.0, "point" },
-				new object[] { 3, 8, 0.0, 0.0, 5.0, "Stem" }, new object[] { 4, 4, 1.0, 0.0, 1.0, "Stem" });
+			FormMain form = OpenPoints("4 0 0 1 Stem", "2 0 0 9 point", "8 0 0 5 Stem", "4 1 0 1 Stem");
 			FormHarness.Click(form, "organizeTableToolStripMenuItem");
 			Assert.Equal("1 1 0 0 5 Stem|2 2 0 0 1 Stem|3 2 1 0 1 Stem|4 3 0 0 9 point", Rows(Table(form)));
 			form.Close();
@@ -362,7 +294,7 @@ namespace Tests
 		[Fact]
 		public void InterpolationAddsStemRowsAtWholeX()
 		{
-			FormMain form = OpenPoints();
+			FormMain form = OpenPoints(Saved);
 			// From (2, 0, 10) to (0, 2, 5): X = 2 and X = 1.
 			Select(Grid(form), 1, 2);
 			FormHarness.Click(form, "interpolateToolStripMenuItem");
@@ -371,12 +303,10 @@ namespace Tests
 			form.Close();
 		}
 
-		static readonly object[][] Stem =
+		static readonly string[] Stem =
 		{
-			new object[] { 1, 1, 11.0, 0.0, 10.0, "Stem" }, new object[] { 2, 1, 9.0, 0.0, 10.0, "Stem" },
-			new object[] { 3, 1, 10.0, 1.0, 10.0, "Vertical" }, new object[] { 4, 1, 10.0, -1.0, 10.0, "Stem" },
-			new object[] { 5, 2, 11.0, 1.0, 2.0, "Stem" }, new object[] { 6, 2, 9.0, -1.0, 2.0, "Stem" },
-			new object[] { 7, 3, 5.0, 5.0, 0.0, "Stem" }, new object[] { 8, 3, 3.0, 3.0, 0.0, "Stem" }, new object[] { 9, 3, 4.0, 4.0, 1.0, "point" },
+			"1 11 0 10 Stem", "1 9 0 10 Stem", "1 10 1 10 Vertical", "1 10 -1 10 Stem", "2 11 1 2 Stem", "2 9 -1 2 Stem",
+			"3 5 5 0 Stem", "3 3 3 0 Stem", "3 4 4 1 point",
 		};
 
 		[Fact]
@@ -396,7 +326,7 @@ namespace Tests
 		{
 			FormMain form = FormHarness.Open();
 			string tree = @"c:\temp\MyWork\digit\Chiba\out\tree";
-			System.IO.File.Copy(PointsXml("p.xml", Stem.Take(4).Concat(new[] { new object[] { 5, 2, 10.0, 0.0, 0.0, "Stem" } }).ToArray()), tree + "3N_points.xml");
+			PointsXml(tree + "3N_points.xml", Stem.Take(4).Concat(new[] { "2 10 0 0 Stem" }).ToArray());
 			FormHarness.Click(form, "macroToolStripMenuItem1");
 			var result = new DataSet();
 			result.ReadXml(tree + "3N_pointsAzim.xml");
@@ -408,7 +338,7 @@ namespace Tests
 		[Fact]
 		public void DeletedRowsLeaveTablesAndView()
 		{
-			FormMain form = OpenPoints();
+			FormMain form = OpenPoints(Saved);
 			Select(Grid(form), 1);
 			DeleteKey(Grid(form));
 			Assert.Equal("1 3 4", Ids(View(form), e => true));

@@ -15,10 +15,10 @@ namespace Tests
 		public void StartsLoadsItsSceneAndGridAndSavesSettingsOnClose()
 		{
 			FormMain form = FormHarness.Open();
-			SingleViewportLayout view = FormHarness.Get<SingleViewportLayout>(form, "singleViewportLayout1");
+			SingleViewportLayout view = FormHarness.View(form);
 			Assert.Equal(new[] { "Joints", "Pointer", "Cylinders" }, view.Layers.Skip(1).Select(l => l.Name));
 			Assert.True(view.Materials.ContainsKey("Wood"));
-			DataTable points = (DataTable)FormHarness.Get<DataGridView>(form, "dataGridView1").DataSource;
+			DataTable points = (DataTable)FormHarness.Grid(form).DataSource;
 			Assert.Equal("Id layer X Y Z az el roll", string.Join(" ", points.Columns.Cast<DataColumn>().Select(c => c.ColumnName)));
 			Assert.NotNull(FormHarness.Get<object>(typeof(FtDevice), "stylusPollingIntercept"));
 

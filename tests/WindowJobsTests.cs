@@ -36,9 +36,9 @@ namespace Tests
 				FormHarness.Click(form, "buttonOpenUSB");
 				FormHarness.Click(form, "mETRICToolStripMenuItem");
 				FormHarness.Click(form, "buttonContinuousStylus");
-				System.Data.DataTable points = (System.Data.DataTable)FormHarness.Get<DataGridView>(form, "dataGridView1").DataSource;
-				DeviceJobsTests.Pump(() => points.Rows.Count > 0);
-				DeviceJobsTests.Pump(() => false, 200);
+				System.Data.DataTable points = (System.Data.DataTable)FormHarness.Grid(form).DataSource;
+				FormHarness.Pump(() => points.Rows.Count > 0);
+				FormHarness.Pump(() => false, 200);
 				Assert.Equal(new object[] { 0, 1, 23.0 }, points.Rows.Cast<System.Data.DataRow>().Single().ItemArray.Take(3));
 				FormHarness.Click(form, "buttonClose");
 
@@ -59,7 +59,7 @@ namespace Tests
 		public void W2_ShowsTheGridSetsTheSelectModesAndSavesAScreenshot()
 		{
 			FormMain form = FormHarness.Open();
-			SingleViewportLayout view = FormHarness.Get<SingleViewportLayout>(form, "singleViewportLayout1");
+			SingleViewportLayout view = FormHarness.View(form);
 			FormHarness.Click(form, "showGridToolStripMenuItem");
 			Assert.True(view.Grid.Visible && view.Grid.AutoSize);
 			FormHarness.Click(form, "showGridToolStripMenuItem");
