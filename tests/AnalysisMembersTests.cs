@@ -21,6 +21,7 @@ namespace Tests
 
 			Assert.Equal(new[] { 2, 4 }, FormHarness.Grid(form).SelectedRows.Cast<DataGridViewRow>().Select(r => Convert.ToInt32(r.Cells[0].Value)).OrderBy(i => i));
 			Assert.Contains("ratio " + Math.Sqrt(110.5 / 30.5).ToString("0.00"), FormHarness.Get<TextBox>(form, "textBoxLog").Text);
+			form.Close();
 		}
 
 		[Fact]
@@ -50,6 +51,7 @@ namespace Tests
 				});
 			}
 			Assert.Equal(24 + 4 * 41, table.Rows.Count);
+			form.Close();
 		}
 
 		[Fact]
@@ -65,6 +67,7 @@ namespace Tests
 			Mesh mesh = view.Entities.OfType<Mesh>().Single();
 			Assert.Equal(18, mesh.Triangles.Length);
 			Assert.All(mesh.Triangles, t => Assert.Equal(50, Triangle.Area(mesh.Vertices[t.V1], mesh.Vertices[t.V2], mesh.Vertices[t.V3]), 9));
+			form.Close();
 		}
 	}
 }
