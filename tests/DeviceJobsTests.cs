@@ -233,7 +233,8 @@ namespace Tests
 			var shown = new List<string>();
 			FormHarness.Run(() =>
 			{
-				Click("buttonStylusPollingModeStart");
+				// Clicked here, not through Click, whose own answering would close the dialog if it came at once.
+				Get<Button>("buttonStylusPollingModeStart").PerformClick();
 				Pump(() => shown.Count > 0, 9000);
 			}, (Action<Form>)(f =>
 			{
@@ -318,7 +319,8 @@ namespace Tests
 			var shown = new List<string>();
 			FormHarness.Run(() =>
 			{
-				Click("buttonStylusPollingModeStart");
+				// Clicked here, not through Click, whose own answering would close the dialog if it came at once.
+				Get<Button>("buttonStylusPollingModeStart").PerformClick();
 				Pump(() => Axes().Rows.Count == 4 || shown.Count > 0);
 			}, (Action<Form>)(f => shown.Add(f.Name)));
 			Assert.Equal("*^/A1/S1 /S2 /S3 /S4", string.Join(" ", Axes().Rows.Cast<DataRow>().Select(r => r[1])));
