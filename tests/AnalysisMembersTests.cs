@@ -55,18 +55,19 @@ namespace Tests
 		}
 
 		[Fact]
-		public void CreateMeshTriangulatesTheGridPointsInTheBackgroundIntoTheScene()
+		public void CreateMeshTriangulatesRingsOfCocircularPointsWithoutOverlapAndLeavesItInSurface()
 		{
-			// A 4 x 4 square grid of spacing 10: 18 triangles of area 50.
-			FormMain form = FormHarness.OpenPoints(0, Enumerable.Range(0, 16).Select(i => "1 " + (10 + 10 * (i % 4)) + " " + (10 + 10 * (i / 4)) + " 5 ").ToArray());
-			SingleViewportLayout view = FormHarness.View(form);
+			// Three regular octagons of radius 10, 7 and 3.5 at Z 0: 24 points, 8 on the hull, so 2 * 24 - 2 - 8 = 38
+			// triangles that cover the outer octagon, 2 sqrt(2) 100 = 282.84.
+			FormMain form = FormHarness.OpenPoints(0, Enumerable.Range(0, 24).Select(i => "1 " + new[] { 10, 7, 3.5 }[i / 8] * Math.Cos(i * Math.PI / 4)
+				+ " " + new[] { 10, 7, 3.5 }[i / 8] * Math.Sin(i * Math.PI / 4) + " 0 ").ToArray());
 
 			FormHarness.Click(form, "createMeshToolStripMenuItem");
-			FormHarness.Pump(() => view.Entities.OfType<Mesh>().Any(), 10000);
+			var messages = FormHarness.Click(form, "meshSurfaceToolStripMenuItem");
 
-			Mesh mesh = view.Entities.OfType<Mesh>().Single();
-			Assert.Equal(18, mesh.Triangles.Length);
-			Assert.All(mesh.Triangles, t => Assert.Equal(50, Triangle.Area(mesh.Vertices[t.V1], mesh.Vertices[t.V2], mesh.Vertices[t.V3]), 9));
+			Mesh mesh = FormHarness.View(form).Entities.OfType<Mesh>().Single();
+			Assert.Equal(38, mesh.Triangles.Length);
+			Assert.Equal(new[] { "surface: 282.84, volume:0.00" }, messages);
 			form.Close();
 		}
 	}

@@ -99,6 +99,35 @@ namespace Tests
 		}
 
 		[Fact]
+		public void CompareModelSingleThreadMeansTheDistancesOfAllStemPointsWhereverTheyStand()
+		{
+			// Four other rows before eight Stem points 0.5 to 2 above the plane: mean 9 / 8, mean square 11.5 / 8.
+			var stem = new[] { 0.5, 1, 1.5, 2, 1, 1, 1, 1 }.Select((h, i) => "1 " + (5 + 4 * i) + " 5 " + h.ToString(CultureInfo.InvariantCulture) + " Stem");
+			FormMain form = OpenPoints(new[] { "1 5 15 3 Vertical", "1 15 15 3 Reference", "1 25 15 3 Vertical", "1 35 15 3 Camera" }.Concat(stem).ToArray());
+			FormHarness.Click(form, "importModelToolStripMenuItem", Plane("plane.obj", 0));
+			var worker = Get<System.ComponentModel.BackgroundWorker>(form, "backgroundWorker1");
+			var messages = Run(() =>
+			{
+				Get<ToolStripMenuItem>(form, "compareModelSingleThreadToolStripMenuItem").PerformClick();
+				Pump(() => !worker.IsBusy, 10000);
+			});
+			form.Close();
+			Assert.Equal("1.125, 1.4375", messages.Last());
+		}
+
+		[Fact]
+		public void CutNorthEastSouthWestOnAnImportedModelCutsEachSide()
+		{
+			// Stem points around the Z axis and the sides of the square prism |x|, |y| <= 5 from Z 20 to 60, sampled every 20.
+			FormMain form = OpenPoints("1 1 0 30 Stem", "1 -1 0 30 Stem", "1 0 1 30 Stem", "1 0 -1 30 Stem");
+			FormHarness.Click(form, "importModelToolStripMenuItem", Prism("stem.obj", p => p));
+			FormHarness.Click(form, "cutNorthEastSouthWestToolStripMenuItem");
+			var cuts = Table(form).Rows.Cast<System.Data.DataRow>().Where(r => Convert.ToInt32(r[1]) > 300).Select(r => r[1] + " " + F(r[2]) + " " + F(r[3]) + " " + F(r[4]) + " " + r[8]);
+			form.Close();
+			Assert.Equal(new[] { "301 0 5 North", "302 5 0 East", "303 0 -5 South", "304 -5 0 West" }.SelectMany(c => new[] { 20, 40, 60 }.Select(z => c.Insert(c.LastIndexOf(' '), " " + z))), cuts.OrderBy(c => c, StringComparer.Ordinal));
+		}
+
+		[Fact]
 		public void CompareModelMacroWritesTheErrorsOfEachTreeAgainstItsModel()
 		{
 			FormMain form = FormHarness.Open();
@@ -172,14 +201,14 @@ namespace Tests
 			string saved = Path.GetFullPath("saved.obj");
 			FormHarness.Click(form, "saveModelFileOBJToolStripMenuItem", saved);
 			form.Close();
-			Assert.Equal(new[] { "surface: 0.00, volume:24.00", "Min Z: 1, Max Z: 5" }, messages);
+			Assert.Equal(new[] { "surface: 52.00, volume:24.00", "Min Z: 1, Max Z: 5" }, messages);
 
 			form = FormHarness.Open();
 			FormHarness.Click(form, "importModelToolStripMenuItem", saved);
 			messages = FormHarness.Click(form, "objectVolumeToolStripMenuItem");
 			Assert.Equal(12, Model(form).Triangles.Length);
 			form.Close();
-			Assert.Equal(new[] { "surface: 0.00, volume:24.00" }, messages);
+			Assert.Equal(new[] { "surface: 52.00, volume:24.00" }, messages);
 		}
 
 		static Action<Form> Rate(int rating) => dialog => dialog.Controls.OfType<Button>().First(b => b.Text == rating.ToString()).PerformClick();
@@ -200,20 +229,19 @@ namespace Tests
 			Directory.CreateDirectory("c:/temp/mywork/digit/Tohoku/TohokuSite01/out");
 			Directory.CreateDirectory("c:/temp/MyWork/digit");
 			File.WriteAllText("c:/temp/MyWork/digit/outputTotalTrees.txt", "old\n");
-			string[] ring = { "1 0 0 0 Stem", "1 4 0 0 Stem", "1 4 2 0 Stem", "1 0 2 0 Stem" };
 			// The path keeps its trailing space; File.Exists looks in the folders, ReadXml (through a file URI) at the name with backslashes.
 			foreach (string tree in new[] { "1", "3" })
 			{
+				// Rectangles 4 x 2 and 6 x 2, triangulated by create mesh.
+				string[] ring = { "1 0 0 0 Stem", "1 " + (tree == "1" ? 4 : 6) + " 0 0 Stem", "1 " + (tree == "1" ? 4 : 6) + " 2 0 Stem", "1 0 2 0 Stem" };
 				PointsXml("c:/temp/mywork/digit/Tohoku/TohokuSite01/out/tree" + tree + "NC.xml ", ring);
 				PointsXml(@"c:\temp\mywork\digit\Tohoku\TohokuSite01\out\tree" + tree + "NC.xml ", ring);
 			}
 			FormHarness.Click(form, "macroToolStripMenuItem", Rate(2), Rate(5));
 			form.Close();
-			// Path, area and volume of the form's surface mesh, rating.
-			string[] lines = File.ReadAllLines("c:/temp/MyWork/digit/outputTotalTrees.txt");
-			Assert.Equal(2, lines.Length);
-			Assert.Matches(@"^c:/temp/mywork/digit/Tohoku/TohokuSite01/out/tree1NC\.xml  \t \d+\.\d\d \t \d+\.\d\d \t 2$", lines[0]);
-			Assert.Matches(@"^c:/temp/mywork/digit/Tohoku/TohokuSite01/out/tree3NC\.xml  \t \d+\.\d\d \t \d+\.\d\d \t 5$", lines[1]);
+			// Path, area and volume of each tree's own mesh, rating.
+			Assert.Equal(new[] { "c:/temp/mywork/digit/Tohoku/TohokuSite01/out/tree1NC.xml  \t 8.00 \t 0.00 \t 2", "c:/temp/mywork/digit/Tohoku/TohokuSite01/out/tree3NC.xml  \t 12.00 \t 0.00 \t 5" },
+				File.ReadAllLines("c:/temp/MyWork/digit/outputTotalTrees.txt"));
 		}
 	}
 }

@@ -375,6 +375,12 @@ namespace ObraTix.Tools.FastrakApiTestApplication
                     Mesh msh = (Mesh)entity;
                     entity.MaterialName = Material.Magnesium.ToString();
 
+                    // The area of this mesh, summed over its triangles as the tree macro does.
+                    sumArea = 0;
+                    foreach (IndexTriangle t in msh.Triangles)
+                    {
+                        sumArea += devDept.Eyeshot.Entities.Triangle.Area(msh.Vertices[t.V1], msh.Vertices[t.V2], msh.Vertices[t.V3]);
+                    }
 
                     VolumeProperties vp = new VolumeProperties(msh.Vertices, msh.Triangles);
                     double volume = vp.Volume;

@@ -571,7 +571,7 @@ namespace ObraTix.Tools.FastrakApiTestApplication
 
             for (int j = 0; j < VerticalList.Count; j++)
             {
-                if (ds.Tables[0].Rows[j][8].ToString() == "Stem")
+                // VerticalList holds only the Stem rows, so each of its points is measured.
                 {
                     Point3D pv = new Point3D();
                     pv = VerticalList[j];

@@ -141,6 +141,9 @@ namespace ObraTix.Tools.FastrakApiTestApplication
             }
 
             RedrawPoints(LayerToShow);
+            // The redraw clears the view: the model is put back so that the next direction cuts it.
+            if (WorkingWithObjects)
+                singleViewportLayout1.Entities.Add(m);
             singleViewportLayout1.Refresh();
         }
 
@@ -154,10 +157,13 @@ namespace ObraTix.Tools.FastrakApiTestApplication
                 points.Add(new Point3D(Convert.ToDouble(row.Cells[2].Value), Convert.ToDouble(row.Cells[3].Value), Convert.ToDouble(row.Cells[4].Value)));
             }
 
-            // The triangulation runs as background work. viewport1_WorkCompleted adds its mesh to
-            // the scene when it has finished.
+            // The triangulation runs to its end here, so that its mesh is in surface when this
+            // returns (the tree macro and Mesh surface read it there); viewport1_WorkCompleted adds
+            // it to the scene.
             Delaunay computation = new Delaunay(points);
-            singleViewportLayout1.StartWork(computation);
+            singleViewportLayout1.DoWork(computation);
+            surface = computation.Result;
+            viewport1_WorkCompleted(singleViewportLayout1, new WorkCompletedEventArgs(computation));
         }
     }
 }

@@ -6,7 +6,6 @@ using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
 using System.Linq;
-using System.Threading;
 using System.Windows.Forms;
 using devDept.Eyeshot.Entities;
 
@@ -109,6 +108,7 @@ namespace devDept.Eyeshot
             BackColor = Color.White;
         }
 
+        // Never raised: the program runs its work units with DoWork, which returns when they end.
         public event WorkCompletedEventHandler WorkCompleted;
 
         // Never raised: the plain view offers no picking.
@@ -147,21 +147,6 @@ namespace devDept.Eyeshot
         public void DoWork(WorkUnit unit)
         {
             unit.DoWork();
-        }
-
-        // Runs the unit in the background; WorkCompleted reports it on the starting (UI) thread.
-        public void StartWork(WorkUnit unit)
-        {
-            var ui = SynchronizationContext.Current;
-            ThreadPool.QueueUserWorkItem(x =>
-            {
-                unit.DoWork();
-                SendOrPostCallback done = y => WorkCompleted?.Invoke(this, new WorkCompletedEventArgs(unit));
-                if (ui != null)
-                    ui.Post(done, null);
-                else
-                    done(null);
-            });
         }
 
         // The scene's meshes as Wavefront OBJ; separateObjects gives each mesh its own object.

@@ -115,10 +115,15 @@ namespace devDept.Eyeshot.Triangulation
             Result = new Mesh(points, tris.Where(t => t.All(k => k < n)).Select(t => new IndexTriangle(t[0], t[1], t[2])));
         }
 
+        // True when d lies inside the circle through a, b and c by more than the rounding of the
+        // determinant, so that a point on the circle (rings of cocircular points) is outside.
         private static bool InCircle(Point3D a, Point3D b, Point3D c, Point3D d)
         {
             double ax = a.X - d.X, ay = a.Y - d.Y, bx = b.X - d.X, by = b.Y - d.Y, cx = c.X - d.X, cy = c.Y - d.Y;
-            return (ax * ax + ay * ay) * (bx * cy - cx * by) - (bx * bx + by * by) * (ax * cy - cx * ay) + (cx * cx + cy * cy) * (ax * by - bx * ay) > 0;
+            double la = ax * ax + ay * ay, lb = bx * bx + by * by, lc = cx * cx + cy * cy;
+            double det = la * (bx * cy - cx * by) - lb * (ax * cy - cx * ay) + lc * (ax * by - bx * ay);
+            double bound = la * (Math.Abs(bx * cy) + Math.Abs(cx * by)) + lb * (Math.Abs(ax * cy) + Math.Abs(cx * ay)) + lc * (Math.Abs(ax * by) + Math.Abs(bx * ay));
+            return det > 1e-10 * bound;
         }
     }
 }
