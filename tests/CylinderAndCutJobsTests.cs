@@ -23,20 +23,12 @@ namespace Tests
 
 		static string Bars(FormMain form) => string.Join("|", View(form).Entities.OfType<Bar>().Select(b => string.Join(" ", b.Vertices.Select(p => F(p.X, 4) + "," + F(p.Y, 4) + "," + F(p.Z, 4)))));
 
-		// Rows of a PFD file imported and merged into the cylinder table.
+		// Rows of a PFD file imported and merged into the cylinder table, in a session that never polled.
 		static FormMain Axes(params string[] rows)
 		{
-			FormMain form = OpenCylinders(false);
+			FormMain form = FormHarness.Open();
 			FormHarness.Click(form, "importPfdToolStripMenuItem", Write("axes.pfd", new[] { Pfd }.Concat(rows).ToArray()));
 			FormHarness.Click(form, "button9");
-			// Mono's grid starts a new row of its own when the first rows reach the empty bound table
-			// (it moves its current cell onto the new-row line first); .NET's grid drops such an
-			// untouched row, and so it is dropped here, leaving the grid with the table's rows.
-			BindingSource source = FormHarness.Get<BindingSource>(form, "bindingSource1");
-			if (((DataRowView)source.Current).IsNew)
-				source.CancelEdit();
-			source.ResetBindings(false);
-			Application.DoEvents();
 			return form;
 		}
 
@@ -70,7 +62,7 @@ namespace Tests
 		[Fact]
 		public void C1_ImportedPfdAndXmlAxesAreAppendedAboveTheHighestIdAndMerged()
 		{
-			FormMain form = OpenCylinders(false);
+			FormMain form = FormHarness.Open();
 			FormHarness.Click(form, "importPfdToolStripMenuItem", Write("axes.pfd", Pfd,
 				"*^/A1/S1\t0\t0\t0\t0\t0\t0\t4\t2006\t", "/S2\t0\t0\t-30\t0\t0\t0\t4\t2006\t", "/S3\t0\t5\t-40\t0\t0\t0\t3\t2007\t"));
 			Assert.Equal("1 *^/A1/S1 0 4 2006|2 /S2 -30 4 2006|3 /S3 -40 3 2007", Rows(4, form.apendingDS.Tables[0], 0, 1, 4, 8, 9));
@@ -78,9 +70,13 @@ namespace Tests
 			FormHarness.Click(form, "button9");
 			Assert.Equal(3, Table(form, "ds2").Rows.Count);
 
-			// A saved cylinder table: its own ids are replaced by ids above the highest one (3).
+			// A saved cylinder table, in a session that never polled too: its own ids are replaced by ids above the highest one (3).
 			string xml = Write("axes.xml", "<NewDataSet><Table1><id>9</id><Topo>*^/A2/S1</Topo><X>10</X><Y>0</Y><Z>-10</Z><az>0</az><el>0</el><roll>0</roll><diameter>1</diameter><code1>2008</code1><code2 /></Table1>"
 				+ "<Table1><id>9</id><Topo>/S2</Topo><X>20</X><Y>0</Y><Z>-10</Z><az>0</az><el>0</el><roll>0</roll><diameter>1</diameter><code1>2008</code1><code2 /></Table1></NewDataSet>");
+			FormMain fresh = FormHarness.Open();
+			FormHarness.Click(fresh, "importCylindersXmlToolStripMenuItem", xml);
+			Assert.Equal("1 *^/A2/S1 10 1|2 /S2 20 1", Rows(4, fresh.apendingDS.Tables[0], 0, 1, 2, 8));
+			fresh.Close();
 			FormHarness.Click(form, "importCylindersXmlToolStripMenuItem", xml);
 			Assert.Equal("4 *^/A2/S1 10 1|5 /S2 20 1", Rows(4, form.apendingDS.Tables[0], 0, 1, 2, 8));
 			Assert.Equal("0,0,0 0,0,-30|0,0,-30 0,5,-40|10,0,-10 20,0,-10", Bars(form));
@@ -157,26 +153,33 @@ namespace Tests
 
 		static string Xyz(IEnumerable<double[]> rows) => string.Join("|", rows.Select(p => F(p[0], 4) + " " + F(p[1], 4) + " " + F(p[2], 4)));
 
-		[Fact]
-		public void C3_TranslateNorthVerticalAndMirrorReorientTheCylinderRows()
+		// The grid as the program leaves it, after stylus polling or after an import and merge.
+		[Theory]
+		[InlineData(true)]
+		[InlineData(false)]
+		public void C3_TranslateNorthVerticalAndMirrorReorientTheCylinderRows(bool polled)
 		{
-			FormMain form = Axes("*^/A1/S1\t3\t4\t5\t0\t0\t0\t2\t\t", "/S2\t8\t-0.663077\t13.660254\t0\t0\t0\t2\t\t",
-				"*^/A2/S1\t13\t4\t5\t0\t0\t0\t1\t\t", "/S2\t13\t4\t-5\t0\t0\t0\t1\t\t");
+			FormMain form = polled ? OpenCylinders("3 4 5", "8 -0.663077 13.660254", "13 4 5", "13 4 -5")
+				: Axes("*^/A1/S1\t3\t4\t5\t0\t0\t0\t2\t\t", "/S2\t8\t-0.663077\t13.660254\t0\t0\t0\t2\t\t", "*^/A2/S1\t13\t4\t5\t0\t0\t0\t1\t\t", "/S2\t13\t4\t-5\t0\t0\t0\t1\t\t");
+			FormHarness.Get<TabControl>(form, "tabControl1").SelectedIndex = 1;
+			// The device gives positions to two decimals.
 			DataTable axes = Table(form, "ds2");
+			double[][] before = Xyz(axes);
 			FormHarness.Click(form, "translateTo00ToolStripMenuItem");
-			Assert.Equal("0 0 0|5 -4.6631 8.6603|10 0 0|10 0 -10", Rows(4, axes, 2, 3, 4));
+			Assert.Equal(Xyz(before.Select(r => new[] { r[0] - 3, r[1] - 4, r[2] - 5 })), Rows(4, axes, 2, 3, 4));
 
 			// Rows 1 and 3 (along X) are turned about Z onto the Y axis (90° or its twin 270°, whose
 			// X spread is as small), and every row with them.
+			before = Xyz(axes);
 			Select(form, 0, 2);
 			FormHarness.Click(form, "selectedPointsToNorthToolStripMenuItem");
 			int s = Math.Sign((double)axes.Rows[2][3]);
-			Assert.Equal(Xyz(new[] { new[] { 0, 0, 0.0 }, new[] { 4.663077 * s, 5 * s, 8.660254 }, new[] { 0, 10.0 * s, 0 }, new[] { 0, 10.0 * s, -10 } }), Rows(4, axes, 2, 3, 4));
+			Assert.Equal(Xyz(before.Select(r => new[] { -r[1] * s, r[0] * s, r[2] })), Rows(4, axes, 2, 3, 4));
 
 			// Rows 1 and 2 are made vertical: about X by the whole degree that zeroes the Y spread
 			// (row 2 leans 30° in Y), then about Y by the one that zeroes the X spread of the pitched
 			// rows (25°: 4.663077 over 10); every row turns with them, by the angles shown.
-			double[][] before = Xyz(axes);
+			before = Xyz(axes);
 			Select(form, 0, 1);
 			int[] a = FormHarness.Click(form, "verticalBySelectedPointsToolStripMenuItem").Select(int.Parse).ToArray();
 			Assert.Contains(a[0], new[] { 30, 210, 330, 150 });

@@ -39,9 +39,33 @@ static class FormHarness
 	[DllImport("libX11.so.6")]
 	static extern IntPtr XDefaultRootWindow(IntPtr display);
 
+	[DllImport("libXtst.so.6")]
+	static extern bool XTestFakeKeyEvent(IntPtr display, uint keycode, bool isPress, IntPtr delay);
+
+	[DllImport("libX11.so.6")]
+	static extern uint XKeysymToKeycode(IntPtr display, IntPtr keysym);
+
+	[DllImport("libX11.so.6")]
+	static extern int XFlush(IntPtr display);
+
+	/// <summary>The user presses and releases a key (an X keysym, 0xFFFF Delete) on the control, which takes the focus.</summary>
+	public static void PressKey(Control control, int keysym)
+	{
+		control.Focus();
+		Application.DoEvents();
+		IntPtr display = XOpenDisplay(IntPtr.Zero);
+		uint code = XKeysymToKeycode(display, (IntPtr)keysym);
+		XTestFakeKeyEvent(display, code, true, IntPtr.Zero);
+		XTestFakeKeyEvent(display, code, false, IntPtr.Zero);
+		XFlush(display);
+		XCloseDisplay(display);
+		Pump(() => false, 300);
+	}
+
 	public static FormMain Open()
 	{
 		ReleaseDevice();
+		SelectedIDsList.IDlist.Clear(); // static: one run of the program starts with it empty
 		Folder = Path.Combine(Path.GetTempPath(), "fastrak-" + Guid.NewGuid().ToString("N"));
 		Directory.CreateDirectory(Folder);
 		Directory.SetCurrentDirectory(Folder);
@@ -153,19 +177,17 @@ static class FormHarness
 	}
 
 	/// <summary>
-	/// A fresh program with its cylinder table, which is built when stylus polling starts: the user connects the device
-	/// stand-in (one sample at the origin, its button pressed or not), starts polling, waits for the row that a pressed
-	/// button records and stops.
+	/// A fresh program whose cylinder rows were recorded by stylus polling: the user connects the device stand-in, starts
+	/// polling, presses the stylus button at each of these points ("x y z"), and stops once their rows are in.
 	/// </summary>
-	public static FormMain OpenCylinders(bool pressed)
+	public static FormMain OpenCylinders(params string[] points)
 	{
 		FormMain form = Open();
-		SelectedIDsList.IDlist.Clear(); // static: one run of the program starts with it empty
-		Environment.SetEnvironmentVariable("FASTRAK_SAMPLES", Write("samples.txt", "1 0 0 0 0 0 0 " + (pressed ? 1 : 0)));
+		Environment.SetEnvironmentVariable("FASTRAK_SAMPLES", Write("samples.txt", points.Select(p => "1 " + p + " 0 0 0 1").ToArray()));
 		Get<TabControl>(form, "tabControl1").SelectedIndex = 2;
 		Click(form, "buttonOpenUSB");
 		Click(form, "buttonStylusPollingModeStart");
-		Pump(() => !pressed || Table(form, "ds2").Rows.Count > 0, 2000);
+		Pump(() => Table(form, "ds2").Rows.Count == points.Length, 2000);
 		Click(form, "buttonStylusPollingModeStop");
 		Click(form, "buttonClose");
 		return form;

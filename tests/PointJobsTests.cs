@@ -35,32 +35,29 @@ namespace Tests
 			Application.DoEvents();
 		}
 
-		// The Delete key on a grid; Mono's grid removes the selected rows but does not raise
-		// UserDeletedRow afterwards, as .NET's does: it is raised here.
-		static void DeleteKey(DataGridView grid)
-		{
-			DataGridViewRow row = grid.SelectedRows[0];
-			typeof(DataGridView).GetMethod("ProcessDeleteKey", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(grid, new object[] { Keys.Delete });
-			typeof(DataGridView).GetMethod("OnUserDeletedRow", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(grid, new object[] { new DataGridViewRowEventArgs(row) });
-		}
+		static void DeleteKey(DataGridView grid) => PressKey(grid, 0xFFFF);
 
 		static void Call(FormMain form, string handler, params object[] args) =>
 			typeof(FormMain).GetMethod(handler, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(form, args);
 
-		// Cylinder rows as a user gets them: an axis start recorded by stylus polling on the device
-		// (sample at the origin), then three more axis points imported from XML and merged.
-		static FormMain Cylinders()
+		// Cylinder rows as a user gets them: four axis points recorded by stylus polling on the device, or the same
+		// imported from XML and merged in a session that never polled.
+		static FormMain Cylinders(bool polled = false)
 		{
-			FormMain form = OpenCylinders(true);
-			FormHarness.Click(form, "importCylindersXmlToolStripMenuItem", CylindersXml(form, "cylinders.xml", "S 0 0 10", "S 0 0 20", "S 0 0 30"));
+			if (polled)
+				return OpenCylinders("0 0 0", "0 0 10", "0 0 20", "0 0 30");
+			FormMain form = FormHarness.Open();
+			FormHarness.Click(form, "importCylindersXmlToolStripMenuItem", CylindersXml("cylinders.xml", "*^/A1/S1 0 0 0", "/S2 0 0 10", "/S3 0 0 20", "/S4 0 0 30"));
 			FormHarness.Click(form, "button9");
 			return form;
 		}
 
 		// A cylinders file as the cylinder table is saved: rows of "type x y z", diameter 4.
-		static string CylindersXml(FormMain form, string name, params string[] rows)
+		static string CylindersXml(string name, params string[] rows)
 		{
-			DataTable t = Table(form, "ds2").Clone();
+			var t = new DataTable("Table1");
+			foreach (string column in "id Topo X Y Z az el roll diameter code1 code2".Split(' '))
+				t.Columns.Add(column);
 			foreach (string[] r in rows.Select(r => r.Split(' ')))
 				t.Rows.Add(9, r[0], r[1], r[2], r[3], 0, 0, 0, 4, "", "");
 			string path = Path.Combine(FormHarness.Folder, name);
@@ -193,15 +190,20 @@ namespace Tests
 			form.Close();
 		}
 
-		[Fact]
-		public void SelectionFollowsBetweenCylinderGridAndView()
+		// The grid as the program leaves it, after stylus polling or after an import and merge.
+		[Theory]
+		[InlineData(true)]
+		[InlineData(false)]
+		public void SelectionFollowsBetweenCylinderGridAndView(bool polled)
 		{
-			FormMain form = Cylinders();
+			FormMain form = Cylinders(polled);
 			SingleViewportLayout view = View(form);
-			Assert.Equal("1 A 0 0 0|2 S 0 0 10|3 S 0 0 20|4 S 0 0 30", Rows(Table(form, "ds2"), 0, 1, 2, 3, 4).Replace("*^/A1/S1", "A"));
+			Assert.Equal("1 *^/A1/S1 0 0 0|2 /S2 0 0 10|3 /S3 0 0 20|4 /S4 0 0 30", Rows(Table(form, "ds2"), 0, 1, 2, 3, 4));
+			// The table's rows and the new-row line.
+			Assert.Equal(5, Grid(form, 2).Rows.Count);
 			Assert.Equal("1 2 3", Ids(view, e => e is Bar));
 			// Appended axes of single points are drawn as joints that carry no segment data.
-			FormHarness.Click(form, "importCylindersXmlToolStripMenuItem", CylindersXml(form, "axes.xml", "A 5 5 0", "A 5 5 1"));
+			FormHarness.Click(form, "importCylindersXmlToolStripMenuItem", CylindersXml("axes.xml", "A 5 5 0", "A 5 5 1"));
 			Assert.Equal(2, view.Entities.OfType<Joint>().Count());
 			Select(Grid(form, 2), 1);
 			Assert.Equal("2", Ids(view, e => e.Selected));
@@ -243,7 +245,7 @@ namespace Tests
 			Assert.Equal("2 0 " + F(10 * Math.Sin(0.1)) + " " + F(10 * Math.Cos(0.1)), Rows(Table(form, "ds2"), 0, 2, 3, 4).Split('|')[1]);
 
 			// Appended axes turn about their first row and are drawn over the cylinders.
-			FormHarness.Click(form, "importCylindersXmlToolStripMenuItem", CylindersXml(form, "axes.xml", "A 0 0 0", "S 1 0 0", "S 2 0 0"));
+			FormHarness.Click(form, "importCylindersXmlToolStripMenuItem", CylindersXml("axes.xml", "A 0 0 0", "S 1 0 0", "S 2 0 0"));
 			FormHarness.Get<NumericUpDown>(form, "numericUpDown3").Value = 0.5m;
 			FormHarness.Click(form, "button8");
 			double c = Math.Cos(0.5), s = Math.Sin(0.5);
@@ -346,6 +348,7 @@ namespace Tests
 			form.Close();
 
 			form = Cylinders();
+			FormHarness.Get<TabControl>(form, "tabControl1").SelectedIndex = 1;
 			Select(Grid(form, 2), 0);
 			DeleteKey(Grid(form, 2));
 			Assert.Equal("2 3 4", Rows(Table(form, "ds2"), 0).Replace('|', ' '));

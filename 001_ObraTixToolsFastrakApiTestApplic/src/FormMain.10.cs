@@ -302,7 +302,9 @@ namespace ObraTix.Tools.FastrakApiTestApplication
                 //tady natahnu data
                 apendingDS.Clear();
                 // The appended table takes the schema of the cylinder table so that the merge in
-                // button9_Click matches columns.
+                // button9_Click matches columns; a session that never polled builds that table here.
+                if (ds2.Tables.Count == 0)
+                    CreateCylinderTable();
                 apendingDS = ds2.Clone();
 
 
@@ -660,7 +662,7 @@ namespace ObraTix.Tools.FastrakApiTestApplication
                 // The appended rows are merged into the cylinder table or the point table,
                 // depending on the current mode. Their IDs were set above the maximum at import
                 // time.
-                ds2.Tables[0].Merge(apendingDS.Tables[0]);
+                AddCylinderRows(() => ds2.Tables[0].Merge(apendingDS.Tables[0]));
                 RedrawCylinders(0, SelectedIDsList.IDlist, 0);
             }
             else
@@ -789,6 +791,8 @@ namespace ObraTix.Tools.FastrakApiTestApplication
 
                 //tady natahnu data
                 apendingDS.Clear();
+                if (ds2.Tables.Count == 0)
+                    CreateCylinderTable();
                 apendingDS = ds2.Clone();
 
 

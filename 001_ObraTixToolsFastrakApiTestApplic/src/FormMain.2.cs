@@ -115,47 +115,62 @@ namespace ObraTix.Tools.FastrakApiTestApplication {
             // The table is built only on the first start. Later starts reuse it along with its
             // rows.
             if (ds2.Tables.Count == 0)
-            {
-                ds2.Tables.Add();
-                ds2.Tables[0].Columns.Add("id", typeof(uint));
-                ds2.Tables[0].Columns.Add("Topo", typeof(string));
-                ds2.Tables[0].Columns.Add("X", typeof(double));
-                ds2.Tables[0].Columns.Add("Y", typeof(double));
-                ds2.Tables[0].Columns.Add("Z", typeof(double));
-                ds2.Tables[0].Columns.Add("az", typeof(double));
-                ds2.Tables[0].Columns.Add("el", typeof(double));
-                ds2.Tables[0].Columns.Add("roll", typeof(double));
-                ds2.Tables[0].Columns.Add("diameter", typeof(double));
-                ds2.Tables[0].Columns.Add("code1", typeof(string));
-                ds2.Tables[0].Columns.Add("code2", typeof(string));               
+                CreateCylinderTable();
+        }
 
-                // bindingSource1 is shared with dataGridView1. Binding it to this table moves the
-                // source away from ds, and the open handler later moves it back. Any Find on
-                // bindingSource1 searches whichever table was bound last.
-                bindingSource1.DataSource = ds2.Tables[0];
-                dataGridView2.DataSource = bindingSource1;
-                // Indexes 5 to 7 are az, el and roll, so reordering the columns above changes what
-                // is hidden.
-                dataGridView2.Columns[5].Visible = false;
-                dataGridView2.Columns[6].Visible = false;
-                dataGridView2.Columns[7].Visible = false;
-               
+        /// <summary>
+        /// Builds the cylinder table, binds dataGridView2 to it and shows its tab. Stylus polling
+        /// and the cylinder imports call it while there is no table.
+        /// </summary>
+        private void CreateCylinderTable()
+        {
+            ds2.Tables.Add();
+            ds2.Tables[0].Columns.Add("id", typeof(uint));
+            ds2.Tables[0].Columns.Add("Topo", typeof(string));
+            ds2.Tables[0].Columns.Add("X", typeof(double));
+            ds2.Tables[0].Columns.Add("Y", typeof(double));
+            ds2.Tables[0].Columns.Add("Z", typeof(double));
+            ds2.Tables[0].Columns.Add("az", typeof(double));
+            ds2.Tables[0].Columns.Add("el", typeof(double));
+            ds2.Tables[0].Columns.Add("roll", typeof(double));
+            ds2.Tables[0].Columns.Add("diameter", typeof(double));
+            ds2.Tables[0].Columns.Add("code1", typeof(string));
+            ds2.Tables[0].Columns.Add("code2", typeof(string));               
 
-                dataGridView2.Columns[0].Width = 30;
-                dataGridView2.Columns[1].Width = 90;
-                dataGridView2.Columns[2].Width = 90;
-                dataGridView2.Columns[3].Width = 90;
-                dataGridView2.Columns[4].Width = 90;
+            // bindingSource1 is shared with dataGridView1. Binding it to this table moves the
+            // source away from ds, and the open handler later moves it back. Any Find on
+            // bindingSource1 searches whichever table was bound last.
+            bindingSource1.DataSource = ds2.Tables[0];
+            dataGridView2.DataSource = bindingSource1;
+            // Indexes 5 to 7 are az, el and roll, so reordering the columns above changes what
+            // is hidden.
+            dataGridView2.Columns[5].Visible = false;
+            dataGridView2.Columns[6].Visible = false;
+            dataGridView2.Columns[7].Visible = false;
+           
 
-                dataGridView2.Update();
+            dataGridView2.Columns[0].Width = 30;
+            dataGridView2.Columns[1].Width = 90;
+            dataGridView2.Columns[2].Width = 90;
+            dataGridView2.Columns[3].Width = 90;
+            dataGridView2.Columns[4].Width = 90;
 
-                tabControl1.SelectedIndex = 1;
-               
-                
-            }
-            
+            dataGridView2.Update();
 
-         }
+            tabControl1.SelectedIndex = 1;
+        }
+
+        /// <summary>
+        /// Adds rows to the cylinder table. When the first rows reach the empty bound table, Mono's
+        /// grid moves its current cell onto the new-row line before the rows are in, and so starts
+        /// a row of its own; the new-row line is left out while they arrive.
+        /// </summary>
+        private void AddCylinderRows(Action add)
+        {
+            dataGridView2.AllowUserToAddRows = ds2.Tables[0].Rows.Count > 0;
+            add();
+            dataGridView2.AllowUserToAddRows = true;
+        }
 
         private void aboutToolStripMenuItem_Click(object sender, EventArgs e) {
             ExecuteAction(delegate {

@@ -66,6 +66,10 @@ namespace ObraTix.Tools.FastrakApiTestApplication
             singleViewportLayout1.Unlock("YOUR-EYESHOT-LICENSE-KEY");
             // Delaunay results reach the view only through this handler.
             singleViewportLayout1.WorkCompleted += new ViewportLayout.WorkCompletedEventHandler(viewport1_WorkCompleted);
+            // Mono's grids raise no UserDeletedRow after the Delete key has removed rows: the key's
+            // release redraws as that event does (the cylinder grid once its table is built).
+            dataGridView1.KeyUp += (s, e) => { if (e.KeyCode == Keys.Delete) dataGridView1_UserDeletedRow(s, null); };
+            dataGridView2.KeyUp += (s, e) => { if (e.KeyCode == Keys.Delete && ds2.Tables.Count > 0) dataGridView2_UserDeletedRow(s, null); };
         }
 
 
@@ -578,7 +582,7 @@ namespace ObraTix.Tools.FastrakApiTestApplication
                 {
                     // This first row's type contains "A", which the redraw methods read as an axis
                     // start. Later rows carry only "/S" plus the counter.
-                    ds2.Tables[0].Rows.Add(maxLayer + 1, "*^/A1/S1", data.Data.x, data.Data.y, data.Data.z, data.Data.az, data.Data.el, data.Data.roll, PollingData.Diameter, "", "");//*^/A1/S1
+                    AddCylinderRows(() => ds2.Tables[0].Rows.Add(maxLayer + 1, "*^/A1/S1", data.Data.x, data.Data.y, data.Data.z, data.Data.az, data.Data.el, data.Data.roll, PollingData.Diameter, "", ""));//*^/A1/S1
                     PollingData.SegmentCounter++;
                 }
                 else
@@ -629,7 +633,7 @@ namespace ObraTix.Tools.FastrakApiTestApplication
                     {
                         // For every axispoint (equal: for every well detected line),
                         // we just add the current data on stylus to the dataset.
-                        ds2.Tables[0].Rows.Add(maxLayer + 1, "/S" + System.Convert.ToString(PollingData.SegmentCounter), data.Data.x, data.Data.y, data.Data.z, data.Data.az, data.Data.el, data.Data.roll, PollingData.Diameter, "", "");
+                        AddCylinderRows(() => ds2.Tables[0].Rows.Add(maxLayer + 1, "/S" + System.Convert.ToString(PollingData.SegmentCounter), data.Data.x, data.Data.y, data.Data.z, data.Data.az, data.Data.el, data.Data.roll, PollingData.Diameter, "", ""));
                         // Here we save the previous position.
                         // The rotation represents the orientation of the sensor in space. (data.Data).
                         PreviousPosition = actualPosition;
