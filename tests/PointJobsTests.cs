@@ -81,6 +81,15 @@ namespace Tests
 			FormHarness.Click(form, "openXmlToolStripMenuItem", saved);
 			Assert.Equal("1 1 0 0 10 Stem|2 1 7.5 0 10 Stem|3 2 0 2 5 point|4 2 2 2 5 point", Rows(Table(form)));
 			Assert.Equal("7.5 0 10", Xyz(View(form).Entities[1]));
+
+			// A file without captions, then the saved one opened while a cell of the grid is being edited.
+			FormHarness.Click(form, "openXmlToolStripMenuItem", PointsXml("plain.xml", "1 0 0 1", "1 1 0 1"));
+			Assert.Equal(8, Grid(form).ColumnCount);
+			Grid(form).CurrentCell = Grid(form).Rows[1].Cells[2];
+			Grid(form).BeginEdit(false);
+			FormHarness.Click(form, "openXmlToolStripMenuItem", saved);
+			Assert.Equal(9, Grid(form).ColumnCount);
+			Assert.Equal("Stem Stem point point ", string.Join(" ", Grid(form).Rows.Cast<DataGridViewRow>().Select(r => r.Cells[8].Value)));
 			form.Close();
 		}
 
@@ -287,9 +296,10 @@ namespace Tests
 		[Fact]
 		public void OrganizeTableNumbersStemLayersFromTheTop()
 		{
-			FormMain form = OpenPoints("4 0 0 1 Stem", "2 0 0 9 point", "8 0 0 5 Stem", "4 1 0 1 Stem");
+			// A Reference point in stem layer 4 stays with that layer, once.
+			FormMain form = OpenPoints("4 0 0 1 Stem", "2 0 0 9 point", "8 0 0 5 Stem", "4 1 1 1 Reference", "4 1 0 1 Stem");
 			FormHarness.Click(form, "organizeTableToolStripMenuItem");
-			Assert.Equal("1 1 0 0 5 Stem|2 2 0 0 1 Stem|3 2 1 0 1 Stem|4 3 0 0 9 point", Rows(Table(form)));
+			Assert.Equal("1 1 0 0 5 Stem|2 2 0 0 1 Stem|3 2 1 1 1 Reference|4 2 1 0 1 Stem|5 3 0 0 9 point", Rows(Table(form)));
 			form.Close();
 		}
 

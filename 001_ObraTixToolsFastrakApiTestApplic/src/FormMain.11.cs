@@ -726,7 +726,7 @@ namespace ObraTix.Tools.FastrakApiTestApplication
                 {
 
                     // For example, stem layers at heights 0.5, 2.0 and 1.2 become layers 3, 1 and
-                    // 2, and all non-Stem rows go to layer 4. Ids are renumbered 1, 2, 3... in
+                    // 2, and the rows of all other layers go to layer 4. Ids are renumbered 1, 2, 3... in
                     // output order.
                     int counter2 = 1;// layer number given to the first group of rows.
                     int y2 = 1;
@@ -749,10 +749,11 @@ namespace ObraTix.Tools.FastrakApiTestApplication
                         counter2++;
                     }
 
-                    //3rd phase - the remaining part copy additional parts
+                    //3rd phase - the remaining part copy additional parts (the rows of layers
+                    // without a Stem row, which the 2nd phase did not copy)
                     foreach (DataRow row in ds.Tables[0].Rows)
                     {
-                        if (row[8].ToString() != "Stem")
+                        if (!words.Exists(lay1 => lay1.Value == Convert.ToInt16(row[1])))
                         {
                             dsExt.Tables[0].ImportRow(row);
                             dsExt.Tables[0].Rows[dsExt.Tables[0].Rows.Count - 1][0] = y2;

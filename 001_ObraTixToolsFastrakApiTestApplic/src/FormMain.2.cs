@@ -548,6 +548,9 @@ namespace ObraTix.Tools.FastrakApiTestApplication {
             if (openFileDialog1.ShowDialog() == System.Windows.Forms.DialogResult.OK)
             {
                 dataGridView1.SelectionMode = DataGridViewSelectionMode.RowHeaderSelect;
+                // The grid lets go of the old table, and of a cell being edited in it, so that it
+                // takes the columns of the new table when it is bound below.
+                dataGridView1.DataSource = null;
                 ds.Clear();
                 while (ds.Tables.Count > 0) {
                     DataTable dt = ds.Tables[0];
