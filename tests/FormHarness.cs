@@ -53,13 +53,17 @@ static class FormHarness
 	{
 		control.Focus();
 		Application.DoEvents();
+		bool released = false;
+		KeyEventHandler up = (s, e) => released = true;
+		control.KeyUp += up;
 		IntPtr display = XOpenDisplay(IntPtr.Zero);
 		uint code = XKeysymToKeycode(display, (IntPtr)keysym);
 		XTestFakeKeyEvent(display, code, true, IntPtr.Zero);
 		XTestFakeKeyEvent(display, code, false, IntPtr.Zero);
 		XFlush(display);
 		XCloseDisplay(display);
-		Pump(() => false, 300);
+		Pump(() => released);
+		control.KeyUp -= up;
 	}
 
 	public static FormMain Open()
