@@ -59,8 +59,9 @@ namespace Tests
 		{
 			// Three regular octagons of radius 10, 7 and 3.5 at Z 0: 24 points, 8 on the hull, so 2 * 24 - 2 - 8 = 38
 			// triangles that cover the outer octagon, 2 sqrt(2) 100 = 282.84.
-			FormMain form = FormHarness.OpenPoints(0, Enumerable.Range(0, 24).Select(i => "1 " + new[] { 10, 7, 3.5 }[i / 8] * Math.Cos(i * Math.PI / 4)
-				+ " " + new[] { 10, 7, 3.5 }[i / 8] * Math.Sin(i * Math.PI / 4) + " 0 ").ToArray());
+			double[] radius = { 10, 7, 3.5 };
+			FormMain form = FormHarness.OpenPoints(0, Enumerable.Range(0, 24).Select(i => "1 " + radius[i / 8] * Math.Cos(i * Math.PI / 4)
+				+ " " + radius[i / 8] * Math.Sin(i * Math.PI / 4) + " 0 ").ToArray());
 
 			FormHarness.Click(form, "createMeshToolStripMenuItem");
 			var messages = FormHarness.Click(form, "meshSurfaceToolStripMenuItem");

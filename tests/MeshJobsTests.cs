@@ -124,7 +124,8 @@ namespace Tests
 			FormHarness.Click(form, "cutNorthEastSouthWestToolStripMenuItem");
 			var cuts = Table(form).Rows.Cast<System.Data.DataRow>().Where(r => Convert.ToInt32(r[1]) > 300).Select(r => r[1] + " " + F(r[2]) + " " + F(r[3]) + " " + F(r[4]) + " " + r[8]);
 			form.Close();
-			Assert.Equal(new[] { "301 0 5 North", "302 5 0 East", "303 0 -5 South", "304 -5 0 West" }.SelectMany(c => new[] { 20, 40, 60 }.Select(z => c.Insert(c.LastIndexOf(' '), " " + z))), cuts.OrderBy(c => c, StringComparer.Ordinal));
+			var sides = new[] { "301 0 5 North", "302 5 0 East", "303 0 -5 South", "304 -5 0 West" }.Select(c => c.Split(' '));
+			Assert.Equal(from f in sides from z in new[] { 20, 40, 60 } select f[0] + " " + f[1] + " " + f[2] + " " + z + " " + f[3], cuts.OrderBy(c => c, StringComparer.Ordinal));
 		}
 
 		[Fact]
@@ -233,7 +234,8 @@ namespace Tests
 			foreach (string tree in new[] { "1", "3" })
 			{
 				// Rectangles 4 x 2 and 6 x 2, triangulated by create mesh.
-				string[] ring = { "1 0 0 0 Stem", "1 " + (tree == "1" ? 4 : 6) + " 0 0 Stem", "1 " + (tree == "1" ? 4 : 6) + " 2 0 Stem", "1 0 2 0 Stem" };
+				int width = tree == "1" ? 4 : 6;
+				string[] ring = { "1 0 0 0 Stem", "1 " + width + " 0 0 Stem", "1 " + width + " 2 0 Stem", "1 0 2 0 Stem" };
 				PointsXml("c:/temp/mywork/digit/Tohoku/TohokuSite01/out/tree" + tree + "NC.xml ", ring);
 				PointsXml(@"c:\temp\mywork\digit\Tohoku\TohokuSite01\out\tree" + tree + "NC.xml ", ring);
 			}
