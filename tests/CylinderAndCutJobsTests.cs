@@ -206,6 +206,7 @@ namespace Tests
 			FormHarness.Click(form, "importModelToolStripMenuItem", Prism("prism.obj"));
 			FormHarness.Click(form, "processOneToolStripMenuItem");
 			DataRow[] cut = Table(form, "ds").Rows.Cast<DataRow>().ToArray();
+			Assert.Equal(cut.Length + 1, Grid(form).Rows.Count);
 			// Points every 20 along the outline (240 long), the start again at its end.
 			Assert.Equal("201 20 13|202 30 13|203 40 13", string.Join("|", cut.GroupBy(r => r[1] + " " + r[4]).Select(g => g.Key + " " + g.Count())));
 			Assert.All(cut, r =>

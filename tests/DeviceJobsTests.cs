@@ -208,6 +208,7 @@ namespace Tests
 			Pump(() => Points().Rows.Count >= 2);
 			Click("buttonContinuousModeStop");
 			int stopped = Points().Rows.Count;
+			Assert.Equal(stopped + 1, Grid(form).Rows.Count);
 			Pump(() => false, 300);
 			Assert.Equal(stopped, Points().Rows.Count);
 			Stopwatch run = Stopwatch.StartNew();
@@ -287,6 +288,7 @@ namespace Tests
 			Click("buttonContinuousStylus");
 			Pump(() => colors.Count == 7);
 			Assert.Equal("0 1 21; 1 1 25; 2 2 46", Rows(Points(), 3));
+			Assert.Equal(4, Grid(form).Rows.Count);
 			Assert.Equal(new[] { 21.0, 25, 46 }, Joints().Select(j => j.Vertices[0].X));
 			Assert.All(colors, c => Assert.Equal(Color.Red, c));
 			Pump(() => !Get<Stopwatch>("Stopky").IsRunning);

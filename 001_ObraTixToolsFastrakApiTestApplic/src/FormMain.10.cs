@@ -104,7 +104,7 @@ namespace ObraTix.Tools.FastrakApiTestApplication
 
                             row++;
 
-                            ds.Tables[0].Rows.Add(dr);
+                            AddRows(dataGridView1, ds.Tables[0], () => ds.Tables[0].Rows.Add(dr));
                         }
                     }
 
@@ -203,7 +203,7 @@ namespace ObraTix.Tools.FastrakApiTestApplication
 
                             row++;
 
-                            ds.Tables[0].Rows.Add(dr);
+                            AddRows(dataGridView1, ds.Tables[0], () => ds.Tables[0].Rows.Add(dr));
                         }
                     }
 
@@ -662,7 +662,7 @@ namespace ObraTix.Tools.FastrakApiTestApplication
                 // The appended rows are merged into the cylinder table or the point table,
                 // depending on the current mode. Their IDs were set above the maximum at import
                 // time.
-                AddCylinderRows(() => ds2.Tables[0].Merge(apendingDS.Tables[0]));
+                AddRows(dataGridView2, ds2.Tables[0], () => ds2.Tables[0].Merge(apendingDS.Tables[0]));
                 RedrawCylinders(0, SelectedIDsList.IDlist, 0);
             }
             else

@@ -161,15 +161,15 @@ namespace ObraTix.Tools.FastrakApiTestApplication {
         }
 
         /// <summary>
-        /// Adds rows to the cylinder table. When the first rows reach the empty bound table, Mono's
+        /// Adds rows to a grid's table. When the first rows reach the empty bound table, Mono's
         /// grid moves its current cell onto the new-row line before the rows are in, and so starts
         /// a row of its own; the new-row line is left out while they arrive.
         /// </summary>
-        private void AddCylinderRows(Action add)
+        private void AddRows(DataGridView grid, DataTable table, Action add)
         {
-            dataGridView2.AllowUserToAddRows = ds2.Tables[0].Rows.Count > 0;
+            grid.AllowUserToAddRows = table.Rows.Count > 0;
             add();
-            dataGridView2.AllowUserToAddRows = true;
+            grid.AllowUserToAddRows = true;
         }
 
         private void aboutToolStripMenuItem_Click(object sender, EventArgs e) {
@@ -473,7 +473,7 @@ namespace ObraTix.Tools.FastrakApiTestApplication {
             dataRow[6] = p.el;
             dataRow[7] = p.roll;
             Counter++;
-            ds.Tables[0].Rows.Add(dataRow);
+            AddRows(dataGridView1, ds.Tables[0], () => ds.Tables[0].Rows.Add(dataRow));
             dataGridView1.Refresh();
             
             // No EntityData is set on this joint. The selection handlers only match joints

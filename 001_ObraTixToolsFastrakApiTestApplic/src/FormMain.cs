@@ -582,7 +582,7 @@ namespace ObraTix.Tools.FastrakApiTestApplication
                 {
                     // This first row's type contains "A", which the redraw methods read as an axis
                     // start. Later rows carry only "/S" plus the counter.
-                    AddCylinderRows(() => ds2.Tables[0].Rows.Add(maxLayer + 1, "*^/A1/S1", data.Data.x, data.Data.y, data.Data.z, data.Data.az, data.Data.el, data.Data.roll, PollingData.Diameter, "", ""));//*^/A1/S1
+                    AddRows(dataGridView2, ds2.Tables[0], () => ds2.Tables[0].Rows.Add(maxLayer + 1, "*^/A1/S1", data.Data.x, data.Data.y, data.Data.z, data.Data.az, data.Data.el, data.Data.roll, PollingData.Diameter, "", ""));//*^/A1/S1
                     PollingData.SegmentCounter++;
                 }
                 else
@@ -633,7 +633,7 @@ namespace ObraTix.Tools.FastrakApiTestApplication
                     {
                         // For every axispoint (equal: for every well detected line),
                         // we just add the current data on stylus to the dataset.
-                        AddCylinderRows(() => ds2.Tables[0].Rows.Add(maxLayer + 1, "/S" + System.Convert.ToString(PollingData.SegmentCounter), data.Data.x, data.Data.y, data.Data.z, data.Data.az, data.Data.el, data.Data.roll, PollingData.Diameter, "", ""));
+                        AddRows(dataGridView2, ds2.Tables[0], () => ds2.Tables[0].Rows.Add(maxLayer + 1, "/S" + System.Convert.ToString(PollingData.SegmentCounter), data.Data.x, data.Data.y, data.Data.z, data.Data.az, data.Data.el, data.Data.roll, PollingData.Diameter, "", ""));
                         // Here we save the previous position.
                         // The rotation represents the orientation of the sensor in space. (data.Data).
                         PreviousPosition = actualPosition;
@@ -707,7 +707,7 @@ namespace ObraTix.Tools.FastrakApiTestApplication
                     dr[6] = data.Data.el;
                     dr[7] = data.Data.roll;
                     Counter++;
-                    ds.Tables[0].Rows.Add(dr);
+                    AddRows(dataGridView1, ds.Tables[0], () => ds.Tables[0].Rows.Add(dr));
                     dataGridView1.Refresh();
                     singleViewportLayout1.Entities.Add(joint, 1);
                     singleViewportLayout1.Invalidate();
