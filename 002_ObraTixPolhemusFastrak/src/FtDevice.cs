@@ -531,7 +531,7 @@ namespace ObraTix.Polhemus.Fastrak
 			// cached value.
 			CheckIsOpen(true);
 			FtApi.FT_OUTPUTDESC_STRUCT result;
-			FtApi.FT_SetOutputFormat(newFormat, out result);
+			FtApi.FT_SetOutputFormat(ref newFormat, out result);
 			return result;
 		}
 
@@ -580,7 +580,8 @@ namespace ObraTix.Polhemus.Fastrak
 		{
 			CheckIsOpen(false);
 			// A null euler passes a null pointer to the native call.
-			CheckFtApiResult(euler == null ? FtApi.FT_SetBoresight(enable, stations, IntPtr.Zero) : FtApi.FT_SetBoresight(enable, stations, euler.Value));
+			FtApi.FT_EULER_STRUCT angles = euler.GetValueOrDefault();
+			CheckFtApiResult(euler == null ? FtApi.FT_SetBoresight(enable, stations, IntPtr.Zero) : FtApi.FT_SetBoresight(enable, stations, ref angles));
 		}
 
 		/// <summary>
@@ -606,7 +607,7 @@ namespace ObraTix.Polhemus.Fastrak
 		public static void SetAlignment(FtApi.FT_ALIGNMENT_STRUCT pas)
 		{
 			CheckIsOpen(false);
-			CheckFtApiResult(FtApi.FT_SetAlignment(pas));
+			CheckFtApiResult(FtApi.FT_SetAlignment(ref pas));
 		}
 
 		/// <summary>
@@ -617,7 +618,7 @@ namespace ObraTix.Polhemus.Fastrak
 		public static void SetSourceRotation(FtApi.FT_EULER_STRUCT eul)
 		{
 			CheckIsOpen(false);
-			CheckFtApiResult(FtApi.FT_SetSourceRotation(eul));
+			CheckFtApiResult(FtApi.FT_SetSourceRotation(ref eul));
 		}
 
 		/// <summary>

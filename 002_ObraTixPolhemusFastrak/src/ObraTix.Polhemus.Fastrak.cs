@@ -478,13 +478,13 @@ namespace ObraTix.Polhemus.Fastrak
 		internal static extern void FT_GetOriAsc([Out, MarshalAs(UnmanagedType.LPStr)] StringBuilder data, int respLen);
 
 		[DllImport(FtApiDllName, EntryPoint = "?FT_SetOutputFormat@@YAXPAU_OUTPUTDESC_STRUCT@@0@Z", ExactSpelling = true, CallingConvention = CallingConvention.Cdecl)]
-		internal static extern void FT_SetOutputFormat([In] FT_OUTPUTDESC_STRUCT pNew, out FT_OUTPUTDESC_STRUCT pOld);
+		internal static extern void FT_SetOutputFormat([In] ref FT_OUTPUTDESC_STRUCT pNew, out FT_OUTPUTDESC_STRUCT pOld);
 		/// <summary>
 		/// Second overload of the same entry point: passing IntPtr.Zero lets a caller skip reading
 		/// back the previous output format, which the out overload always requires.
 		/// </summary>
 		[DllImport(FtApiDllName, EntryPoint = "?FT_SetOutputFormat@@YAXPAU_OUTPUTDESC_STRUCT@@0@Z", ExactSpelling = true, CallingConvention = CallingConvention.Cdecl)]
-		internal static extern void FT_SetOutputFormat([In] FT_OUTPUTDESC_STRUCT pNew, IntPtr pOld);
+		internal static extern void FT_SetOutputFormat([In] ref FT_OUTPUTDESC_STRUCT pNew, IntPtr pOld);
 
 		/// <summary>
 		/// resp is filled in place; respLen must not exceed resp.Length.
@@ -502,7 +502,7 @@ namespace ObraTix.Polhemus.Fastrak
 		[DllImport(FtApiDllName, EntryPoint = "?FT_SetBoresight@@YAHHEPAU_EULER_STRUCT@@@Z", ExactSpelling = true, CallingConvention = CallingConvention.Cdecl)]
 		internal static extern int FT_SetBoresight(
 			bool bEnable, Station bmStations,
-			[In] FT_EULER_STRUCT pEul);
+			[In] ref FT_EULER_STRUCT pEul);
 		/// <summary>
 		/// Second overload of the same entry point, so IntPtr.Zero can be passed for the angles
 		/// when only the enable flag and station mask matter.
@@ -520,7 +520,7 @@ namespace ObraTix.Polhemus.Fastrak
 			out FT_EULER_STRUCT pe, short station);
 
 		[DllImport(FtApiDllName, EntryPoint = "?FT_SetAlignment@@YAHPAU_ALIGNMENT_STRUCT@@@Z", ExactSpelling = true, CallingConvention = CallingConvention.Cdecl)]
-		internal static extern int FT_SetAlignment([In] FT_ALIGNMENT_STRUCT pas);
+		internal static extern int FT_SetAlignment([In] ref FT_ALIGNMENT_STRUCT pas);
 
 		/// <summary>
 		/// The station argument is a plain short number rather than a Station mask, unlike
@@ -537,7 +537,7 @@ namespace ObraTix.Polhemus.Fastrak
 		#region Filters Hemisphere Error Envelope
 
 		[DllImport(FtApiDllName, EntryPoint = "?FT_SetFilter@@YAHPAU_FILTER_STRUCT@@@Z", ExactSpelling = true, CallingConvention = CallingConvention.Cdecl)]
-		internal static extern int FT_SetFilter([In] FT_FILTER_STRUCT pfs);
+		internal static extern int FT_SetFilter([In] ref FT_FILTER_STRUCT pfs);
 
 		/// <summary>
 		/// Filters are read back per type, attitude or position, matching FT_FILTER_STRUCT.type.
@@ -547,13 +547,13 @@ namespace ObraTix.Polhemus.Fastrak
 
 		[DllImport(FtApiDllName, EntryPoint = "?FT_SetHemisphere@@YAHPAU_HEMISPHERE_STRUCT@@H@Z", ExactSpelling = true, CallingConvention = CallingConvention.Cdecl)]
 		internal static extern int FT_SetHemisphere(
-			[In] FT_HEMISPHERE_STRUCT phs, bool enableTracking);
+			[In] ref FT_HEMISPHERE_STRUCT phs, bool enableTracking);
 
 		[DllImport(FtApiDllName, EntryPoint = "?FT_GetHemisphere@@YAHPAU_HEMISPHERE_STRUCT@@F@Z", ExactSpelling = true, CallingConvention = CallingConvention.Cdecl)]
 		internal static extern int FT_GetHemisphere(out FT_HEMISPHERE_STRUCT phs, short station);
 
 		[DllImport(FtApiDllName, EntryPoint = "?FT_SetOperationalEnvelope@@YAHPAU_ENVELOPE_STRUCT@@@Z", ExactSpelling = true, CallingConvention = CallingConvention.Cdecl)]
-		internal static extern int FT_SetOperationalEnvelope([In] FT_ENVELOPE_STRUCT pes);
+		internal static extern int FT_SetOperationalEnvelope([In] ref FT_ENVELOPE_STRUCT pes);
 
 		[DllImport(FtApiDllName, EntryPoint = "?FT_GetOperationalEnvelope@@YAHPAU_ENVELOPE_STRUCT@@EF@Z", ExactSpelling = true, CallingConvention = CallingConvention.Cdecl)]
 		internal static extern int FT_GetOperationalEnvelope(out FT_ENVELOPE_STRUCT pes, Envelope type, short station);
@@ -566,13 +566,13 @@ namespace ObraTix.Polhemus.Fastrak
 		#region Transmitter/Stylus Position and Orientation
 
 		[DllImport(FtApiDllName, EntryPoint = "?FT_SetStylusTipOffsets@@YAHPAU_3DIMPTVECT@@@Z", ExactSpelling = true, CallingConvention = CallingConvention.Cdecl)]
-		internal static extern int FT_SetStylusTipOffsets([In] FT_VECTOR pOffset);
+		internal static extern int FT_SetStylusTipOffsets([In] ref FT_VECTOR pOffset);
 
 		[DllImport(FtApiDllName, EntryPoint = "?FT_GetStylusTipOffsets@@YAHPAU_3DIMPTVECT@@@Z", ExactSpelling = true, CallingConvention = CallingConvention.Cdecl)]
 		internal static extern int FT_GetStylusTipOffsets(out FT_VECTOR pOffset);
 
 		[DllImport(FtApiDllName, EntryPoint = "?FT_SetSourceRotation@@YAHPAU_EULER_STRUCT@@@Z", ExactSpelling = true, CallingConvention = CallingConvention.Cdecl)]
-		internal static extern int FT_SetSourceRotation([In] FT_EULER_STRUCT pEul);
+		internal static extern int FT_SetSourceRotation([In] ref FT_EULER_STRUCT pEul);
 
 		[DllImport(FtApiDllName, EntryPoint = "?FT_GetSourceRotation@@YAHPAU_EULER_STRUCT@@@Z", ExactSpelling = true, CallingConvention = CallingConvention.Cdecl)]
 		internal static extern int FT_GetSourceRotation(out FT_EULER_STRUCT pEul);

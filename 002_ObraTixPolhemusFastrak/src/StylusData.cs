@@ -82,9 +82,9 @@ namespace ObraTix.Polhemus.Fastrak
 			osi.bmStations = FtApi.Station.STATION_ALL;
 			osi.bBinary = false;
 			osi.bMetric = true;
-			// The osi description is filled in here but not passed to the device; only the format
-			// and unit calls below are sent.
+			// The osi description is sent first; the format and unit calls below follow it.
 			osi.outputFlags = FtApi.OutputFlags.ODS_CRLF | FtApi.OutputFlags.ODS_XYZ | FtApi.OutputFlags.ODS_AER | FtApi.OutputFlags.ODS_STYLUS_SW_STATUS;
+			FtDevice.SetOutputFormat(osi);
 			FtDevice.SetFormat(FtApi.OutputFormat.FT_ASCII);
 			FtDevice.SetUnits(FtApi.Unit.FT_METRIC);
 		}

@@ -1,6 +1,6 @@
 /* Stand-in for FtApi.dll, the native SDK of the Fastrak 3D digitizer, and for the device behind it.
  * Plain C names; ObraTix.Polhemus.Fastrak.dll.config maps the library's mangled entry points to them.
- * Structs passed by value in the C# declarations are taken by value here.
+ * Structs are passed by pointer, as the mangled names of the entry points say.
  *
  * The device keeps its settings as they are set; opening a connection starts it with the defaults.
  * Its measurements come from the text file named by FASTRAK_SAMPLES, read when a connection opens:
@@ -278,20 +278,20 @@ void FT_GetStatus(char *s, int len)
 		conn == 1 ? "RS232" : "USB", units == METRIC ? "metric" : "English", format == ASCII ? "ASCII" : "binary", active, cur, nsmp);
 }
 
-void FT_SetOutputFormat(OUTPUTDESC n, OUTPUTDESC *old)
+void FT_SetOutputFormat(const OUTPUTDESC *n, OUTPUTDESC *old)
 {
 	if (old) {
 		*old = od;
 		old->bBinary = format == BINARY;
 		old->bMetric = units == METRIC;
 	}
-	if (!conn || !(n.bmStations & 15)) {
+	if (!conn || !(n->bmStations & 15)) {
 		fail(conn ? "no stations in the output format" : "not connected");
 		return;
 	}
-	od = n;
-	units = n.bMetric ? METRIC : ENGLISH;
-	format = n.bBinary ? BINARY : ASCII;
+	od = *n;
+	units = n->bMetric ? METRIC : ENGLISH;
+	format = n->bBinary ? BINARY : ASCII;
 }
 
 /* O<station>: output flags of the station; e<station>,<0|1>: stylus button function (accepted;
@@ -312,7 +312,7 @@ int FT_GenFTCommand(const char *cmd, void *resp, int len)
 	return n;
 }
 
-int FT_SetBoresight(int enable, unsigned char sta, EULER e)
+int FT_SetBoresight(int enable, unsigned char sta, const EULER *e)
 {
 	int i;
 	NEED_CONN;
@@ -320,7 +320,7 @@ int FT_SetBoresight(int enable, unsigned char sta, EULER e)
 		return fail("invalid stations 0x%X", sta);
 	for (i = 0; i < 4; i++)
 		if (sta & 1 << i)
-			bore[i] = enable ? e : (EULER){ 0, 0, 0 };
+			bore[i] = enable && e ? *e : (EULER){ 0, 0, 0 };
 	return 1;
 }
 
@@ -333,22 +333,22 @@ int FT_GetBoresightRefAngles(EULER *e, short sta)
 	return 1;
 }
 
-int FT_SetAlignment(ALIGNMENT a)
+int FT_SetAlignment(const ALIGNMENT *a)
 {
 	int i;
 	NEED_CONN;
-	if (!a.bmStation || a.bmStation > 15)
-		return fail("invalid stations 0x%X", a.bmStation);
+	if (!a->bmStation || a->bmStation > 15)
+		return fail("invalid stations 0x%X", a->bmStation);
 	for (i = 0; i < 4; i++)
-		if (a.bmStation & 1 << i)
-			align[i] = a;
+		if (a->bmStation & 1 << i)
+			align[i] = *a;
 	return 1;
 }
 
-int FT_SetSourceRotation(EULER e)
+int FT_SetSourceRotation(const EULER *e)
 {
 	NEED_CONN;
-	srcrot = e;
+	srcrot = *e;
 	return 1;
 }
 
