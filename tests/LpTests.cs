@@ -43,6 +43,17 @@ namespace Tests
 		static string Row(int layer, double r, double a, double z) =>
 			string.Format(CultureInfo.InvariantCulture, "{0} {1:0.###} {2:0.###} {3}", layer, r * Math.Cos(a), r * Math.Sin(a), z);
 
+		static string Edge(int a, int b) => Math.Min(a, b) + "-" + Math.Max(a, b);
+
+		// The edges of the mesh's triangles, each by the rows of its corners, with the number of triangles that hold it.
+		static Dictionary<string, int> Edges(Mesh surface, string[] rows)
+		{
+			var points = rows.Select(r => r.Split(' ').Skip(1).Take(3).Select(v => double.Parse(v, CultureInfo.InvariantCulture)).ToArray()).ToList();
+			Func<int, int> row = v => points.FindIndex(p => p[0] == surface.Vertices[v].X && p[1] == surface.Vertices[v].Y && p[2] == surface.Vertices[v].Z);
+			return surface.Triangles.SelectMany(t => new[] { Edge(row(t.V1), row(t.V2)), Edge(row(t.V2), row(t.V3)), Edge(row(t.V3), row(t.V1)) })
+				.GroupBy(e => e).ToDictionary(g => g.Key, g => g.Count());
+		}
+
 		static List<string> Chosen() =>
 			File.ReadAllLines(Out + "riesko.sol").Skip(1).Where(l => l.EndsWith(" 1")).Select(l => l.Split(' ')[0]).ToList();
 
@@ -54,17 +65,12 @@ namespace Tests
 			FormHarness.Click(form, "importSolToolStripMenuItem");
 			Mesh surface = FormHarness.Get<Mesh>(form, "surface");
 			int triangles = surface.Triangles.Length;
-			// Each corner back to its row; an edge of a ring lies in one triangle, an edge between the
-			// rings in two.
-			var points = rings.Select(r => r.Split(' ').Skip(1).Select(v => double.Parse(v, CultureInfo.InvariantCulture)).ToArray()).ToList();
-			Func<int, int> row = v => points.FindIndex(p => p[0] == surface.Vertices[v].X && p[1] == surface.Vertices[v].Y && p[2] == surface.Vertices[v].Z);
-			Func<int, int, string> edge = (a, b) => Math.Min(a, b) + "-" + Math.Max(a, b);
-			var edges = surface.Triangles.SelectMany(t => new[] { edge(row(t.V1), row(t.V2)), edge(row(t.V2), row(t.V3)), edge(row(t.V3), row(t.V1)) })
-				.GroupBy(e => e).ToDictionary(g => g.Key, g => g.Count());
-			var ringEdges = Enumerable.Range(0, 6).Select(i => edge(i, (i + 1) % 6)).Concat(Enumerable.Range(0, 8).Select(i => edge(6 + i, 6 + (i + 1) % 8))).ToList();
+			// An edge of a ring lies in one triangle, an edge between the rings in two.
+			var edges = Edges(surface, rings);
+			var ringEdges = Enumerable.Range(0, 6).Select(i => Edge(i, (i + 1) % 6)).Concat(Enumerable.Range(0, 8).Select(i => Edge(6 + i, 6 + (i + 1) % 8))).ToList();
 			double area = surface.Triangles.Sum(t => Triangle.Area(surface.Vertices[t.V1], surface.Vertices[t.V2], surface.Vertices[t.V3]));
 			var messages = FormHarness.Click(form, "meshSurfaceToolStripMenuItem");
-			// The walking import reads the same band, closing it with two empty triangles.
+			// The walking import reads the same band.
 			FormHarness.Click(form, "importSolutionSmoothToolStripMenuItem");
 			messages.AddRange(FormHarness.Click(form, "meshSurfaceToolStripMenuItem"));
 			// So does the import of the chosen triangles alone (Solution1.txt, no header line).
@@ -78,6 +84,33 @@ namespace Tests
 			Assert.StartsWith("surface: " + area.ToString("0.00"), messages[0]);
 			Assert.Equal(messages[0], messages[1]);
 			Assert.Equal(messages[0], messages[2]);
+		}
+
+		[Fact]
+		public void BothWalkingImportsStitchEveryLayerPairOfTheSolution()
+		{
+			// Three squares of side 10, 5 apart (ids 1-4, 5-8, 9-12); each band's solution takes, round
+			// its rings, the triangles (lower i, upper i, lower i+1) and (lower i+1, upper i, upper i+1).
+			string[] rings = Enumerable.Range(0, 12).Select(i => (i / 4 + 1) + " " + (i % 4 < 2 ? 5 : -5) + " " + (i % 4 % 3 == 0 ? 5 : -5) + " " + 5 * (i / 4)).ToArray();
+			FormMain form = FormHarness.OpenPoints(rings.Select(r => r + " Stem").ToArray());
+			Directory.CreateDirectory(Out);
+			File.WriteAllLines(Out + "riesko.sol", new[] { "# Objective value = 400" }.Concat(Enumerable.Range(0, 8).SelectMany(t =>
+			{
+				int l = t / 4 * 4 + 1, i = t % 4, j = (i + 1) % 4;
+				return new[] { string.Format("t{0}_{1}_{2} 1", l + i, l + 4 + i, l + j), string.Format("t{0}_{1}_{2} 1", l + j, l + 4 + i, l + 4 + j) };
+			})));
+			FormHarness.Click(form, "importSolutionSmoothToolStripMenuItem");
+			var edges = new List<Dictionary<string, int>> { Edges(FormHarness.Get<Mesh>(form, "surface"), rings) };
+			var messages = FormHarness.Click(form, "meshSurfaceToolStripMenuItem");
+			form.ImportSolutionSmooth(Out + "riesko.sol"); // what many layers imports once the solver has run
+			edges.Add(Edges(FormHarness.Get<Mesh>(form, "surface"), rings));
+			messages.AddRange(FormHarness.Click(form, "meshSurfaceToolStripMenuItem"));
+			form.Close();
+			// One closed tube: the edges of the bottom and top squares lie in one triangle, all others in two.
+			var ends = Enumerable.Range(0, 4).SelectMany(i => new[] { Edge(i, (i + 1) % 4), Edge(8 + i, 8 + (i + 1) % 4) }).OrderBy(e => e);
+			Assert.All(edges, e => Assert.Equal(ends, e.Where(c => c.Value == 1).Select(c => c.Key).OrderBy(k => k)));
+			Assert.All(edges, e => Assert.All(e.Values, n => Assert.InRange(n, 1, 2)));
+			Assert.All(messages, m => Assert.StartsWith("surface: 400.00", m));
 		}
 
 		[Fact]

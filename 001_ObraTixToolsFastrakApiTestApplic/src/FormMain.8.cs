@@ -228,10 +228,10 @@ namespace ObraTix.Tools.FastrakApiTestApplication
 
                 vertexVertices.Add(new Point3D(lastLayer[0].X, lastLayer[0].Y, lastLayer[0].Z));
                 vertexVertices.Add(new Point3D(orderedNextLayer[posun].X, orderedNextLayer[posun].Y, orderedNextLayer[posun].Z));
-                // In the first band these become 0 and 1, the indices of the two vertices just
-                // appended.
-                pomFirst += 2;
-                pomLast += 2;
+                // In every band these are the indices of the two vertices just appended (0 and 1 in
+                // the first band).
+                pomFirst = Counter;
+                pomLast = Counter + 1;
                 Counter += 2;
 
                 int firstCounter = 0;
@@ -433,7 +433,7 @@ namespace ObraTix.Tools.FastrakApiTestApplication
 
                 // The upper ring finished first. The remaining lower points are fanned from the
                 // last upper point, then both rings are closed back to their first points.
-                if (secondCounter == end - 1)
+                else if (secondCounter == end - 1)
                 {
                     #region Dojdi na konec velké kružnice
 

@@ -179,12 +179,11 @@ namespace ObraTix.Tools.FastrakApiTestApplication {
                 sep = 0;
                 vertices.Add(new Point3D(list[0].X, list[0].Y, list[0].Z));
                 vertices.Add(new Point3D(y[sep].X, y[sep].Y, y[sep].Z));
-                // Starting from -2 and -1, the first pair leaves q=0 and m=1 on the two vertices
-                // just added, with Counter=2. q holds the index of the newest lower-ring vertex, m
-                // that of the newest upper-ring vertex, and Counter the index the next appended
-                // vertex gets.
-                q += 2;
-                m += 2;
+                // Each pair starts q and m on the two vertices just added (0 and 1 in the first
+                // pair). q holds the index of the newest lower-ring vertex, m that of the newest
+                // upper-ring vertex, and Counter the index the next appended vertex gets.
+                q = Counter;
+                m = Counter + 1;
                 Counter += 2;
 
                 int i = 0;
@@ -359,7 +358,7 @@ namespace ObraTix.Tools.FastrakApiTestApplication {
                 }
                 // The upper ring is used up, so the rest of the lower ring is finished against the
                 // last upper point, and then the rings are closed back to list[0] and y[0].
-                if (posy == (limite - 1)) {
+                else if (posy == (limite - 1)) {
                     while (i < (list.Count - 1))
                     {
                         for (int k = 0; k < results.Count; k++)
