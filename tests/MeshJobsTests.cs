@@ -89,6 +89,8 @@ namespace Tests
 			var rows = from i in Enumerable.Range(0, 4) from j in Enumerable.Range(0, 4)
 					   select string.Format("1 {0} {1} {2} {3} {4} {5}", 3 + 10 * i, 6 + 10 * j, i % 2 == 0 ? 1 : -1, j % 2 == 0 ? "Stem" : "Vertical", 10 * i, j);
 			FormMain form = OpenPoints(rows.Concat(new[] { "1 3 6 50 Reference" }).ToArray());
+			// A far model before the plane: the plane's triangles are its own.
+			FormHarness.Click(form, "importModelToolStripMenuItem", Plane("far.obj", -100));
 			FormHarness.Click(form, "importModelToolStripMenuItem", Plane("plane.obj", 0));
 			var messages = FormHarness.Click(form, "compareModelWithPointsToolStripMenuItem");
 			form.Close();
@@ -104,6 +106,7 @@ namespace Tests
 			// Four other rows before eight Stem points 0.5 to 2 above the plane: mean 9 / 8, mean square 11.5 / 8.
 			var stem = new[] { 0.5, 1, 1.5, 2, 1, 1, 1, 1 }.Select((h, i) => "1 " + (5 + 4 * i) + " 5 " + h.ToString(CultureInfo.InvariantCulture) + " Stem");
 			FormMain form = OpenPoints(new[] { "1 5 15 3 Vertical", "1 15 15 3 Reference", "1 25 15 3 Vertical", "1 35 15 3 Camera" }.Concat(stem).ToArray());
+			FormHarness.Click(form, "importModelToolStripMenuItem", Plane("far.obj", -100));
 			FormHarness.Click(form, "importModelToolStripMenuItem", Plane("plane.obj", 0));
 			var worker = Get<System.ComponentModel.BackgroundWorker>(form, "backgroundWorker1");
 			var messages = Run(() =>

@@ -87,6 +87,9 @@ namespace ObraTix.Tools.FastrakApiTestApplication
                 // skipped.
                 if (ent.GetType() == typeof(Mesh))
                 {
+                    // The triangles of each mesh index its own vertices, which follow those of the
+                    // meshes before it.
+                    int offset = VerticesList.Count;
                     foreach (Point3D p3d in ent.Vertices)
                     {
                         VerticesList.Add(p3d);
@@ -97,7 +100,7 @@ namespace ObraTix.Tools.FastrakApiTestApplication
                     var cc = (Mesh)ent.Clone();
                     foreach (IndexTriangle tri in cc.Triangles)
                     {
-                        MeshTriangles.Add(tri);
+                        MeshTriangles.Add(new IndexTriangle(tri.V1 + offset, tri.V2 + offset, tri.V3 + offset));
                     }
                     cc.Dispose();
                 }
@@ -524,6 +527,7 @@ namespace ObraTix.Tools.FastrakApiTestApplication
             {
                 if (ent.GetType() == typeof(Mesh))
                 {
+                    int offset = VerticesList.Count;
                     foreach (Point3D p3d in ent.Vertices)
                     {
                         VerticesList.Add(p3d);
@@ -532,8 +536,9 @@ namespace ObraTix.Tools.FastrakApiTestApplication
                     var cc = (Mesh)ent.Clone();
                     foreach (IndexTriangle tri in cc.Triangles)
                     {
-                        MeshTriangles.Add(tri);
+                        MeshTriangles.Add(new IndexTriangle(tri.V1 + offset, tri.V2 + offset, tri.V3 + offset));
                     }
+                    cc.Dispose();
                 }
             }
 

@@ -192,6 +192,9 @@ namespace ObraTix.Tools.FastrakApiTestApplication
                                 // is disposed once they are copied.
                                 if (en.GetType() == typeof(Mesh))
                                 {
+                                    // Each mesh's triangle indices are shifted past the vertices
+                                    // of the meshes before it.
+                                    int offset = VerticesList.Count;
                                     foreach (Point3D pt in en.Vertices)
                                     {
                                         VerticesList.Add(pt);
@@ -200,7 +203,7 @@ namespace ObraTix.Tools.FastrakApiTestApplication
                                     
                                     foreach (IndexTriangle trgn in trgMesh.Triangles)
                                     {
-                                        MeshTriangles.Add(trgn);
+                                        MeshTriangles.Add(new IndexTriangle(trgn.V1 + offset, trgn.V2 + offset, trgn.V3 + offset));
                                     }
 
                                     trgMesh.Dispose();
