@@ -177,6 +177,18 @@ namespace Tests
 		}
 
 		[Fact]
+		public void AdjustToPointsWithoutPointRowsLeavesTheModel()
+		{
+			FormMain form = OpenPoints(PrismPoints().Where(r => !r.Contains("point")).ToArray());
+			FormHarness.Click(form, "importModelToolStripMenuItem", Prism("stem.obj", p => p));
+			FormHarness.Click(form, "adjustToPointsToolStripMenuItem");
+			FormHarness.Click(form, "adjustToPointsFineAngleToolStripMenuItem");
+			Mesh model = Model(form);
+			form.Close();
+			Assert.Equal(new[] { 5.0, 5, 60 }, new[] { model.BoxMax.X, model.BoxMax.Y, model.BoxMax.Z });
+		}
+
+		[Fact]
 		public void AdjustToPointsByTranslationFindsTheShiftOfTheModel()
 		{
 			FormMain form = OpenPoints(PrismPoints());

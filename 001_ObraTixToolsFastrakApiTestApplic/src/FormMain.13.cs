@@ -60,8 +60,9 @@ namespace ObraTix.Tools.FastrakApiTestApplication
                 yTemp = yTemp + ptemp.Y;
                 zTemp = zTemp + ptemp.Z;
             }
-            // With no "point" rows the count is zero and each component becomes NaN. The rotation
-            // centre is then undefined.
+            // With no "point" rows there is no rotation centre, and the meshes are left as they are.
+            if (verticesonStem.Count == 0)
+                return;
             xTemp = xTemp / verticesonStem.Count;
             yTemp = yTemp / verticesonStem.Count;
             zTemp = zTemp / verticesonStem.Count;
@@ -356,7 +357,9 @@ namespace ObraTix.Tools.FastrakApiTestApplication
                 yTemp = yTemp + ptemp.Y;
                 zTemp = zTemp + ptemp.Z;
             }
-            // A zero count of "point" rows makes the centroid NaN here as well.
+            // Without "point" rows the meshes are left as they are here as well.
+            if (verticesonStem.Count == 0)
+                return;
             xTemp = xTemp / verticesonStem.Count;
             yTemp = yTemp / verticesonStem.Count;
             zTemp = zTemp / verticesonStem.Count;
