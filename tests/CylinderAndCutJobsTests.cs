@@ -42,10 +42,10 @@ namespace Tests
 
 		// A closed triangular prism (legs 80 and 60) from Z 0 to 45, with vertex levels at the cut
 		// heights 20, 30 and 40.
-		static string Prism(string name)
+		static string Prism(string name, params int[] heights)
 		{
 			var lines = new List<string>();
-			foreach (int z in new[] { 0, 20, 30, 40, 45 })
+			foreach (int z in heights.Length > 0 ? heights : new[] { 0, 20, 30, 40, 45 })
 				lines.Add("v 0 0 " + z + "\nv 80 0 " + z + "\nv 0 60 " + z);
 			for (int a = 1; a <= 12; a++)
 			{
@@ -217,6 +217,13 @@ namespace Tests
 			FormHarness.Click(form, "calculateForAllCutsToolStripMenuItem", Path.Combine(FormHarness.Folder, "cuts.csv"));
 			AssertMeasures("20" + TriangleCut + "\n30" + TriangleCut + "\n40" + TriangleCut, Read("cuts.csv"));
 			form.Close();
+
+			// A model that starts above 20 is cut from 30.
+			form = FormHarness.Open();
+			FormHarness.Click(form, "importModelToolStripMenuItem", Prism("high.obj", 25, 30, 35, 40, 45));
+			FormHarness.Click(form, "processOneToolStripMenuItem");
+			Assert.Equal("201 30|202 40", string.Join("|", Table(form, "ds").Rows.Cast<DataRow>().Select(r => r[1] + " " + r[4]).Distinct()));
+			form.Close();
 		}
 
 		static void AssertMeasures(string expected, string actual)
@@ -254,6 +261,13 @@ namespace Tests
 				double z = (double)r[4], dx = Math.Abs((double)r[2] - 5 - 2 * z / 45), dy = Math.Abs((double)r[3] - 5 - z / 45);
 				Assert.Equal(5, Math.Max(dx, dy), 9);
 			});
+			form.Close();
+
+			// A surface that starts above 20 is cut from 30.
+			form = OpenPoints("1 0 0 45 Stem", "1 10 0 45 Stem", "1 10 10 45 Stem", "1 0 10 45 Stem", "2 0 0 25 Stem", "2 10 0 25 Stem", "2 10 10 25 Stem", "2 0 10 25 Stem");
+			FormHarness.Click(form, "createMesh2ToolStripMenuItem");
+			FormHarness.Click(form, "processOneToolStripMenuItem");
+			Assert.Equal("201 30|202 40", string.Join("|", Table(form, "ds").Rows.Cast<DataRow>().Skip(8).Select(r => r[1] + " " + r[4]).Distinct()));
 			form.Close();
 		}
 

@@ -65,6 +65,9 @@ namespace ObraTix.Tools.FastrakApiTestApplication
                     
                     int index = 0;
                     double len = 0;
+                    // A cut that meets no part of the mesh (below its lowest point) gives no row.
+                    if (m.Section(pl.Equation).Count() == 0)
+                        continue;
                     // Only the longest curve of each cut is kept, which drops small loops such as
                     // side branches.
                     for (int jj = 0; jj < m.Section(pl.Equation).Count(); jj++)
@@ -178,6 +181,8 @@ namespace ObraTix.Tools.FastrakApiTestApplication
 
 
                     Point3D[][] sec = new Point3D[1][];
+                    if (surface.Section(pl.Equation).Count() == 0)
+                        continue;
                     // Only the first section curve of the surface is used, sampled every 0.5
                     // units, which is much denser than the mesh cut.
                     sec[0] = surface.Section(pl.Equation)[0].GetPointsByLength(0.5);
