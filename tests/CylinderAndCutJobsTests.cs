@@ -278,7 +278,9 @@ namespace Tests
 			string[] kite = { "202 -10 0 30 Cut", "202 0 3 30 Cut", "202 10 0 30 Cut", "202 0 -3 30 Cut" };
 			PointsXml(@"c:\temp\Mywork\digit\Tsuruoka\out\tree4NCuts.xml", new[] { "201 0 0 20 Cut", "201 80 0 20 Cut", "201 0 60 20 Cut", "5 1 1 1 Stem" }.Concat(kite).ToArray());
 			PointsXml(@"c:\temp\Mywork\digit\Tsuruoka\out\tree7NCuts.xml", 5, kite);
+			FormHarness.Activate(IntPtr.Zero); // the user waits in another program
 			Assert.Equal(new[] { "2" }, FormHarness.Click(form, "processAllToolStripMenuItem"));
+			Assert.Equal(@"c:\temp\Mywork\digit\Tsuruoka\out\tree7NCuts.xml", form.Text);
 			// Kite: diagonals 20 and 6, sides √109; its narrowest width is 60 / √109. Triangle: 48 / 100.
 			string header = "treetreeNr\theight\tarea\tperimeter\tcircularity\tazimuth\tFeretRatio\tsmaller diameter\n";
 			double side = Math.Sqrt(109), width = 60 / side;

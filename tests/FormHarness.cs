@@ -84,11 +84,18 @@ static class FormHarness
 		// the focus alone moves to the form's controls).
 		IntPtr display = XOpenDisplay(IntPtr.Zero);
 		XSetInputFocus(display, form.Handle, 2, IntPtr.Zero);
-		IntPtr window = form.Handle;
+		XCloseDisplay(display);
+		Activate(form.Handle);
+		return form;
+	}
+
+	/// <summary>Names the active window on the root (IntPtr.Zero: none of the program's, the user is in another program).</summary>
+	public static void Activate(IntPtr window)
+	{
+		IntPtr display = XOpenDisplay(IntPtr.Zero);
 		XChangeProperty(display, XDefaultRootWindow(display), XInternAtom(display, "_NET_ACTIVE_WINDOW", false), (IntPtr)33, 32, 0, ref window, 1);
 		XCloseDisplay(display);
 		Application.DoEvents();
-		return form;
 	}
 
 	/// <summary>

@@ -621,7 +621,7 @@ namespace ObraTix.Tools.FastrakApiTestApplication
 					singleViewportLayout1.ActionMode = devDept.Eyeshot.actionType.SelectByPick;
 					singleViewportLayout1.ZoomFit();
 
-					ActiveForm.Text = filepath;
+					this.Text = filepath;
 					#endregion
 
 					//calculateForAllCutsToolStripMenuItem_Click below with clicking the button is for calculating all the values and storing them to file
