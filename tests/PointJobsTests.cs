@@ -268,6 +268,10 @@ namespace Tests
 		public void AppendedPointsMainTableAndMeshesAreMovedAndTurned()
 		{
 			FormMain form = OpenPoints(Saved);
+			// Before anything is appended the buttons move nothing.
+			FormHarness.Get<TabControl>(form, "tabControl1").SelectedIndex = 3;
+			FormHarness.Click(form, "button8");
+			FormHarness.Click(form, "button19");
 			FormHarness.Click(form, "appendPointsXmlToolStripMenuItem", PointsXml("scan2.xml", "5 1 1 1 point", "5 2 1 1 point"));
 			FormHarness.Get<NumericUpDown>(form, "numericUpDown4").Value = 2;
 			FormHarness.Click(form, "button19");

@@ -427,6 +427,9 @@ namespace ObraTix.Tools.FastrakApiTestApplication
                     return;
                 }
 
+                // Before anything is appended there is nothing to move.
+                if (apendingDS.Tables.Count == 0 || apendingDS.Tables[0].Rows.Count == 0)
+                    return;
                 foreach (DataRow row in apendingDS.Tables[0].Rows)
                 {
                     Double xx = Convert.ToDouble(row[2]);
@@ -502,6 +505,9 @@ namespace ObraTix.Tools.FastrakApiTestApplication
             }
             else
             {
+                // Before anything is appended there is no first appended row to turn about.
+                if (apendingDS.Tables.Count == 0 || apendingDS.Tables[0].Rows.Count == 0)
+                    return;
                 if (checkBox1.Checked)
                 {
                     double d1 = Convert.ToDouble(apendingDS.Tables[0].Rows[0][2]);
