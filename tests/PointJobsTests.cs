@@ -196,6 +196,12 @@ namespace Tests
 			view.Entities[0].Selected = view.Entities[2].Selected = true;
 			Call(form, "singleViewportLayout1_SelectionChanged", view, EventArgs.Empty);
 			Assert.Equal(new[] { 0, 2 }, Grid(form).SelectedRows.Cast<DataGridViewRow>().Select(r => r.Index).OrderBy(i => i));
+
+			// An appended point has no row in the grid.
+			FormHarness.Click(form, "appendPointsXmlToolStripMenuItem", PointsXml("scan2.xml", "5 1 1 1 point"));
+			view.Entities.ClearSelection();
+			view.Entities.Last().Selected = true;
+			Assert.Equal(new[] { "Was not found." }, Run(() => Call(form, "singleViewportLayout1_SelectionChanged", view, EventArgs.Empty)));
 			form.Close();
 		}
 

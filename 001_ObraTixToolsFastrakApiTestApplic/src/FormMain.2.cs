@@ -685,7 +685,8 @@ namespace ObraTix.Tools.FastrakApiTestApplication {
                     // which pushes the selection back into the viewport. The SelectingFromGrid
                     // flags decide which side clears its selection.
                     rowIndex = bindingSource1.Find("id", UniqueTags[0]);
-                    dataGridView1.CurrentCell = dataGridView1.Rows[rowIndex].Cells[1];
+                    if (rowIndex > -1)
+                        dataGridView1.CurrentCell = dataGridView1.Rows[rowIndex].Cells[1];
                 }
 
                 if (ds.Tables[0].Columns["id"] != null)
@@ -737,7 +738,8 @@ namespace ObraTix.Tools.FastrakApiTestApplication {
                     // line up only while bindingSource1 is bound to the ds2 table, which happens
                     // when stylus polling starts.
                     rowIndex = bindingSource1.Find("id", UniqueTags[0]);
-                    dataGridView2.CurrentCell = dataGridView2.Rows[rowIndex].Cells[1];
+                    if (rowIndex > -1)
+                        dataGridView2.CurrentCell = dataGridView2.Rows[rowIndex].Cells[1];
                 }
 
                 if (ds2.Tables[0].Columns["id"] != null)
