@@ -69,6 +69,24 @@ namespace Tests
 		}
 
 		[Fact]
+		public void Mesh2TakesTheDirectionOfARingFromMostOfItsSteps()
+		{
+			// The upper ring's first step goes back (20 to 10 degrees), all others forward: given either way round, it
+			// is walked the same way and gives the same band.
+			int[] angles = { 20, 10, 60, 105, 150, 195, 240, 285, 350 };
+			Func<int, double, int, double, string> row = (layer, r, a, z) => string.Format(CultureInfo.InvariantCulture, "{0} {1} {2} {3} Stem", layer, r * Math.Cos(a * Math.PI / 180), r * Math.Sin(a * Math.PI / 180), z);
+			var messages = new List<string>();
+			foreach (var ring in new[] { angles, angles.Reverse().ToArray() })
+			{
+				FormMain form = OpenPoints(ring.Select(a => row(1, 9, a, 10)).Concat(Enumerable.Range(0, 8).Select(i => row(2, 10, 45 * i, 0))).ToArray());
+				FormHarness.Click(form, "createMesh2ToolStripMenuItem");
+				messages.AddRange(FormHarness.Click(form, "meshSurfaceToolStripMenuItem"));
+				form.Close();
+			}
+			Assert.Equal(messages[0], messages[1]);
+		}
+
+		[Fact]
 		public void WithoutCaptionsMesh2AndMesh3StitchLayersOneToSeven()
 		{
 			// Eight square rings 10 apart, each leaning 0.5 in Y on the one below: 80.05 a band.

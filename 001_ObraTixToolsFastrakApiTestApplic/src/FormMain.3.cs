@@ -373,8 +373,7 @@ namespace ObraTix.Tools.FastrakApiTestApplication
 				{
 					acwn++;
 				}
-				if (cwn > acwn)
-					retval = true;
+				retval = cwn > acwn;
 			}
 			return (retval);
 		}
