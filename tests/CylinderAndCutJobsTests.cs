@@ -63,9 +63,11 @@ namespace Tests
 		public void C1_ImportedPfdAndXmlAxesAreAppendedAboveTheHighestIdAndMerged()
 		{
 			FormMain form = FormHarness.Open();
-			FormHarness.Click(form, "importPfdToolStripMenuItem", Write("axes.pfd", Pfd,
-				"*^/A1/S1\t0\t0\t0\t0\t0\t0\t4\t2006\t", "/S2\t0\t0\t-30\t0\t0\t0\t4\t2006\t", "/S3\t0\t5\t-40\t0\t0\t0\t3\t2007\t"));
-			Assert.Equal("1 *^/A1/S1 0 4 2006|2 /S2 -30 4 2006|3 /S3 -40 3 2007", Rows(4, form.apendingDS.Tables[0], 0, 1, 4, 8, 9));
+			// A Windows text file, which the import leaves free.
+			string pfd = Write("axes.pfd", Pfd + "\r", "*^/A1/S1\t0\t0\t0\t0\t0\t0\t4\t2006\t\r", "/S2\t0\t0\t-30\t0\t0\t0\t4\t2006\t\r", "/S3\t0\t5\t-40\t0\t0\t0\t3\t2007\t\r");
+			FormHarness.Click(form, "importPfdToolStripMenuItem", pfd);
+			new FileStream(pfd, FileMode.Open, FileAccess.ReadWrite, FileShare.None).Dispose();
+			Assert.Equal("1 *^/A1/S1 0 4 2006 |2 /S2 -30 4 2006 |3 /S3 -40 3 2007 ", Rows(4, form.apendingDS.Tables[0], 0, 1, 4, 8, 9, 10));
 			Assert.Equal("0,0,0 0,0,-30|0,0,-30 0,5,-40", Bars(form));
 			FormHarness.Click(form, "button9");
 			Assert.Equal(3, Table(form, "ds2").Rows.Count);

@@ -79,8 +79,10 @@ namespace ObraTix.Tools.FastrakApiTestApplication
                 //read rest of the file's data
                 {
                     string x = reader.ReadToEnd();
-                    // Rows are split on '\n' only.
-                    string[] rows = x.Split("\n".ToCharArray());
+                    reader.Close();
+                    // Rows are split on '\r' and '\n', so a Windows line end leaves an empty piece
+                    // between them.
+                    string[] rows = x.Split("\r\n".ToCharArray());
                     foreach (string r in rows)
                     {
                         string[] fields = r.Split(delimiter.ToCharArray());

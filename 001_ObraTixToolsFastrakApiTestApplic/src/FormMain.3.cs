@@ -80,9 +80,9 @@ namespace ObraTix.Tools.FastrakApiTestApplication
 				double SensorCoordinate1x = 0, SensorCoordinate1y = 0;
 				foreach (DataRow row in DisksDataSet.Tables[0].Rows) 
 				{
-					// The match includes a trailing carriage return, so only a cell holding
-					// exactly "1\r" counts. When several rows match, the last one wins.
-					if (row[8].ToString() == "1\r") 
+					// Only a cell holding exactly "1" counts. When several rows match, the last one
+					// wins.
+					if (row[8].ToString() == "1") 
 					{
 						SensorCoordinate1x = Convert.ToDouble (row [4]);
 						SensorCoordinate1y = Convert.ToDouble (row [5]);

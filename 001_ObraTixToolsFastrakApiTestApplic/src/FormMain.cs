@@ -556,10 +556,11 @@ namespace ObraTix.Tools.FastrakApiTestApplication
                 for (int ds2RowsCounter = 0; ds2RowsCounter < ds2.Tables[0].Rows.Count; ds2RowsCounter++)
                 {
                     // Convert.ToInt16 below throws on DBNull, so rows with no value in column 0
-                    // are deleted before the maximum is taken.
+                    // are removed before the maximum is taken; the next row then takes this index.
                     if (ds2.Tables[0].Rows[ds2RowsCounter].IsNull(0))
                     {
-                        ds2.Tables[0].Rows[ds2RowsCounter].Delete();
+                        ds2.Tables[0].Rows.RemoveAt(ds2RowsCounter);
+                        ds2RowsCounter--;
                     }
                 }
 
