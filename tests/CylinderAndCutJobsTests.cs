@@ -326,9 +326,10 @@ namespace Tests
 
 			// The vertical through (6, 1) meets the lower band at Z 2(10 - x - y) = 6 and the upper at
 			// 10 + 2.5(x + y - 5) = 15; through (8.75, 0.75) only the lower band, at Z 1: a single gap
-			// goes to az below Z 0 and to el above it. (1, 1) meets nothing. az and el of all rows are zeroed.
+			// goes to el when the surface is above, as the upper of two, else to az. (1, 1) meets nothing.
+			// az and el of all rows are zeroed.
 			FormHarness.Click(form, "calculateAboveDistanceToolStripMenuItem");
-			Assert.Equal("0 0|0 0|0 0|0 0|-4 5|4 0|0 -2|0 0", string.Join("|", points.Rows.Cast<DataRow>().Skip(13).Select(p => p[5] + " " + p[6])));
+			Assert.Equal("0 0|0 0|0 0|0 0|-4 5|0 4|-2 0|0 0", string.Join("|", points.Rows.Cast<DataRow>().Skip(13).Select(p => p[5] + " " + p[6])));
 			form.Close();
 		}
 

@@ -347,14 +347,13 @@ namespace ObraTix.Tools.FastrakApiTestApplication
                 singleViewportLayout1.DoWork(readOBJ);
                 Entity[] ents = readOBJ.Entities;
                 readOBJ.AddToScene(singleViewportLayout1);
-            }
 
-            // These lines also run when the dialog is cancelled. The title takes the dialog's last
-            // file name and the view switches to object mode.
-            ActiveForm.Text = openFileDialog1.FileName.ToString();
-            WorkingWithObjects = true;
-            WorkingWithPoints = false;
-            WorkingWithCylinder = false;
+                // The title takes the model's file name and the view switches to object mode.
+                ActiveForm.Text = openFileDialog1.FileName.ToString();
+                WorkingWithObjects = true;
+                WorkingWithPoints = false;
+                WorkingWithCylinder = false;
+            }
             openFileDialog1.FilterIndex = 1;
             singleViewportLayout1.ZoomFit();
             singleViewportLayout1.Invalidate();
@@ -528,8 +527,8 @@ namespace ObraTix.Tools.FastrakApiTestApplication
                 }
             }
 
-            // With no reference rows the count is 0 and the centroid is NaN, which then spreads to
-            // every appended coordinate.
+            // The centroids are matched only when both tables hold "point" rows; otherwise the
+            // appended rows stay where they are.
             origSx = origSx / originPoints.Count;
             origSy = origSy / originPoints.Count;
             origSz = origSz / originPoints.Count;
@@ -555,6 +554,8 @@ namespace ObraTix.Tools.FastrakApiTestApplication
             targetSx = targetSx / pointsTarget.Count;
             targetSy = targetSy / pointsTarget.Count;
             targetSz = targetSz / pointsTarget.Count;
+            if (originPoints.Count == 0 || pointsTarget.Count == 0)
+                return;
 
             double dx = 0;
             double dy = 0;

@@ -466,6 +466,7 @@ namespace ObraTix.Tools.FastrakApiTestApplication
                     data.Tables[0].Rows.Add(row);
 
                 }
+                file.Close();
 
                 // New ids continue after the largest existing id. Example: an existing maximum of
                 // 57 and three imported lines give ids 58, 59 and 60. An empty table gives ids
@@ -610,13 +611,13 @@ namespace ObraTix.Tools.FastrakApiTestApplication
                         }
                         if (intZ1.Count == 1)
                         {
-                            // With a single hit, the sign of the point's own Z decides which
-                            // column receives the gap.
-                            if (fmPoint.Z <= 0)
+                            // With a single hit, the sign of the gap decides which column
+                            // receives it, as with two hits.
+                            if (intZ1[0] <= 0)
                             {
                                 dr[5] = intZ1[0];
                             }
-                            if (fmPoint.Z > 0)
+                            if (intZ1[0] > 0)
                             {
                                 dr[6] = intZ1[0];
                             }

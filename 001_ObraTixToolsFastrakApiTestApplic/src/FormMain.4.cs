@@ -438,6 +438,7 @@ namespace ObraTix.Tools.FastrakApiTestApplication
 					p = new Dordetia.Point3D(ringBaseCopy[point1-1].X, ringBaseCopy[point1-1].Y, ringBaseCopy[point1-1].Z);
 					q = new Dordetia.Point3D(ringTopCopyReverse[point2].X, ringTopCopyReverse[point2].Y, ringTopCopyReverse[point2].Z);
 					r = new Dordetia.Point3D(ringTopCopyReverse[0].X, ringTopCopyReverse[0].Y, ringTopCopyReverse[0].Z);
+					CrownVolume = CrownVolume + surfacearea.AreaOfTriangle(p, q, r);
 					smoothTriangles.Add(new SmoothTriangle(layerOld, layerNew, point));
 					layerNew = point;
 					point2 = point2 + 1;

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Drawing;
 using System.Windows.Forms;
 using System.IO;
@@ -69,7 +70,7 @@ namespace ObraTix.Tools.FastrakApiTestApplication
                 // TryParse sets value to 0 when the second field is not a number, so such lines
                 // are dropped here. A line with no space throws at Split(' ')[1].
                 Double value = -5;
-                double.TryParse(lines[i].Split(' ')[1], out value);
+                double.TryParse(lines[i].Split(' ')[1], NumberStyles.Float, CultureInfo.InvariantCulture, out value);
                 // Convert.ToInt32 rounds to the nearest integer, so solver output close to an
                 // integer counts as that integer: 0.0000001 becomes 0 and 0.9999998 becomes 1.
                 int pom = Convert.ToInt32(value);
@@ -83,7 +84,7 @@ namespace ObraTix.Tools.FastrakApiTestApplication
             for (int i = 0; i < lines.Count; i++)
             {
                 Double value = -5;
-                double.TryParse(lines[i].Split(' ')[1], out value);
+                double.TryParse(lines[i].Split(' ')[1], NumberStyles.Float, CultureInfo.InvariantCulture, out value);
                 int pom = Convert.ToInt32(value);
                 if (pom == 1)
                 {
@@ -286,6 +287,7 @@ namespace ObraTix.Tools.FastrakApiTestApplication
             // Waiting for the solver to exit means the result file is complete before it is
             // imported.
             process.WaitForExit();
+            process.Dispose();
             importSolToolStripMenuItem_Click(new object(), new EventArgs());
         }
     }

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Windows.Forms;
 using System.IO;
 using System.Drawing;
@@ -94,8 +95,8 @@ namespace ObraTix.Tools.FastrakApiTestApplication
             {
                 double pomDouble = -5;
                 // Every remaining line needs at least two space-separated tokens. The value is
-                // parsed with the current culture's decimal separator.
-                double.TryParse(soluceList[i].Split(' ')[1], out pomDouble);
+                // parsed with the solver's decimal point, whatever the culture.
+                double.TryParse(soluceList[i].Split(' ')[1], NumberStyles.Float, CultureInfo.InvariantCulture, out pomDouble);
                 // Convert.ToInt32 rounds to even, so 0.4 and 0.5 both give 0 and the line is
                 // dropped, while 0.51 gives 1. A second token that fails to parse leaves pomDouble
                 // at 0, so that line is dropped as well.
@@ -111,7 +112,7 @@ namespace ObraTix.Tools.FastrakApiTestApplication
             for (int i = 0; i < soluceList.Count; i++)
             {
                 double pomDouble = -5;
-                double.TryParse(soluceList[i].Split(' ')[1], out pomDouble);
+                double.TryParse(soluceList[i].Split(' ')[1], NumberStyles.Float, CultureInfo.InvariantCulture, out pomDouble);
                 int pomInt = Convert.ToInt32(pomDouble);
                 if (pomInt == 1)
                 {

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Windows.Forms;
 using Dordetia;
@@ -74,7 +75,7 @@ namespace ObraTix.Tools.FastrakApiTestApplication {
             // double.TryParse sets s to 0 when the token does not parse, so such lines are dropped
             // like zeros. Convert.ToInt32 rounds to the nearest even value: 0.4 and 0.5 give 0 and
             // are dropped, while 0.6 gives 1 and is kept.
-            double.TryParse(results[i].Split(' ')[1],out s);
+            double.TryParse(results[i].Split(' ')[1], NumberStyles.Float, CultureInfo.InvariantCulture, out s);
             int cheh=Convert.ToInt32(s);
                 if(cheh==0){
             results.Remove(results[i]);
@@ -84,7 +85,7 @@ namespace ObraTix.Tools.FastrakApiTestApplication {
 
             for(int i=0;i<(results.Count);i++){
                 double b=-5;
-            double.TryParse(results[i].Split(' ')[1],out b);
+            double.TryParse(results[i].Split(' ')[1], NumberStyles.Float, CultureInfo.InvariantCulture, out b);
                 int cheh=Convert.ToInt32(b);
                 if(cheh==1){
                     // Rows with value 1 keep only the variable name before the first space, so
@@ -488,6 +489,7 @@ namespace ObraTix.Tools.FastrakApiTestApplication {
                 // The .sol file is read right after this, so the solver must have finished writing
                 // it.
                 p.WaitForExit();
+                p.Dispose();
                 using (var input = File.OpenRead("c:\\temp\\mywork\\digit\\okinawa\\itaji\\out\\riesko" + Convert.ToString(con)+".sol"))
                 using (var output = new FileStream("c:\\temp\\mywork\\digit\\okinawa\\itaji\\out\\riesko.sol", FileMode.Append, FileAccess.Write, FileShare.None))
                 {

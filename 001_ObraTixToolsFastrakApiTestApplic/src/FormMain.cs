@@ -87,9 +87,9 @@ namespace ObraTix.Tools.FastrakApiTestApplication
 
                 uint ID=0;
 
-                // Column 1 holds the type text. The first row is drawn as a joint only when it and
-                // the second row are both "A" rows.
-                if (ds2.Tables[0].Rows[0][1].ToString().Contains("A") && ds2.Tables[0].Rows.Count == 1 || ds2.Tables[0].Rows[0][1].ToString().Contains("A") && ds2.Tables[0].Rows[1][1].ToString().Contains("A"))
+                // Column 1 holds the type text. The first row is drawn as a joint, once, only when
+                // it and the second row are both "A" rows.
+                if (i == 1 && (ds2.Tables[0].Rows[0][1].ToString().Contains("A") && ds2.Tables[0].Rows.Count == 1 || ds2.Tables[0].Rows[0][1].ToString().Contains("A") && ds2.Tables[0].Rows[1][1].ToString().Contains("A")))
                 {
                     double x = Convert.ToDouble(ds2.Tables[0].Rows[0][2]);
                     double y = Convert.ToDouble(ds2.Tables[0].Rows[0][3]);
@@ -197,7 +197,7 @@ namespace ObraTix.Tools.FastrakApiTestApplication
                 string beforeType = apendingDS.Tables[0].Rows[i - 1][1].ToString();
                 string type = apendingDS.Tables[0].Rows[i][1].ToString();
 
-                if (apendingDS.Tables[0].Rows[0][1].ToString().Contains("A") && apendingDS.Tables[0].Rows.Count == 1 || apendingDS.Tables[0].Rows[0][1].ToString().Contains("A") && apendingDS.Tables[0].Rows[1][1].ToString().Contains("A"))
+                if (i == 1 && (apendingDS.Tables[0].Rows[0][1].ToString().Contains("A") && apendingDS.Tables[0].Rows.Count == 1 || apendingDS.Tables[0].Rows[0][1].ToString().Contains("A") && apendingDS.Tables[0].Rows[1][1].ToString().Contains("A")))
                 {
                     double x = Convert.ToDouble(apendingDS.Tables[0].Rows[0][2]);
                     double y = Convert.ToDouble(apendingDS.Tables[0].Rows[0][3]);
@@ -207,7 +207,7 @@ namespace ObraTix.Tools.FastrakApiTestApplication
                     singleViewportLayout1.Entities.Add(joint, 0);
 
                     uint ID = 0;
-                    UInt32.TryParse(apendingDS.Tables[0].Rows[i][0].ToString(), out ID);
+                    UInt32.TryParse(apendingDS.Tables[0].Rows[0][0].ToString(), out ID);
                     int ID2 = Convert.ToInt32(ID);
                     // These joints carry a plain int as EntityData, not a SegmentData as
                     // elsewhere. Code reading EntityData must handle both.
@@ -280,7 +280,7 @@ namespace ObraTix.Tools.FastrakApiTestApplication
                 string type = ds2.Tables[0].Rows[i][1].ToString();
                 UInt32 ID = 0;
 
-                if (ds2.Tables[0].Rows[0][1].ToString().Contains("A") && ds2.Tables[0].Rows.Count == 1 || ds2.Tables[0].Rows[0][1].ToString().Contains("A") && ds2.Tables[0].Rows[1][1].ToString().Contains("A"))
+                if (i == 1 && (ds2.Tables[0].Rows[0][1].ToString().Contains("A") && ds2.Tables[0].Rows.Count == 1 || ds2.Tables[0].Rows[0][1].ToString().Contains("A") && ds2.Tables[0].Rows[1][1].ToString().Contains("A")))
                 {
                     double x = Convert.ToDouble(ds2.Tables[0].Rows[0][2]);
                     double y = Convert.ToDouble(ds2.Tables[0].Rows[0][3]);
