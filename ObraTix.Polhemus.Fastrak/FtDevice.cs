@@ -237,16 +237,6 @@ namespace ObraTix.Polhemus.Fastrak
 
 		static StylusPollingWaitingThread threadStylusPolling;
 
-		static StylusDataReceived stylusIntercept;
-
-		static PollingRawDataReceived continuousRawDataIntercept;
-
-		static StylusDataReceived stylusPollingIntercept;
-
-		static PollingRawDataReceived stylusPollingRawDataIntercept;
-
-		static Action<Exception> threadException;
-
 		static void CheckFtApiResult(int result)
 		{
 			if (result == 0)
@@ -352,7 +342,7 @@ namespace ObraTix.Polhemus.Fastrak
 		/// <returns>The current connection state of the 3-Space device.</returns>
 		public static FtApi.ConnectionResult IsConnected()
 		{
-			return FtDevice.UpdateLastConnectionResult();
+			return UpdateLastConnectionResult();
 		}
 
 		/// <summary>
@@ -364,8 +354,8 @@ namespace ObraTix.Polhemus.Fastrak
 			// calling into a closed device.
 			lock (lockMode)
 			{
-				FtDevice.InternalStopContinuous();
-				FtDevice.InternalStopStylusPolling();
+				InternalStopContinuous();
+				InternalStopStylusPolling();
 				FtApi.FT_CloseConnection();
 				UpdateLastConnectionResult();
 			}
@@ -559,9 +549,9 @@ namespace ObraTix.Polhemus.Fastrak
 			byte[] buffer = expectResponse ? new byte[1024] : null;
 			int bufferSize = expectResponse ? (buffer.Length - 1) : 0; // 1 extra character for safety
 			int result = FtApi.FT_GenFTCommand(command, buffer, bufferSize);
-			// A result of -1 means failure; CheckFtApiResult(0) then throws with the API's last
+			// A result of FT_ERROR means failure; CheckFtApiResult(0) then throws with the API's last
 			// error text. Any other value is taken as the number of bytes returned.
-			if (result == -1)
+			if (result == FtApi.FT_ERROR)
 			{
 				CheckFtApiResult(0);
 			}
@@ -736,7 +726,7 @@ namespace ObraTix.Polhemus.Fastrak
 				}
 				// 0x800 bytes are read per continuous block. The handlers are captured now, so
 				// events subscribed after this call are not raised until the mode is restarted.
-				threadContinuous = new ContinuousWaitingThread(EventsSynchronizationContext, threadException, continuousRawDataIntercept, stylusIntercept, 0x800, waitForStylusButton);
+				threadContinuous = new ContinuousWaitingThread(EventsSynchronizationContext, ThreadError, ContinuousRawDataReceived, ContinuousDataReceived, 0x800, waitForStylusButton);
 				threadContinuous.Start();
 			}
 		}
@@ -787,7 +777,7 @@ namespace ObraTix.Polhemus.Fastrak
 				}
 				// 0x100 bytes are read per stylus block; the handlers are captured at start, as in
 				// continuous mode.
-				threadStylusPolling = new StylusPollingWaitingThread(EventsSynchronizationContext, threadException, stylusPollingRawDataIntercept, stylusPollingIntercept, 0x100);
+				threadStylusPolling = new StylusPollingWaitingThread(EventsSynchronizationContext, ThreadError, StylusRawDataReceived, StylusDataReceived, 0x100);
 				threadStylusPolling.Start();
 			}
 		}
@@ -862,159 +852,27 @@ namespace ObraTix.Polhemus.Fastrak
 		/// <summary>
 		/// Fired when valid stylus data is parsed in continuous mode.
 		/// </summary>
-		public static event StylusDataReceived ContinuousDataReceived
-		{
-			// Lock-free add: the new delegate is combined and swapped in with CompareExchange, and
-			// the step is retried if another thread changed the field in between.
-			add
-			{
-				StylusDataReceived t;
-				StylusDataReceived v = stylusIntercept;
-				do
-				{
-					t = v;
-					StylusDataReceived x = (StylusDataReceived)Delegate.Combine(t, value);
-					v = System.Threading.Interlocked.CompareExchange(ref stylusIntercept, x, t);
-				}
-				while((object)v != (object)t);
-			}
-			remove
-			{
-				StylusDataReceived t;
-				StylusDataReceived v = stylusIntercept;
-				do
-				{
-					t = v;
-					StylusDataReceived x = (StylusDataReceived)Delegate.Remove(t, value);
-					v = System.Threading.Interlocked.CompareExchange(ref stylusIntercept, x, t);
-				}
-				while((object)v != (object)t);
-			}
-		}
+		public static event StylusDataReceived ContinuousDataReceived;
 
 		/// <summary>
 		/// Fired with the raw data read in continuous mode.
 		/// </summary>
-		public static event PollingRawDataReceived ContinuousRawDataReceived
-		{
-			add
-			{
-				PollingRawDataReceived t;
-				PollingRawDataReceived v = continuousRawDataIntercept;
-				do
-				{
-					t = v;
-					PollingRawDataReceived x = (PollingRawDataReceived)Delegate.Combine(t, value);
-					v = System.Threading.Interlocked.CompareExchange(ref continuousRawDataIntercept, x, t);
-				}
-				while((object)v != (object)t);
-			}
-			remove
-			{
-				PollingRawDataReceived t;
-				PollingRawDataReceived v = continuousRawDataIntercept;
-				do
-				{
-					t = v;
-					PollingRawDataReceived x = (PollingRawDataReceived)Delegate.Remove(t, value);
-					v = System.Threading.Interlocked.CompareExchange(ref continuousRawDataIntercept, x, t);
-				}
-				while((object)v != (object)t);
-			}
-		}
+		public static event PollingRawDataReceived ContinuousRawDataReceived;
 
 		/// <summary>
 		/// Fired when new stylus data is read in stylus polling mode.
 		/// </summary>
-		public static event StylusDataReceived StylusDataReceived
-		{
-			add
-			{
-				StylusDataReceived t;
-				StylusDataReceived v = stylusPollingIntercept;
-				do
-				{
-					t = v;
-					StylusDataReceived x = (StylusDataReceived)Delegate.Combine(t, value);
-					v = System.Threading.Interlocked.CompareExchange(ref stylusPollingIntercept, x, t);
-				}
-				while((object)v != (object)t);
-			}
-			remove
-			{
-				StylusDataReceived t;
-				StylusDataReceived v = stylusPollingIntercept;
-				do
-				{
-					t = v;
-					StylusDataReceived x = (StylusDataReceived)Delegate.Remove(t, value);
-					v = System.Threading.Interlocked.CompareExchange(ref stylusPollingIntercept, x, t);
-				}
-				while((object)v != (object)t);
-			}
-		}
+		public static event StylusDataReceived StylusDataReceived;
 
 		/// <summary>
 		/// Fired with the raw data read in stylus polling mode.
 		/// </summary>
-		public static event PollingRawDataReceived StylusRawDataReceived
-		{
-			add
-			{
-				PollingRawDataReceived t;
-				PollingRawDataReceived v = stylusPollingRawDataIntercept;
-				do
-				{
-					t = v;
-					PollingRawDataReceived x = (PollingRawDataReceived)Delegate.Combine(t, value);
-					v = System.Threading.Interlocked.CompareExchange(ref stylusPollingRawDataIntercept, x, t);
-				}
-				while((object)v != (object)t);
-			}
-			remove
-			{
-				PollingRawDataReceived t;
-				PollingRawDataReceived v = stylusPollingRawDataIntercept;
-				do
-				{
-					t = v;
-					PollingRawDataReceived x = (PollingRawDataReceived)Delegate.Remove(t, value);
-					v = System.Threading.Interlocked.CompareExchange(ref stylusPollingRawDataIntercept, x, t);
-				}
-				while((object)v != (object)t);
-			}
-		}
+		public static event PollingRawDataReceived StylusRawDataReceived;
 
 		/// <summary>
 		/// Fired when a big runtime exception occurs in one of the waiting threads while in continuous/data polling mode.
 		/// </summary>
-		public static event Action<Exception> ThreadError
-		{
-			add
-			{
-				Action<Exception> t;
-				Action<Exception> v = threadException;
-				do
-				{
-					t = v;
-					Action<Exception> x = (Action<Exception>)Delegate.Combine(t, value);
-					v = System.Threading.Interlocked.CompareExchange(ref threadException, x, t);
-				}
-				while((object)v != (object)t);
-			}
-			remove
-			{
-				Action<Exception> t;
-				Action<Exception> v = threadException;
-				do
-				{
-					t = v;
-					Action<Exception> x = (Action<Exception>)Delegate.Remove(t, value);
-					v = System.Threading.Interlocked.CompareExchange(ref threadException, x, t);
-				}
-				while((object)v != (object)t);
-			}
-		}
+		public static event Action<Exception> ThreadError;
 
 		/// <summary>
 		/// Used to specify the synchronization context used when firing events from the waiting threads.

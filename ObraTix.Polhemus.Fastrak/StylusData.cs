@@ -36,7 +36,7 @@ namespace ObraTix.Polhemus.Fastrak
 			result.Station = (FtApi.Station)station;
 
 			// The BIT error is the character at index 2, just after the two-digit station number.
-			result.BitError = stringData.Substring(2, 2)[0];
+			result.BitError = stringData[2];
 
 			// Fields are fixed-width: x, y, z, azimuth, elevation and roll each use 7 characters,
 			// starting at offsets 3, 10, 17, 24, 31 and 38.

@@ -105,7 +105,7 @@ static class FormHarness
 	public static void ReleaseDevice()
 	{
 		FtDevice.CloseConnection();
-		foreach (string name in new[] { "stylusIntercept", "stylusPollingIntercept", "threadException" })
+		foreach (string name in new[] { "ContinuousDataReceived", "StylusDataReceived", "ThreadError" })
 		{
 			typeof(FtDevice).GetField(name, BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
 		}

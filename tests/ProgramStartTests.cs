@@ -20,7 +20,7 @@ namespace Tests
 			Assert.True(view.Materials.ContainsKey("Wood"));
 			DataTable points = (DataTable)FormHarness.Grid(form).DataSource;
 			Assert.Equal("Id layer X Y Z az el roll", string.Join(" ", points.Columns.Cast<DataColumn>().Select(c => c.ColumnName)));
-			Assert.NotNull(FormHarness.Get<object>(typeof(FtDevice), "stylusPollingIntercept"));
+			Assert.NotNull(FormHarness.Get<object>(typeof(FtDevice), "StylusDataReceived"));
 
 			ApplicationSettingsBase settings = FormHarness.Settings();
 			settings["MinPointDistance"] = 0.75;
