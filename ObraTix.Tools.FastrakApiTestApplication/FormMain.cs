@@ -102,7 +102,6 @@ namespace ObraTix.Tools.FastrakApiTestApplication
                         singleViewportLayout1.Entities.Add(joint, 1);
                     }
 
-                    int ID2 = Convert.ToInt32(ID);
                     joint.EntityData = new SegmentData(ID, 0, 1, "");
                 }
 
@@ -293,7 +292,6 @@ namespace ObraTix.Tools.FastrakApiTestApplication
                         singleViewportLayout1.Entities.Add(joint, 1);
                     }
 
-                    int ID2 = Convert.ToInt32(ID);
                     joint.EntityData = new SegmentData(ID, 0, 1, "");
                 }
 
@@ -378,8 +376,7 @@ namespace ObraTix.Tools.FastrakApiTestApplication
 
                     var joint = new Joint(x, y, z, 0.5, 1);
                     UInt32.TryParse(ds2.Tables[0].Rows[i][0].ToString(), out ID);
-                    UInt32 ID2 = Convert.ToUInt32(ID);
-                    joint.EntityData = new SegmentData(ID2, 0, 1, "");
+                    joint.EntityData = new SegmentData(ID, 0, 1, "");
                     if (SelectedIDsList.IDlist.Count == 0 || SelectedIDsList.IDlist.IndexOf(ID) >= 0)
                     {
                         singleViewportLayout1.Entities.Add(joint, 1);
@@ -727,14 +724,11 @@ namespace ObraTix.Tools.FastrakApiTestApplication
                 // below is kept.
                 Stopky.Start();
                 
-                Point3D previousPosition = PreviousPosition;
-                Point3D actualPos = actualPosition;
-
                 // Twenty pixels per unit of stylus travel, with X reversed and Z driving the
                 // vertical axis. A move of +0.5 in X gives move1 = -10 (10 px left), and +0.5 in Z
                 // gives move2 = +10 (10 px down).
-                int move1 = (int)Math.Round(20* (previousPosition.X - actualPos.X));
-                int move2 = (int)Math.Round(20 * (-previousPosition.Z + actualPos.Z));
+                int move1 = (int)Math.Round(20* (PreviousPosition.X - actualPosition.X));
+                int move2 = (int)Math.Round(20 * (-PreviousPosition.Z + actualPosition.Z));
                 
                 toolStripStatusLabel1.Text = "mov1: " + System.Convert.ToString(move1) +
                     ", mov2: " + System.Convert.ToString(move2);
