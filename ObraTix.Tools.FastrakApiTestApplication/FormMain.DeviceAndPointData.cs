@@ -529,7 +529,7 @@ namespace ObraTix.Tools.FastrakApiTestApplication {
         private void saveDataToXmlToolStripMenuItem_Click(object sender, EventArgs e)
         {
             
-            if (saveFileDialog1.ShowDialog() == System.Windows.Forms.DialogResult.OK)
+            if (saveFileDialog1.ShowDialog() == DialogResult.OK)
             {
                 // Only the first table of ds is saved.
                 ds.Tables[0].WriteXml(saveFileDialog1.FileName.ToString());
@@ -545,7 +545,7 @@ namespace ObraTix.Tools.FastrakApiTestApplication {
             WorkingWithObjects = false;
 
             DataSet dsImport = new DataSet();             
-            if (openFileDialog1.ShowDialog() == System.Windows.Forms.DialogResult.OK)
+            if (openFileDialog1.ShowDialog() == DialogResult.OK)
             {
                 dataGridView1.SelectionMode = DataGridViewSelectionMode.RowHeaderSelect;
                 // The grid lets go of the old table, and of a cell being edited in it, so that it
@@ -631,7 +631,7 @@ namespace ObraTix.Tools.FastrakApiTestApplication {
             foreach (DataGridViewRow row in dataGridView1.SelectedRows)
             {
                 //The Joint of dot has SegmentData class as EntityData
-                foreach (devDept.Eyeshot.Entities.Entity ent in singleViewportLayout1.Entities)
+                foreach (Entity ent in singleViewportLayout1.Entities)
                 {
                     // Exact type checks are used, so subclasses of Joint or SegmentData are not
                     // matched. Every selected row scans every entity, so the cost grows with rows
@@ -659,7 +659,7 @@ namespace ObraTix.Tools.FastrakApiTestApplication {
                 List<uint> UniqueTags = new List<uint>();
 
                 //Find selected dots in drawing area
-                foreach (devDept.Eyeshot.Entities.Entity ent in singleViewportLayout1.Entities)
+                foreach (Entity ent in singleViewportLayout1.Entities)
                 {
                     // Ids are gathered in entity order, and a duplicate id only reselects the same
                     // row.
@@ -714,7 +714,7 @@ namespace ObraTix.Tools.FastrakApiTestApplication {
                 List<uint> UniqueTags = new List<uint>();
 
                 //Find selected dots in drawing area
-                foreach (devDept.Eyeshot.Entities.Entity ent in singleViewportLayout1.Entities)
+                foreach (Entity ent in singleViewportLayout1.Entities)
                 {
                     if (ent.Selected && ent.EntityData != null && ent.EntityData.GetType() == typeof(SegmentData))
                     {

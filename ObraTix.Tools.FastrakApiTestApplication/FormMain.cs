@@ -396,7 +396,7 @@ namespace ObraTix.Tools.FastrakApiTestApplication
             uint ID;
             Joint joint;
 
-            foreach (System.Data.DataRow dr in apendingDS.Tables[0].Rows)
+            foreach (DataRow dr in apendingDS.Tables[0].Rows)
             {
                 layer = 0;
 
@@ -449,7 +449,7 @@ namespace ObraTix.Tools.FastrakApiTestApplication
           
             int lastLayer = 0;
 
-            foreach (System.Data.DataRow dr in ds.Tables[0].Rows)
+            foreach (DataRow dr in ds.Tables[0].Rows)
             {
                 int layer = 0;
                 if (WorkingWithPoints)
@@ -515,7 +515,7 @@ namespace ObraTix.Tools.FastrakApiTestApplication
         {
             // Persists settings such as MinPointDistance, which is read on every continuous
             // sample.
-            Tools.FastrakApiTestApplication.Properties.Settings.Default.Save();
+            Properties.Settings.Default.Save();
         }
 
 
@@ -564,7 +564,7 @@ namespace ObraTix.Tools.FastrakApiTestApplication
                 // Each new row gets one more than the largest column 0 value, so with values 1 to
                 // 4 present the next row gets 5. These values are then unique per row, not per
                 // axis.
-                foreach (System.Data.DataRow dr in ds2.Tables[0].Rows)
+                foreach (DataRow dr in ds2.Tables[0].Rows)
                 {
                     int layer = Convert.ToInt16(dr[0]);
                     maxLayer = Math.Max(maxLayer, layer);
@@ -631,7 +631,7 @@ namespace ObraTix.Tools.FastrakApiTestApplication
                     {
                         // For every axispoint (equal: for every well detected line),
                         // we just add the current data on stylus to the dataset.
-                        AddRows(dataGridView2, ds2.Tables[0], () => ds2.Tables[0].Rows.Add(maxLayer + 1, "/S" + System.Convert.ToString(PollingData.SegmentCounter), data.Data.x, data.Data.y, data.Data.z, data.Data.az, data.Data.el, data.Data.roll, PollingData.Diameter, "", ""));
+                        AddRows(dataGridView2, ds2.Tables[0], () => ds2.Tables[0].Rows.Add(maxLayer + 1, "/S" + Convert.ToString(PollingData.SegmentCounter), data.Data.x, data.Data.y, data.Data.z, data.Data.az, data.Data.el, data.Data.roll, PollingData.Diameter, "", ""));
                         // Here we save the previous position.
                         // The rotation represents the orientation of the sensor in space. (data.Data).
                         PreviousPosition = actualPosition;
@@ -691,7 +691,7 @@ namespace ObraTix.Tools.FastrakApiTestApplication
                 // units from the last kept point. Closer samples leave PreviousPosition unchanged,
                 // so slow drift builds up until it passes the minimum. A distance of exactly 15 is
                 // ignored.
-                if (distance > Tools.FastrakApiTestApplication.Properties.Settings.Default.MinPointDistance && distance < 15)
+                if (distance > Properties.Settings.Default.MinPointDistance && distance < 15)
                 {
                     PreviousPosition = actualPosition;
                     var joint = new Joint(data.Data.x, data.Data.y, data.Data.z, 0.5, 1);
@@ -730,8 +730,8 @@ namespace ObraTix.Tools.FastrakApiTestApplication
                 int move1 = (int)Math.Round(20* (PreviousPosition.X - actualPosition.X));
                 int move2 = (int)Math.Round(20 * (-PreviousPosition.Z + actualPosition.Z));
                 
-                toolStripStatusLabel1.Text = "mov1: " + System.Convert.ToString(move1) +
-                    ", mov2: " + System.Convert.ToString(move2);
+                toolStripStatusLabel1.Text = "mov1: " + Convert.ToString(move1) +
+                    ", mov2: " + Convert.ToString(move2);
 
                 Cursor.Position = new Point(Cursor.Position.X + move1,
                     Cursor.Position.Y + move2);
@@ -790,11 +790,11 @@ namespace ObraTix.Tools.FastrakApiTestApplication
             UpdateDeviceControlState();
 
                 //Layers for separating the Yeoshot contents.
-            singleViewportLayout1.Layers.Add("Joints", Color.Brown, devDept.Eyeshot.Material.Silver.ToString());
+            singleViewportLayout1.Layers.Add("Joints", Color.Brown, Material.Silver.ToString());
                     // The redraw methods add entities by layer index: 1 for joints, 2 for thin
                     // bars and 3 for cylinders. The order of these Add calls must stay.
-                    singleViewportLayout1.Layers.Add("Pointer", Color.Silver, devDept.Eyeshot.Material.Silver.ToString());
-                    singleViewportLayout1.Layers.Add("Cylinders", Color.BurlyWood, devDept.Eyeshot.Material.StainlessSteel.ToString());
+                    singleViewportLayout1.Layers.Add("Pointer", Color.Silver, Material.Silver.ToString());
+                    singleViewportLayout1.Layers.Add("Cylinders", Color.BurlyWood, Material.StainlessSteel.ToString());
 
 
             // A diameter of 2 matches the fallback used when drawing. Counter 1 makes the first
