@@ -501,7 +501,7 @@ namespace ObraTix.Tools.FastrakApiTestApplication
                         joint.Visible = false;
                     }
 
-                    // Adding our dots to the Yeoshot.
+                    // Adding our dots to the Eyeshot.
                     singleViewportLayout1.Entities.Add(joint);
                 }
             }
@@ -789,7 +789,7 @@ namespace ObraTix.Tools.FastrakApiTestApplication
             };
             UpdateDeviceControlState();
 
-                //Layers for separating the Yeoshot contents.
+                //Layers for separating the Eyeshot contents.
             singleViewportLayout1.Layers.Add("Joints", Color.Brown, Material.Silver.ToString());
                     // The redraw methods add entities by layer index: 1 for joints, 2 for thin
                     // bars and 3 for cylinders. The order of these Add calls must stay.
