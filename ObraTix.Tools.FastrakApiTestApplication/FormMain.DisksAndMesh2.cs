@@ -96,20 +96,18 @@ namespace ObraTix.Tools.FastrakApiTestApplication
 
 
 				//ROTATE THE COORDINATES BASED ON THE SENSOR 1 (SHOULD BE ALWAYS PARALEL WITH POSITIVE Y AXIS OF THE "WORLD" COORDINATE
-				double X=0, Y=0, Z=0,Sin,Cos;
+				double X=0, Y=0, Z=0,CosAngle,SinAngle;
 				double RotatedX = 0, RotatedY = 0, RotatedZ = 0;
-				// Sin holds cos(Angle) and Cos holds sin(Angle). The matrix below is built from
-				// these values as they are.
-				Sin = Math.Cos (Angle);
-				Cos = Math.Sin (Angle);
+				CosAngle = Math.Cos (Angle);
+				SinAngle = Math.Sin (Angle);
 
 				foreach (DataRow row in DisksDataSet.Tables[0].Rows) 
 				{
 					X = Convert.ToDouble (row [4]);
 					Y = Convert.ToDouble (row [5]);
 					Z = 0 ;
-					double[,] RotationMatrixZ = new double[3, 3] { {  Sin,  Cos, 0 },
-																   { -Cos,  Sin, 0 },
+					double[,] RotationMatrixZ = new double[3, 3] { {  CosAngle,  SinAngle, 0 },
+																   { -SinAngle,  CosAngle, 0 },
 																   {  0,    0,   1 } };
 
 					// The point is a row vector times the matrix, so RotatedX = X·cos(Angle) −
