@@ -482,8 +482,8 @@ namespace ObraTix.Tools.FastrakApiTestApplication
 				// Decided on the first band only, then applied to every later band.
 				if (u == min)
 				{
-					double upperHeigth = tempUpper.Min (Point3D => Point3D.Z);
-					double lowerHeigth = tempLowerSort.Min (Point3D => Point3D.Z);
+					double upperHeigth = tempUpper.Min (p => p.Z);
+					double lowerHeigth = tempLowerSort.Min (p => p.Z);
 					if (lowerHeigth > upperHeigth)
 						swapUpDown = true;
 				}
@@ -564,7 +564,6 @@ namespace ObraTix.Tools.FastrakApiTestApplication
 						b1.TransformBy(trans);
 						b2.TransformBy(trans);
 
-						dis=0;
 						if (swapUpDown) 
 						{
 							dis = -b2.X;
