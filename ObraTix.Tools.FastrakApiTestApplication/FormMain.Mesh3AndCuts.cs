@@ -20,7 +20,7 @@ using Point2D = devDept.Geometry.Point2D;
 
 namespace ObraTix.Tools.FastrakApiTestApplication
 {
-	public partial class FormMain : System.Windows.Forms.Form
+	public partial class FormMain : Form
 	{
 		/// <summary>
 		/// Creates mesh
@@ -474,7 +474,7 @@ namespace ObraTix.Tools.FastrakApiTestApplication
 			//output file dialog
 			
 			saveFileDialog1.FilterIndex = 4; // *.csv (for Excell/OO.org)
-			if (saveFileDialog1.ShowDialog() == System.Windows.Forms.DialogResult.OK)
+			if (saveFileDialog1.ShowDialog() == DialogResult.OK)
 			{
 				// Code to write the stream goes here.
 				TextWriter outFile = new StreamWriter(saveFileDialog1.FileName);
@@ -540,7 +540,7 @@ namespace ObraTix.Tools.FastrakApiTestApplication
 			for (int i = 1; i < 500; i++) // for tree[x]
 			{
 				// Trees 1 to 499 are probed by file name, and missing numbers are skipped.
-				if (System.IO.File.Exists(@"c:\temp\Mywork\digit\Tsuruoka\out\tree" + Convert.ToString(i) + "NCuts.xml"))
+				if (File.Exists(@"c:\temp\Mywork\digit\Tsuruoka\out\tree" + Convert.ToString(i) + "NCuts.xml"))
 				{
 					string filepath = @"c:\temp\Mywork\digit\Tsuruoka\out\tree" + Convert.ToString(i) + "NCuts.xml";
 					
@@ -601,10 +601,10 @@ namespace ObraTix.Tools.FastrakApiTestApplication
 					this.dataGridView1.DataSource = bindingSource1;
 	
 					dataGridView1.Columns[0].Width = 30; // 30 px id
-					dataGridView1.Columns[0].ValueType = typeof(System.Int32);
+					dataGridView1.Columns[0].ValueType = typeof(int);
 	
 					dataGridView1.Columns[1].Width = 40; // 40 px layer
-					dataGridView1.Columns[1].ValueType = typeof(System.Int32);
+					dataGridView1.Columns[1].ValueType = typeof(int);
 	
 					dataGridView1.Columns[2].Width = 90; // 90 px X
 					dataGridView1.Columns[3].Width = 90; // 90 px Y
@@ -619,7 +619,7 @@ namespace ObraTix.Tools.FastrakApiTestApplication
 					// Show layer with points on form
 					RedrawPoints(LayerToShow);
 					
-					singleViewportLayout1.ActionMode = devDept.Eyeshot.actionType.SelectByPick;
+					singleViewportLayout1.ActionMode = actionType.SelectByPick;
 					singleViewportLayout1.ZoomFit();
 
 					this.Text = filepath;
