@@ -27,7 +27,7 @@ namespace ObraTix.Tools.FastrakApiTestApplication
 		/// </summary>
 		void createMesh3ToolStripMenuItem_Click(object sender, EventArgs e)
 		{
-			double CrownVolume = 0;
+			double CrownArea = 0;
 
 			List<Point3D> vertexes = new List<Point3D>();
 			List<SmoothTriangle> smoothTriangles = new List<SmoothTriangle>();
@@ -276,8 +276,8 @@ namespace ObraTix.Tools.FastrakApiTestApplication
 
 				if (i == layerMin) // to set 0 base
 				{
-					double left = ringBase.Min(Point3D => Point3D.Z);
-					double right = ringTopSorted.Min(Point3D => Point3D.Z);
+					double left = ringBase.Min(p => p.Z);
+					double right = ringTopSorted.Min(p => p.Z);
 				}
 				
 				// Each band appends its own copies of both rings, so vertices are not shared
@@ -313,7 +313,7 @@ namespace ObraTix.Tools.FastrakApiTestApplication
 					if (angle_top <= angle_bottom)
 					{
 						vertexes.Add(ringTopCopyReverse[point2 + 1]);
-						Dordetia.Calculator point1el = new Dordetia.Calculator();
+						Dordetia.Calculator calculator = new Dordetia.Calculator();
 						Dordetia.Point3D p = new Dordetia.Point3D();
 						p.X = ringBaseCopy[point1].X;
 						p.Y = ringBaseCopy[point1].Y;
@@ -326,8 +326,8 @@ namespace ObraTix.Tools.FastrakApiTestApplication
 						r.X = ringTopCopyReverse[point2 + 1].X;
 						r.Y = ringTopCopyReverse[point2 + 1].Y;
 						r.Z = ringTopCopyReverse[point2 + 1].Z;
-						// CrownVolume sums the AreaOfTriangle results of the stitched triangles.
-						CrownVolume = CrownVolume + point1el.AreaOfTriangle(p, q, r);
+						// CrownArea sums the AreaOfTriangle results of the stitched triangles.
+						CrownArea = CrownArea + calculator.AreaOfTriangle(p, q, r);
 						smoothTriangles.Add(new SmoothTriangle(layerOld, layerNew, point));
 						
 						point2 = point2 + 1;
@@ -337,7 +337,7 @@ namespace ObraTix.Tools.FastrakApiTestApplication
 					else
 					{
 						vertexes.Add(ringBaseCopy[point1 + 1]);
-						Dordetia.Calculator point1el = new Dordetia.Calculator();
+						Dordetia.Calculator calculator = new Dordetia.Calculator();
 						Dordetia.Point3D p = new Dordetia.Point3D();
 						p.X = ringBaseCopy[point1].X;
 						p.Y = ringBaseCopy[point1].Y;
@@ -350,7 +350,7 @@ namespace ObraTix.Tools.FastrakApiTestApplication
 						r.X = ringBaseCopy[point1 + 1].X;
 						r.Y = ringBaseCopy[point1 + 1].Y;
 						r.Z = ringBaseCopy[point1 + 1].Z;
-						CrownVolume = CrownVolume + point1el.AreaOfTriangle(p, q, r);
+						CrownArea = CrownArea + calculator.AreaOfTriangle(p, q, r);
 						smoothTriangles.Add(new SmoothTriangle(layerOld, layerNew, point));
 						layerOld = point;
 
@@ -378,7 +378,7 @@ namespace ObraTix.Tools.FastrakApiTestApplication
 						p = new Dordetia.Point3D(ringBaseCopy[point1].X, ringBaseCopy[point1].Y, ringBaseCopy[point1].Z);
 						q = new Dordetia.Point3D(ringTopCopyReverse[point2].X, ringTopCopyReverse[point2].Y, ringTopCopyReverse[point2].Z);
 						r = new Dordetia.Point3D(ringBaseCopy[point1+1].X, ringBaseCopy[point1+1].Y, ringBaseCopy[point1+1].Z);
-						CrownVolume = CrownVolume + surfacearea.AreaOfTriangle(p, q, r);
+						CrownArea = CrownArea + surfacearea.AreaOfTriangle(p, q, r);
 						smoothTriangles.Add(new SmoothTriangle(layerOld, layerNew, point));
 						layerOld = point;
 						point1 = point1 + 1;
@@ -390,7 +390,7 @@ namespace ObraTix.Tools.FastrakApiTestApplication
 					p = new Dordetia.Point3D(ringBaseCopy[point1].X, ringBaseCopy[point1].Y, ringBaseCopy[point1].Z);
 					q = new Dordetia.Point3D(ringTopCopyReverse[point2].X, ringTopCopyReverse[point2].Y, ringTopCopyReverse[point2].Z);
 					r = new Dordetia.Point3D(ringBaseCopy[0].X, ringBaseCopy[0].Y, ringBaseCopy[0].Z);
-					CrownVolume = CrownVolume + surfacearea.AreaOfTriangle(p, q, r);
+					CrownArea = CrownArea + surfacearea.AreaOfTriangle(p, q, r);
 					smoothTriangles.Add(new SmoothTriangle(layerOld, layerNew, point));
 					layerOld = point;
 					point1 = point1 + 1;
@@ -399,7 +399,7 @@ namespace ObraTix.Tools.FastrakApiTestApplication
 					p = new Dordetia.Point3D(ringBaseCopy[point1-1].X, ringBaseCopy[point1-1].Y, ringBaseCopy[point1-1].Z);
 					q = new Dordetia.Point3D(ringTopCopyReverse[point2].X, ringTopCopyReverse[point2].Y, ringTopCopyReverse[point2].Z);
 					r = new Dordetia.Point3D(ringTopCopyReverse[0].X, ringTopCopyReverse[0].Y, ringTopCopyReverse[0].Z);
-					CrownVolume = CrownVolume + surfacearea.AreaOfTriangle(p, q, r);
+					CrownArea = CrownArea + surfacearea.AreaOfTriangle(p, q, r);
 					smoothTriangles.Add(new SmoothTriangle(layerOld, layerNew, point));
 					layerNew = point;
 					point2 = point2 + 1;
@@ -418,7 +418,7 @@ namespace ObraTix.Tools.FastrakApiTestApplication
 						p = new Dordetia.Point3D(ringBaseCopy[point1].X, ringBaseCopy[point1].Y, ringBaseCopy[point1].Z);
 						q = new Dordetia.Point3D(ringTopCopyReverse[point2].X, ringTopCopyReverse[point2].Y, ringTopCopyReverse[point2].Z);
 						r = new Dordetia.Point3D(ringTopCopyReverse[point2+1].X, ringTopCopyReverse[point2+1].Y, ringTopCopyReverse[point2+1].Z);
-						CrownVolume = CrownVolume + surfacearea.AreaOfTriangle(p, q, r);
+						CrownArea = CrownArea + surfacearea.AreaOfTriangle(p, q, r);
 						smoothTriangles.Add(new SmoothTriangle(layerOld, layerNew, point));
 						layerNew = point;
 						point2 = point2 + 1;
@@ -429,7 +429,7 @@ namespace ObraTix.Tools.FastrakApiTestApplication
 					p = new Dordetia.Point3D(ringBaseCopy[point1].X, ringBaseCopy[point1].Y, ringBaseCopy[point1].Z);
 					q = new Dordetia.Point3D(ringTopCopyReverse[point2].X, ringTopCopyReverse[point2].Y, ringTopCopyReverse[point2].Z);
 					r = new Dordetia.Point3D(ringBaseCopy[0].X, ringBaseCopy[0].Y, ringBaseCopy[0].Z);
-					CrownVolume = CrownVolume + surfacearea.AreaOfTriangle(p, q, r);
+					CrownArea = CrownArea + surfacearea.AreaOfTriangle(p, q, r);
 					smoothTriangles.Add(new SmoothTriangle(layerOld, layerNew, point));
 					layerOld = point;
 					point1 = point1 + 1;
@@ -438,7 +438,7 @@ namespace ObraTix.Tools.FastrakApiTestApplication
 					p = new Dordetia.Point3D(ringBaseCopy[point1-1].X, ringBaseCopy[point1-1].Y, ringBaseCopy[point1-1].Z);
 					q = new Dordetia.Point3D(ringTopCopyReverse[point2].X, ringTopCopyReverse[point2].Y, ringTopCopyReverse[point2].Z);
 					r = new Dordetia.Point3D(ringTopCopyReverse[0].X, ringTopCopyReverse[0].Y, ringTopCopyReverse[0].Z);
-					CrownVolume = CrownVolume + surfacearea.AreaOfTriangle(p, q, r);
+					CrownArea = CrownArea + surfacearea.AreaOfTriangle(p, q, r);
 					smoothTriangles.Add(new SmoothTriangle(layerOld, layerNew, point));
 					layerNew = point;
 					point2 = point2 + 1;
