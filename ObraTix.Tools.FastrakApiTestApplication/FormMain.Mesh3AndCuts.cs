@@ -639,38 +639,37 @@ namespace ObraTix.Tools.FastrakApiTestApplication
 					}
 					
 					// Convert rows into vertexes in xyz array, calculate area for each vertex
-					List<Dordetia.Point3D> vertexess = new List<Dordetia.Point3D>();
-					Dordetia.Point3D vv;
-					Dordetia.Calculator calculatorr;
+					List<Dordetia.Point3D> vertexes = new List<Dordetia.Point3D>();
+					Dordetia.Point3D v;
+					Dordetia.Calculator calculator;
 					// The header is written inside the per-tree loop, so it repeats before each
 					// tree's rows.
 					outFile.WriteLine("treetreeNr\theight\tarea\tperimeter\tcircularity\tazimuth\tFeretRatio\tsmaller diameter");
 					foreach(int cut in cutNum)
 					{
-						vertexess.Clear();
+						vertexes.Clear();
 						foreach (DataRow row in ds.Tables[0].Rows)
 						{
 							if (Convert.ToInt32(row[1]) == cut)
 							{
-								vv = new Dordetia.Point3D();
-								vv.X = Convert.ToDouble(row[2]);
-								vv.Y = Convert.ToDouble(row[3]);
-								vv.Z = Convert.ToDouble(row[4]);
-								vertexess.Add(vv);
+								v = new Dordetia.Point3D();
+								v.X = Convert.ToDouble(row[2]);
+								v.Y = Convert.ToDouble(row[3]);
+								v.Z = Convert.ToDouble(row[4]);
+								vertexes.Add(v);
 							}
 						}
 						
-						calculatorr = new Dordetia.Calculator();
-						double area = calculatorr.AreaOfPolygon(vertexess);
-						double perimeter = calculatorr.PerimeterOfPolygon(vertexess);
+						calculator = new Dordetia.Calculator();
+						double area = calculator.AreaOfPolygon(vertexes);
+						double perimeter = calculator.PerimeterOfPolygon(vertexes);
 						double circularity = (4 * Math.PI * area / (Math.Pow(perimeter, 2)));
-						// ferretRatio holds FeretDiameterAngle, which fills the azimuth column of
-						// the header.
-						double ferretRatio = calculatorr.FeretDiameterAngle(vertexess);
-						double feretDiameterRatio = calculatorr.FeretDiameterRatio(vertexess);
-						double smallerDiameter = calculatorr.FeretDiameterSmall(vertexess);
+						// FeretDiameterAngle fills the azimuth column of the header.
+						double azimuth = calculator.FeretDiameterAngle(vertexes);
+						double feretDiameterRatio = calculator.FeretDiameterRatio(vertexes);
+						double smallerDiameter = calculator.FeretDiameterSmall(vertexes);
 						
-						outFile.WriteLine("tree" + Convert.ToString(i) + "\t" + vertexess[0].Z + "\t" + area.ToString() + "\t" + perimeter.ToString() + "\t" + circularity.ToString() + "\t" + ferretRatio.ToString() + "\t" + feretDiameterRatio.ToString() + "\t" + smallerDiameter.ToString());
+						outFile.WriteLine("tree" + Convert.ToString(i) + "\t" + vertexes[0].Z + "\t" + area.ToString() + "\t" + perimeter.ToString() + "\t" + circularity.ToString() + "\t" + azimuth.ToString() + "\t" + feretDiameterRatio.ToString() + "\t" + smallerDiameter.ToString());
 					}
 					// x counts the tree files processed and is shown when done.
 					x++;					
