@@ -20,14 +20,14 @@ using Point2D = devDept.Geometry.Point2D;
 
 namespace ObraTix.Tools.FastrakApiTestApplication
 {
-	public partial class FormMain : System.Windows.Forms.Form
+	public partial class FormMain : Form
 	{
 		/// <summary>
 		/// Creates mesh
 		/// </summary>
 		void createMesh3ToolStripMenuItem_Click(object sender, EventArgs e)
 		{
-			double CrownVolume = 0;
+			double CrownArea = 0;
 
 			List<Point3D> vertexes = new List<Point3D>();
 			List<SmoothTriangle> smoothTriangles = new List<SmoothTriangle>();
@@ -276,8 +276,8 @@ namespace ObraTix.Tools.FastrakApiTestApplication
 
 				if (i == layerMin) // to set 0 base
 				{
-					double left = ringBase.Min(Point3D => Point3D.Z);
-					double right = ringTopSorted.Min(Point3D => Point3D.Z);
+					double left = ringBase.Min(p => p.Z);
+					double right = ringTopSorted.Min(p => p.Z);
 				}
 				
 				// Each band appends its own copies of both rings, so vertices are not shared
@@ -313,7 +313,7 @@ namespace ObraTix.Tools.FastrakApiTestApplication
 					if (angle_top <= angle_bottom)
 					{
 						vertexes.Add(ringTopCopyReverse[point2 + 1]);
-						Dordetia.Calculator point1el = new Dordetia.Calculator();
+						Dordetia.Calculator calculator = new Dordetia.Calculator();
 						Dordetia.Point3D p = new Dordetia.Point3D();
 						p.X = ringBaseCopy[point1].X;
 						p.Y = ringBaseCopy[point1].Y;
@@ -326,8 +326,8 @@ namespace ObraTix.Tools.FastrakApiTestApplication
 						r.X = ringTopCopyReverse[point2 + 1].X;
 						r.Y = ringTopCopyReverse[point2 + 1].Y;
 						r.Z = ringTopCopyReverse[point2 + 1].Z;
-						// CrownVolume sums the AreaOfTriangle results of the stitched triangles.
-						CrownVolume = CrownVolume + point1el.AreaOfTriangle(p, q, r);
+						// CrownArea sums the AreaOfTriangle results of the stitched triangles.
+						CrownArea = CrownArea + calculator.AreaOfTriangle(p, q, r);
 						smoothTriangles.Add(new SmoothTriangle(layerOld, layerNew, point));
 						
 						point2 = point2 + 1;
@@ -337,7 +337,7 @@ namespace ObraTix.Tools.FastrakApiTestApplication
 					else
 					{
 						vertexes.Add(ringBaseCopy[point1 + 1]);
-						Dordetia.Calculator point1el = new Dordetia.Calculator();
+						Dordetia.Calculator calculator = new Dordetia.Calculator();
 						Dordetia.Point3D p = new Dordetia.Point3D();
 						p.X = ringBaseCopy[point1].X;
 						p.Y = ringBaseCopy[point1].Y;
@@ -350,7 +350,7 @@ namespace ObraTix.Tools.FastrakApiTestApplication
 						r.X = ringBaseCopy[point1 + 1].X;
 						r.Y = ringBaseCopy[point1 + 1].Y;
 						r.Z = ringBaseCopy[point1 + 1].Z;
-						CrownVolume = CrownVolume + point1el.AreaOfTriangle(p, q, r);
+						CrownArea = CrownArea + calculator.AreaOfTriangle(p, q, r);
 						smoothTriangles.Add(new SmoothTriangle(layerOld, layerNew, point));
 						layerOld = point;
 
@@ -378,7 +378,7 @@ namespace ObraTix.Tools.FastrakApiTestApplication
 						p = new Dordetia.Point3D(ringBaseCopy[point1].X, ringBaseCopy[point1].Y, ringBaseCopy[point1].Z);
 						q = new Dordetia.Point3D(ringTopCopyReverse[point2].X, ringTopCopyReverse[point2].Y, ringTopCopyReverse[point2].Z);
 						r = new Dordetia.Point3D(ringBaseCopy[point1+1].X, ringBaseCopy[point1+1].Y, ringBaseCopy[point1+1].Z);
-						CrownVolume = CrownVolume + surfacearea.AreaOfTriangle(p, q, r);
+						CrownArea = CrownArea + surfacearea.AreaOfTriangle(p, q, r);
 						smoothTriangles.Add(new SmoothTriangle(layerOld, layerNew, point));
 						layerOld = point;
 						point1 = point1 + 1;
@@ -390,7 +390,7 @@ namespace ObraTix.Tools.FastrakApiTestApplication
 					p = new Dordetia.Point3D(ringBaseCopy[point1].X, ringBaseCopy[point1].Y, ringBaseCopy[point1].Z);
 					q = new Dordetia.Point3D(ringTopCopyReverse[point2].X, ringTopCopyReverse[point2].Y, ringTopCopyReverse[point2].Z);
 					r = new Dordetia.Point3D(ringBaseCopy[0].X, ringBaseCopy[0].Y, ringBaseCopy[0].Z);
-					CrownVolume = CrownVolume + surfacearea.AreaOfTriangle(p, q, r);
+					CrownArea = CrownArea + surfacearea.AreaOfTriangle(p, q, r);
 					smoothTriangles.Add(new SmoothTriangle(layerOld, layerNew, point));
 					layerOld = point;
 					point1 = point1 + 1;
@@ -399,7 +399,7 @@ namespace ObraTix.Tools.FastrakApiTestApplication
 					p = new Dordetia.Point3D(ringBaseCopy[point1-1].X, ringBaseCopy[point1-1].Y, ringBaseCopy[point1-1].Z);
 					q = new Dordetia.Point3D(ringTopCopyReverse[point2].X, ringTopCopyReverse[point2].Y, ringTopCopyReverse[point2].Z);
 					r = new Dordetia.Point3D(ringTopCopyReverse[0].X, ringTopCopyReverse[0].Y, ringTopCopyReverse[0].Z);
-					CrownVolume = CrownVolume + surfacearea.AreaOfTriangle(p, q, r);
+					CrownArea = CrownArea + surfacearea.AreaOfTriangle(p, q, r);
 					smoothTriangles.Add(new SmoothTriangle(layerOld, layerNew, point));
 					layerNew = point;
 					point2 = point2 + 1;
@@ -418,7 +418,7 @@ namespace ObraTix.Tools.FastrakApiTestApplication
 						p = new Dordetia.Point3D(ringBaseCopy[point1].X, ringBaseCopy[point1].Y, ringBaseCopy[point1].Z);
 						q = new Dordetia.Point3D(ringTopCopyReverse[point2].X, ringTopCopyReverse[point2].Y, ringTopCopyReverse[point2].Z);
 						r = new Dordetia.Point3D(ringTopCopyReverse[point2+1].X, ringTopCopyReverse[point2+1].Y, ringTopCopyReverse[point2+1].Z);
-						CrownVolume = CrownVolume + surfacearea.AreaOfTriangle(p, q, r);
+						CrownArea = CrownArea + surfacearea.AreaOfTriangle(p, q, r);
 						smoothTriangles.Add(new SmoothTriangle(layerOld, layerNew, point));
 						layerNew = point;
 						point2 = point2 + 1;
@@ -429,7 +429,7 @@ namespace ObraTix.Tools.FastrakApiTestApplication
 					p = new Dordetia.Point3D(ringBaseCopy[point1].X, ringBaseCopy[point1].Y, ringBaseCopy[point1].Z);
 					q = new Dordetia.Point3D(ringTopCopyReverse[point2].X, ringTopCopyReverse[point2].Y, ringTopCopyReverse[point2].Z);
 					r = new Dordetia.Point3D(ringBaseCopy[0].X, ringBaseCopy[0].Y, ringBaseCopy[0].Z);
-					CrownVolume = CrownVolume + surfacearea.AreaOfTriangle(p, q, r);
+					CrownArea = CrownArea + surfacearea.AreaOfTriangle(p, q, r);
 					smoothTriangles.Add(new SmoothTriangle(layerOld, layerNew, point));
 					layerOld = point;
 					point1 = point1 + 1;
@@ -438,7 +438,7 @@ namespace ObraTix.Tools.FastrakApiTestApplication
 					p = new Dordetia.Point3D(ringBaseCopy[point1-1].X, ringBaseCopy[point1-1].Y, ringBaseCopy[point1-1].Z);
 					q = new Dordetia.Point3D(ringTopCopyReverse[point2].X, ringTopCopyReverse[point2].Y, ringTopCopyReverse[point2].Z);
 					r = new Dordetia.Point3D(ringTopCopyReverse[0].X, ringTopCopyReverse[0].Y, ringTopCopyReverse[0].Z);
-					CrownVolume = CrownVolume + surfacearea.AreaOfTriangle(p, q, r);
+					CrownArea = CrownArea + surfacearea.AreaOfTriangle(p, q, r);
 					smoothTriangles.Add(new SmoothTriangle(layerOld, layerNew, point));
 					layerNew = point;
 					point2 = point2 + 1;
@@ -474,7 +474,7 @@ namespace ObraTix.Tools.FastrakApiTestApplication
 			//output file dialog
 			
 			saveFileDialog1.FilterIndex = 4; // *.csv (for Excell/OO.org)
-			if (saveFileDialog1.ShowDialog() == System.Windows.Forms.DialogResult.OK)
+			if (saveFileDialog1.ShowDialog() == DialogResult.OK)
 			{
 				// Code to write the stream goes here.
 				TextWriter outFile = new StreamWriter(saveFileDialog1.FileName);
@@ -540,7 +540,7 @@ namespace ObraTix.Tools.FastrakApiTestApplication
 			for (int i = 1; i < 500; i++) // for tree[x]
 			{
 				// Trees 1 to 499 are probed by file name, and missing numbers are skipped.
-				if (System.IO.File.Exists(@"c:\temp\Mywork\digit\Tsuruoka\out\tree" + Convert.ToString(i) + "NCuts.xml"))
+				if (File.Exists(@"c:\temp\Mywork\digit\Tsuruoka\out\tree" + Convert.ToString(i) + "NCuts.xml"))
 				{
 					string filepath = @"c:\temp\Mywork\digit\Tsuruoka\out\tree" + Convert.ToString(i) + "NCuts.xml";
 					
@@ -601,10 +601,10 @@ namespace ObraTix.Tools.FastrakApiTestApplication
 					this.dataGridView1.DataSource = bindingSource1;
 	
 					dataGridView1.Columns[0].Width = 30; // 30 px id
-					dataGridView1.Columns[0].ValueType = typeof(System.Int32);
+					dataGridView1.Columns[0].ValueType = typeof(int);
 	
 					dataGridView1.Columns[1].Width = 40; // 40 px layer
-					dataGridView1.Columns[1].ValueType = typeof(System.Int32);
+					dataGridView1.Columns[1].ValueType = typeof(int);
 	
 					dataGridView1.Columns[2].Width = 90; // 90 px X
 					dataGridView1.Columns[3].Width = 90; // 90 px Y
@@ -619,7 +619,7 @@ namespace ObraTix.Tools.FastrakApiTestApplication
 					// Show layer with points on form
 					RedrawPoints(LayerToShow);
 					
-					singleViewportLayout1.ActionMode = devDept.Eyeshot.actionType.SelectByPick;
+					singleViewportLayout1.ActionMode = actionType.SelectByPick;
 					singleViewportLayout1.ZoomFit();
 
 					this.Text = filepath;
@@ -639,38 +639,37 @@ namespace ObraTix.Tools.FastrakApiTestApplication
 					}
 					
 					// Convert rows into vertexes in xyz array, calculate area for each vertex
-					List<Dordetia.Point3D> vertexess = new List<Dordetia.Point3D>();
-					Dordetia.Point3D vv;
-					Dordetia.Calculator calculatorr;
+					List<Dordetia.Point3D> vertexes = new List<Dordetia.Point3D>();
+					Dordetia.Point3D v;
+					Dordetia.Calculator calculator;
 					// The header is written inside the per-tree loop, so it repeats before each
 					// tree's rows.
 					outFile.WriteLine("treetreeNr\theight\tarea\tperimeter\tcircularity\tazimuth\tFeretRatio\tsmaller diameter");
 					foreach(int cut in cutNum)
 					{
-						vertexess.Clear();
+						vertexes.Clear();
 						foreach (DataRow row in ds.Tables[0].Rows)
 						{
 							if (Convert.ToInt32(row[1]) == cut)
 							{
-								vv = new Dordetia.Point3D();
-								vv.X = Convert.ToDouble(row[2]);
-								vv.Y = Convert.ToDouble(row[3]);
-								vv.Z = Convert.ToDouble(row[4]);
-								vertexess.Add(vv);
+								v = new Dordetia.Point3D();
+								v.X = Convert.ToDouble(row[2]);
+								v.Y = Convert.ToDouble(row[3]);
+								v.Z = Convert.ToDouble(row[4]);
+								vertexes.Add(v);
 							}
 						}
 						
-						calculatorr = new Dordetia.Calculator();
-						double area = calculatorr.AreaOfPolygon(vertexess);
-						double perimeter = calculatorr.PerimeterOfPolygon(vertexess);
+						calculator = new Dordetia.Calculator();
+						double area = calculator.AreaOfPolygon(vertexes);
+						double perimeter = calculator.PerimeterOfPolygon(vertexes);
 						double circularity = (4 * Math.PI * area / (Math.Pow(perimeter, 2)));
-						// ferretRatio holds FeretDiameterAngle, which fills the azimuth column of
-						// the header.
-						double ferretRatio = calculatorr.FeretDiameterAngle(vertexess);
-						double feretDiameterRatio = calculatorr.FeretDiameterRatio(vertexess);
-						double smallerDiameter = calculatorr.FeretDiameterSmall(vertexess);
+						// FeretDiameterAngle fills the azimuth column of the header.
+						double azimuth = calculator.FeretDiameterAngle(vertexes);
+						double feretDiameterRatio = calculator.FeretDiameterRatio(vertexes);
+						double smallerDiameter = calculator.FeretDiameterSmall(vertexes);
 						
-						outFile.WriteLine("tree" + Convert.ToString(i) + "\t" + vertexess[0].Z + "\t" + area.ToString() + "\t" + perimeter.ToString() + "\t" + circularity.ToString() + "\t" + ferretRatio.ToString() + "\t" + feretDiameterRatio.ToString() + "\t" + smallerDiameter.ToString());
+						outFile.WriteLine("tree" + Convert.ToString(i) + "\t" + vertexes[0].Z + "\t" + area.ToString() + "\t" + perimeter.ToString() + "\t" + circularity.ToString() + "\t" + azimuth.ToString() + "\t" + feretDiameterRatio.ToString() + "\t" + smallerDiameter.ToString());
 					}
 					// x counts the tree files processed and is shown when done.
 					x++;					
