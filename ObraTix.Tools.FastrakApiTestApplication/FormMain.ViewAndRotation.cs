@@ -87,11 +87,10 @@ namespace ObraTix.Tools.FastrakApiTestApplication
                 Triangle TR2 = new Triangle(new Point3D(duv / du, 0, 0), new Point3D(0, duv / dv, 0), new Point3D(0, 0, duv / dw));
                 singleViewportLayout1.Entities.Add(TR2, 2);
 
-                planeIntersectionType px0 = 0;
                 Segment3D px1 = new Segment3D();
                 // The line where the two bisecting planes meet holds the points equally far from
                 // all three reference points.
-                px0 = Plane.Intersection(PP1, PP2, ref px1);
+                planeIntersectionType px0 = Plane.Intersection(PP1, PP2, ref px1);
 
                 Vector3D LDIR = Vector3D.Subtract(px1.P1, px1.P0);
                 LDIR.Normalize();
@@ -117,9 +116,6 @@ namespace ObraTix.Tools.FastrakApiTestApplication
             Point3D C0 = new Point3D(0, -8.21017, 133.045);
             Vector3D C1 = new Vector3D(0.974832, -0.169008, -0.145394);
 
-            Point3D CrossPointA = new Point3D();
-            Point3D CrossPointB = new Point3D();
-
             double dist = double.MaxValue;
 
             int CrossPointAcounter = 0;
@@ -131,11 +127,11 @@ namespace ObraTix.Tools.FastrakApiTestApplication
             for (int i = -500; i <= 500; i++)
             {
 
-                CrossPointA = B0 + i * B1;
+                Point3D CrossPointA = B0 + i * B1;
 
                 for (int l = -500; l <= 500; l++)
                 {
-                    CrossPointB = C0 + l * C1;
+                    Point3D CrossPointB = C0 + l * C1;
 
                     double Ldist = Math.Sqrt(Math.Pow((CrossPointA.X - CrossPointB.X), 2) + Math.Pow((CrossPointA.Y - CrossPointB.Y), 2) + Math.Pow((CrossPointA.Z - CrossPointB.Z), 2));
 
@@ -149,16 +145,14 @@ namespace ObraTix.Tools.FastrakApiTestApplication
                 }
             }
 
-            Point3D vfdvf = new Point3D();
-            vfdvf = B0 + CrossPointAcounter * B1;
-            MessageBox.Show("Cross1:" + Convert.ToString(vfdvf.X) + ", " +Convert.ToString(vfdvf.Y) + ", " +Convert.ToString(vfdvf.Z));
+            Point3D CrossPointA1 = B0 + CrossPointAcounter * B1;
+            MessageBox.Show("Cross1:" + Convert.ToString(CrossPointA1.X) + ", " +Convert.ToString(CrossPointA1.Y) + ", " +Convert.ToString(CrossPointA1.Z));
 
-            Joint p2 = new Joint(vfdvf, 2);
+            Joint p2 = new Joint(CrossPointA1, 2);
             singleViewportLayout1.Entities.Add(p2, 2);
 
 
-            Point3D CrossPointB1 = new Point3D();
-            CrossPointB1 = C0 + CrossPointBcounter * C1;
+            Point3D CrossPointB1 = C0 + CrossPointBcounter * C1;
 
             Point3D P12 = new Point3D();
             P12.X = 57.01847959;
