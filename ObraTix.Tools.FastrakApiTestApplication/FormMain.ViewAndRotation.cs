@@ -406,7 +406,7 @@ namespace ObraTix.Tools.FastrakApiTestApplication
             // Filter 2 is used only for this dialog and is set back to 1 afterwards. The file is
             // always written as PNG, whatever filter or extension is chosen.
             this.saveFileDialog1.FilterIndex = 2;
-            if (this.saveFileDialog1.ShowDialog() == System.Windows.Forms.DialogResult.OK)
+            if (this.saveFileDialog1.ShowDialog() == DialogResult.OK)
             {
                 this.singleViewportLayout1.WriteToFileRaster(1, this.saveFileDialog1.FileName, System.Drawing.Imaging.ImageFormat.Png);
             }
@@ -515,12 +515,11 @@ namespace ObraTix.Tools.FastrakApiTestApplication
                 double z3d = 0;
                 double xnew = 0, ynew = 0, znew = 0;
 
-                // sin holds the cosine and cos the sine of a. With that swap, the matrices below
-                // are the usual right-handed rotations by a about X (axis 1) and about Y (axis 2),
-                // so swapping the two values changes the rotation. At a = 0.1, the point (0, 1, 0)
-                // turned about X becomes about (0, 0.995, 0.0998).
-                double sin = Math.Cos(a);
-                double cos = Math.Sin(a);
+                // The matrices below are the usual right-handed rotations by a about X (axis 1)
+                // and about Y (axis 2). At a = 0.1, the point (0, 1, 0) turned about X becomes
+                // about (0, 0.995, 0.0998).
+                double cosA = Math.Cos(a);
+                double sinA = Math.Sin(a);
                 switch (RotationAxis)
                 {
                     case 1:
@@ -532,8 +531,8 @@ namespace ObraTix.Tools.FastrakApiTestApplication
                             z3d = Convert.ToDouble(row0.Cells[4].Value);
 
                             xnew = x3d * (1) + y3d * 0 + z3d * (0) + 0;
-                            ynew = x3d * 0 + y3d * (sin) + z3d * (-cos) + 0;
-                            znew = x3d * 0 + y3d * (cos) + z3d * (sin) + 0;
+                            ynew = x3d * 0 + y3d * (cosA) + z3d * (-sinA) + 0;
+                            znew = x3d * 0 + y3d * (sinA) + z3d * (cosA) + 0;
 
                             row0.Cells[2].Value = xnew;
                             row0.Cells[3].Value = ynew;
@@ -549,9 +548,9 @@ namespace ObraTix.Tools.FastrakApiTestApplication
                             y3d = Convert.ToDouble(row0.Cells[3].Value);
                             z3d = Convert.ToDouble(row0.Cells[4].Value);
 
-                            xnew = x3d * (sin) + y3d * 0 + z3d * (cos) + 0;
+                            xnew = x3d * (cosA) + y3d * 0 + z3d * (sinA) + 0;
                             ynew = x3d * 0 + y3d * 1 + z3d * 0 + 0;
-                            znew = x3d * (-cos) + y3d * 0 + z3d * (sin) + 0;
+                            znew = x3d * (-sinA) + y3d * 0 + z3d * (cosA) + 0;
 
                             row0.Cells[2].Value = xnew;
                             row0.Cells[3].Value = ynew;
