@@ -87,11 +87,10 @@ namespace ObraTix.Tools.FastrakApiTestApplication
                 Triangle TR2 = new Triangle(new Point3D(duv / du, 0, 0), new Point3D(0, duv / dv, 0), new Point3D(0, 0, duv / dw));
                 singleViewportLayout1.Entities.Add(TR2, 2);
 
-                planeIntersectionType px0 = 0;
                 Segment3D px1 = new Segment3D();
                 // The line where the two bisecting planes meet holds the points equally far from
                 // all three reference points.
-                px0 = Plane.Intersection(PP1, PP2, ref px1);
+                planeIntersectionType px0 = Plane.Intersection(PP1, PP2, ref px1);
 
                 Vector3D LDIR = Vector3D.Subtract(px1.P1, px1.P0);
                 LDIR.Normalize();
@@ -117,9 +116,6 @@ namespace ObraTix.Tools.FastrakApiTestApplication
             Point3D C0 = new Point3D(0, -8.21017, 133.045);
             Vector3D C1 = new Vector3D(0.974832, -0.169008, -0.145394);
 
-            Point3D CrossPointA = new Point3D();
-            Point3D CrossPointB = new Point3D();
-
             double dist = double.MaxValue;
 
             int CrossPointAcounter = 0;
@@ -131,11 +127,11 @@ namespace ObraTix.Tools.FastrakApiTestApplication
             for (int i = -500; i <= 500; i++)
             {
 
-                CrossPointA = B0 + i * B1;
+                Point3D CrossPointA = B0 + i * B1;
 
                 for (int l = -500; l <= 500; l++)
                 {
-                    CrossPointB = C0 + l * C1;
+                    Point3D CrossPointB = C0 + l * C1;
 
                     double Ldist = Math.Sqrt(Math.Pow((CrossPointA.X - CrossPointB.X), 2) + Math.Pow((CrossPointA.Y - CrossPointB.Y), 2) + Math.Pow((CrossPointA.Z - CrossPointB.Z), 2));
 
@@ -149,16 +145,14 @@ namespace ObraTix.Tools.FastrakApiTestApplication
                 }
             }
 
-            Point3D vfdvf = new Point3D();
-            vfdvf = B0 + CrossPointAcounter * B1;
-            MessageBox.Show("Cross1:" + Convert.ToString(vfdvf.X) + ", " +Convert.ToString(vfdvf.Y) + ", " +Convert.ToString(vfdvf.Z));
+            Point3D CrossPointA1 = B0 + CrossPointAcounter * B1;
+            MessageBox.Show("Cross1:" + Convert.ToString(CrossPointA1.X) + ", " +Convert.ToString(CrossPointA1.Y) + ", " +Convert.ToString(CrossPointA1.Z));
 
-            Joint p2 = new Joint(vfdvf, 2);
+            Joint p2 = new Joint(CrossPointA1, 2);
             singleViewportLayout1.Entities.Add(p2, 2);
 
 
-            Point3D CrossPointB1 = new Point3D();
-            CrossPointB1 = C0 + CrossPointBcounter * C1;
+            Point3D CrossPointB1 = C0 + CrossPointBcounter * C1;
 
             Point3D P12 = new Point3D();
             P12.X = 57.01847959;
@@ -412,7 +406,7 @@ namespace ObraTix.Tools.FastrakApiTestApplication
             // Filter 2 is used only for this dialog and is set back to 1 afterwards. The file is
             // always written as PNG, whatever filter or extension is chosen.
             this.saveFileDialog1.FilterIndex = 2;
-            if (this.saveFileDialog1.ShowDialog() == System.Windows.Forms.DialogResult.OK)
+            if (this.saveFileDialog1.ShowDialog() == DialogResult.OK)
             {
                 this.singleViewportLayout1.WriteToFileRaster(1, this.saveFileDialog1.FileName, System.Drawing.Imaging.ImageFormat.Png);
             }
@@ -521,12 +515,11 @@ namespace ObraTix.Tools.FastrakApiTestApplication
                 double z3d = 0;
                 double xnew = 0, ynew = 0, znew = 0;
 
-                // sin holds the cosine and cos the sine of a. With that swap, the matrices below
-                // are the usual right-handed rotations by a about X (axis 1) and about Y (axis 2),
-                // so swapping the two values changes the rotation. At a = 0.1, the point (0, 1, 0)
-                // turned about X becomes about (0, 0.995, 0.0998).
-                double sin = Math.Cos(a);
-                double cos = Math.Sin(a);
+                // The matrices below are the usual right-handed rotations by a about X (axis 1)
+                // and about Y (axis 2). At a = 0.1, the point (0, 1, 0) turned about X becomes
+                // about (0, 0.995, 0.0998).
+                double cosA = Math.Cos(a);
+                double sinA = Math.Sin(a);
                 switch (RotationAxis)
                 {
                     case 1:
@@ -538,8 +531,8 @@ namespace ObraTix.Tools.FastrakApiTestApplication
                             z3d = Convert.ToDouble(row0.Cells[4].Value);
 
                             xnew = x3d * (1) + y3d * 0 + z3d * (0) + 0;
-                            ynew = x3d * 0 + y3d * (sin) + z3d * (-cos) + 0;
-                            znew = x3d * 0 + y3d * (cos) + z3d * (sin) + 0;
+                            ynew = x3d * 0 + y3d * (cosA) + z3d * (-sinA) + 0;
+                            znew = x3d * 0 + y3d * (sinA) + z3d * (cosA) + 0;
 
                             row0.Cells[2].Value = xnew;
                             row0.Cells[3].Value = ynew;
@@ -555,9 +548,9 @@ namespace ObraTix.Tools.FastrakApiTestApplication
                             y3d = Convert.ToDouble(row0.Cells[3].Value);
                             z3d = Convert.ToDouble(row0.Cells[4].Value);
 
-                            xnew = x3d * (sin) + y3d * 0 + z3d * (cos) + 0;
+                            xnew = x3d * (cosA) + y3d * 0 + z3d * (sinA) + 0;
                             ynew = x3d * 0 + y3d * 1 + z3d * 0 + 0;
-                            znew = x3d * (-cos) + y3d * 0 + z3d * (sin) + 0;
+                            znew = x3d * (-sinA) + y3d * 0 + z3d * (cosA) + 0;
 
                             row0.Cells[2].Value = xnew;
                             row0.Cells[3].Value = ynew;
