@@ -69,7 +69,7 @@ namespace ObraTix.Tools.FastrakApiTestApplication
             {
                 // TryParse sets value to 0 when the second field is not a number, so such lines
                 // are dropped here. A line with no space throws at Split(' ')[1].
-                Double value = -5;
+                Double value;
                 double.TryParse(lines[i].Split(' ')[1], NumberStyles.Float, CultureInfo.InvariantCulture, out value);
                 // Convert.ToInt32 rounds to the nearest integer, so solver output close to an
                 // integer counts as that integer: 0.0000001 becomes 0 and 0.9999998 becomes 1.
@@ -83,7 +83,7 @@ namespace ObraTix.Tools.FastrakApiTestApplication
             //ENHANCED TO CORRECT SOLUTIONS
             for (int i = 0; i < lines.Count; i++)
             {
-                Double value = -5;
+                Double value;
                 double.TryParse(lines[i].Split(' ')[1], NumberStyles.Float, CultureInfo.InvariantCulture, out value);
                 int pom = Convert.ToInt32(value);
                 if (pom == 1)
@@ -140,7 +140,7 @@ namespace ObraTix.Tools.FastrakApiTestApplication
             }
             surface.Vertices = verts.ToArray();
             surface.Triangles = tris.ToArray();
-            singleViewportLayout1.Entities.Add(surface, 0, System.Drawing.Color.Cornsilk);
+            singleViewportLayout1.Entities.Add(surface, 0, Color.Cornsilk);
             singleViewportLayout1.Refresh();
         }
         private void createLPToolStripMenuItem_Click(object sender, EventArgs e)
@@ -234,12 +234,12 @@ namespace ObraTix.Tools.FastrakApiTestApplication
                 count = count + 3;
                 surface.Vertices = verts.ToArray();
                 surface.Triangles = tris.ToArray();
-                singleViewportLayout1.Entities.Add(surface,0, System.Drawing.Color.Cornsilk);
+                singleViewportLayout1.Entities.Add(surface,0, Color.Cornsilk);
                 singleViewportLayout1.Refresh();
             }
             surface.Vertices = verts.ToArray();
             surface.Triangles = tris.ToArray();
-            singleViewportLayout1.Entities.Add(surface, 0, System.Drawing.Color.Cornsilk);
+            singleViewportLayout1.Entities.Add(surface, 0, Color.Cornsilk);
             singleViewportLayout1.Refresh();
             singleViewportLayout1.Refresh();
         }
@@ -257,7 +257,7 @@ namespace ObraTix.Tools.FastrakApiTestApplication
                 v3 = surface.Vertices[t.V3];
                 // Surface area is the plain sum of the triangle areas, with each vertex triple
                 // read through the triangle's indices.
-                area = area + devDept.Eyeshot.Entities.Triangle.Area(v1, v2, v3);
+                area = area + Triangle.Area(v1, v2, v3);
             }
 
             VolumeProperties volumeProperties = new VolumeProperties(surface.Vertices, surface.Triangles);
@@ -280,10 +280,9 @@ namespace ObraTix.Tools.FastrakApiTestApplication
             // from the same fixed path.
             createLPToolStripMenuItem_Click(new object(), new EventArgs());
 
-            System.Diagnostics.Process process;
             // Threads and ResultFile are solver command-line parameters. The result path must
             // match the one importSolToolStripMenuItem_Click reads.
-            process = System.Diagnostics.Process.Start("c://gurobi550//win64//bin//gurobi_cl.exe", "Threads=8 ResultFile=c:\\temp\\mywork\\digit\\okinawa\\itaji\\out\\riesko.sol c://temp//mywork//digit//okinawa//itaji//out//output2.lp");
+            Process process = Process.Start("c://gurobi550//win64//bin//gurobi_cl.exe", "Threads=8 ResultFile=c:\\temp\\mywork\\digit\\okinawa\\itaji\\out\\riesko.sol c://temp//mywork//digit//okinawa//itaji//out//output2.lp");
             // Waiting for the solver to exit means the result file is complete before it is
             // imported.
             process.WaitForExit();
