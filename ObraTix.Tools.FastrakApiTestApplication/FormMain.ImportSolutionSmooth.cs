@@ -28,7 +28,7 @@ namespace ObraTix.Tools.FastrakApiTestApplication
         void importSolutionSmoothToolStripMenuItem_Click(object sender, EventArgs e)
         {
 
-            string[] file = System.IO.File.ReadAllLines("c:/temp/mywork/digit/okinawa/itaji/out/riesko.sol");
+            string[] file = File.ReadAllLines("c:/temp/mywork/digit/okinawa/itaji/out/riesko.sol");
             List<string> soluceList = new List<string>(file);
             // The first line of the file is dropped whatever it contains.
             soluceList.RemoveAt(0);
@@ -93,7 +93,7 @@ namespace ObraTix.Tools.FastrakApiTestApplication
             //1.fáze -– vyřazení "nulových" trojúhelníků
             for(int i = 0; i < soluceList.Count; i++)
             {
-                double pomDouble = -5;
+                double pomDouble;
                 // Every remaining line needs at least two space-separated tokens. The value is
                 // parsed with the solver's decimal point, whatever the culture.
                 double.TryParse(soluceList[i].Split(' ')[1], NumberStyles.Float, CultureInfo.InvariantCulture, out pomDouble);
@@ -111,7 +111,7 @@ namespace ObraTix.Tools.FastrakApiTestApplication
             // vyřazení prvních položek u každého bodu
             for (int i = 0; i < soluceList.Count; i++)
             {
-                double pomDouble = -5;
+                double pomDouble;
                 double.TryParse(soluceList[i].Split(' ')[1], NumberStyles.Float, CultureInfo.InvariantCulture, out pomDouble);
                 int pomInt = Convert.ToInt32(pomDouble);
                 if (pomInt == 1)
@@ -530,7 +530,7 @@ namespace ObraTix.Tools.FastrakApiTestApplication
             }
 
             surface.Vertices = vertexVertices.ToArray();
-            surface.Triangles = (IndexTriangle[]) trianglesTriangles.ToArray();
+            surface.Triangles = trianglesTriangles.ToArray();
             singleViewportLayout1.Entities.Add(surface, 0, Color.Cornsilk);
             singleViewportLayout1.Refresh();
         }
