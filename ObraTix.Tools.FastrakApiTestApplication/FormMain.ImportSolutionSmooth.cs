@@ -33,8 +33,8 @@ namespace ObraTix.Tools.FastrakApiTestApplication
             // The first line of the file is dropped whatever it contains.
             soluceList.RemoveAt(0);
             surface.NormalAveragingMode = meshNormalAveragingType.None;
-            List<Point3D> vertexVertices = new List<Point3D>();
-            List<SmoothTriangle> trianglesTriangles = new List<SmoothTriangle>();
+            List<Point3D> vertices = new List<Point3D>();
+            List<SmoothTriangle> triangles = new List<SmoothTriangle>();
             List<FullMeasuredPoint> lastLayer = new List<FullMeasuredPoint>();
             List<FullMeasuredPoint> actualLayer = new List<FullMeasuredPoint>();
             List<FullMeasuredPoint> nextLayer = new List<FullMeasuredPoint>();
@@ -125,7 +125,7 @@ namespace ObraTix.Tools.FastrakApiTestApplication
             }
 
             // Counter is reset here and incremented after every vertex appended below. It
-            // therefore always equals vertexVertices.Count, and the third index of each new
+            // therefore always equals vertices.Count, and the third index of each new
             // triangle is the vertex just added. Vertices are appended per triangle, so the same
             // measured point appears several times in the mesh.
             Counter = 0;
@@ -227,8 +227,8 @@ namespace ObraTix.Tools.FastrakApiTestApplication
                 // orderedNextLayer.Count, and posun is 0 in the closing step at the bottom.
                 posun = 0;
 
-                vertexVertices.Add(new Point3D(lastLayer[0].X, lastLayer[0].Y, lastLayer[0].Z));
-                vertexVertices.Add(new Point3D(orderedNextLayer[posun].X, orderedNextLayer[posun].Y, orderedNextLayer[posun].Z));
+                vertices.Add(new Point3D(lastLayer[0].X, lastLayer[0].Y, lastLayer[0].Z));
+                vertices.Add(new Point3D(orderedNextLayer[posun].X, orderedNextLayer[posun].Y, orderedNextLayer[posun].Z));
                 // In every band these are the indices of the two vertices just appended (0 and 1 in
                 // the first band).
                 pomFirst = Counter;
@@ -275,10 +275,10 @@ namespace ObraTix.Tools.FastrakApiTestApplication
 
                     if (IDok)
                     {
-                        vertexVertices.Add(new Point3D(lastLayer[firstCounter + 1].X, lastLayer[firstCounter + 1].Y, lastLayer[firstCounter + 1].Z));
+                        vertices.Add(new Point3D(lastLayer[firstCounter + 1].X, lastLayer[firstCounter + 1].Y, lastLayer[firstCounter + 1].Z));
                         // The triangle joins the two current ring points with the new lower point.
                         // pomFirst then moves to that new vertex while pomLast stays.
-                        trianglesTriangles.Add(new SmoothTriangle(pomFirst, pomLast, Counter));
+                        triangles.Add(new SmoothTriangle(pomFirst, pomLast, Counter));
                         pomFirst = Counter;
                         firstCounter++;
                         Counter = Counter + 1;
@@ -314,10 +314,10 @@ namespace ObraTix.Tools.FastrakApiTestApplication
 
                         if (IDok)
                         {
-                            vertexVertices.Add(new Point3D(orderedNextLayer[pom].X, orderedNextLayer[pom].Y, orderedNextLayer[pom].Z));
+                            vertices.Add(new Point3D(orderedNextLayer[pom].X, orderedNextLayer[pom].Y, orderedNextLayer[pom].Z));
                             // The triangle joins the two current ring points with the new upper
                             // point. pomLast then moves to that new vertex while pomFirst stays.
-                            trianglesTriangles.Add(new SmoothTriangle(pomFirst, pomLast, Counter));
+                            triangles.Add(new SmoothTriangle(pomFirst, pomLast, Counter));
                             pomLast = Counter;
 
                             secondCounter = secondCounter + 1;
@@ -359,8 +359,8 @@ namespace ObraTix.Tools.FastrakApiTestApplication
 
                         if (IDok)
                         {
-                            vertexVertices.Add(new Point3D(orderedNextLayer[secondCounter + 1].X, orderedNextLayer[secondCounter + 1].Y, orderedNextLayer[secondCounter + 1].Z));
-                            trianglesTriangles.Add(new SmoothTriangle(pomFirst, pomLast, Counter));
+                            vertices.Add(new Point3D(orderedNextLayer[secondCounter + 1].X, orderedNextLayer[secondCounter + 1].Y, orderedNextLayer[secondCounter + 1].Z));
+                            triangles.Add(new SmoothTriangle(pomFirst, pomLast, Counter));
                             pomLast = Counter;
                             secondCounter++;
                             Counter = Counter + 1;
@@ -387,8 +387,8 @@ namespace ObraTix.Tools.FastrakApiTestApplication
 
                     if (IDok)
                     {
-                        vertexVertices.Add(new Point3D(orderedNextLayer[0].X, orderedNextLayer[0].Y, orderedNextLayer[0].Z));
-                        trianglesTriangles.Add(new SmoothTriangle(pomFirst, pomLast, Counter));
+                        vertices.Add(new Point3D(orderedNextLayer[0].X, orderedNextLayer[0].Y, orderedNextLayer[0].Z));
+                        triangles.Add(new SmoothTriangle(pomFirst, pomLast, Counter));
                         pomLast = Counter; Counter++;
                     }
                     // dojti v "kole s jednotlivými body" na konec
@@ -415,8 +415,8 @@ namespace ObraTix.Tools.FastrakApiTestApplication
 
                         if (IDok)
                         {
-                            vertexVertices.Add(new Point3D(orderedNextLayer[secondCounter + 1].X, orderedNextLayer[secondCounter + 1].Y, orderedNextLayer[secondCounter + 1].Z));
-                            trianglesTriangles.Add(new SmoothTriangle(pomFirst, pomLast, Counter));
+                            vertices.Add(new Point3D(orderedNextLayer[secondCounter + 1].X, orderedNextLayer[secondCounter + 1].Y, orderedNextLayer[secondCounter + 1].Z));
+                            triangles.Add(new SmoothTriangle(pomFirst, pomLast, Counter));
                             pomLast = Counter;
                             secondCounter++;
                             Counter = Counter + 1;
@@ -426,8 +426,8 @@ namespace ObraTix.Tools.FastrakApiTestApplication
 
                     // This closing triangle back to the first lower point is added without a
                     // solution lookup.
-                    vertexVertices.Add(new Point3D(lastLayer[0].X, lastLayer[0].Y, lastLayer[0].Z));
-                    trianglesTriangles.Add(new SmoothTriangle(pomFirst, pomLast, Counter));
+                    vertices.Add(new Point3D(lastLayer[0].X, lastLayer[0].Y, lastLayer[0].Z));
+                    triangles.Add(new SmoothTriangle(pomFirst, pomLast, Counter));
                     pomFirst = Counter;
                     Counter++;
                 }
@@ -461,8 +461,8 @@ namespace ObraTix.Tools.FastrakApiTestApplication
 
                         if (IDok)
                         {
-                            vertexVertices.Add(new Point3D(lastLayer[firstCounter + 1].X, lastLayer[firstCounter + 1].Y, lastLayer[firstCounter + 1].Z));
-                            trianglesTriangles.Add(new SmoothTriangle(pomFirst, pomLast, Counter));
+                            vertices.Add(new Point3D(lastLayer[firstCounter + 1].X, lastLayer[firstCounter + 1].Y, lastLayer[firstCounter + 1].Z));
+                            triangles.Add(new SmoothTriangle(pomFirst, pomLast, Counter));
                             pomFirst = Counter;
                             firstCounter++;
                             Counter = Counter + 1;
@@ -489,8 +489,8 @@ namespace ObraTix.Tools.FastrakApiTestApplication
 
                     if (IDok)
                     {
-                        vertexVertices.Add(new Point3D(lastLayer[0].X, lastLayer[0].Y, lastLayer[0].Z));
-                        trianglesTriangles.Add(new SmoothTriangle(pomFirst, pomLast, Counter));
+                        vertices.Add(new Point3D(lastLayer[0].X, lastLayer[0].Y, lastLayer[0].Z));
+                        triangles.Add(new SmoothTriangle(pomFirst, pomLast, Counter));
                         pomFirst = Counter;
                         // firstCounter points at the first lower point again, so the final
                         // triangle below uses it.
@@ -520,8 +520,8 @@ namespace ObraTix.Tools.FastrakApiTestApplication
 
                     if (IDok)
                     {
-                        vertexVertices.Add(new Point3D(orderedNextLayer[posun].X, orderedNextLayer[posun].Y, orderedNextLayer[posun].Z));
-                        trianglesTriangles.Add(new SmoothTriangle(pomFirst, pomLast, Counter));
+                        vertices.Add(new Point3D(orderedNextLayer[posun].X, orderedNextLayer[posun].Y, orderedNextLayer[posun].Z));
+                        triangles.Add(new SmoothTriangle(pomFirst, pomLast, Counter));
                         pomLast = Counter;
                         secondCounter = posun; Counter = Counter + 1;
                     }
@@ -529,8 +529,8 @@ namespace ObraTix.Tools.FastrakApiTestApplication
                 }
             }
 
-            surface.Vertices = vertexVertices.ToArray();
-            surface.Triangles = trianglesTriangles.ToArray();
+            surface.Vertices = vertices.ToArray();
+            surface.Triangles = triangles.ToArray();
             singleViewportLayout1.Entities.Add(surface, 0, Color.Cornsilk);
             singleViewportLayout1.Refresh();
         }
