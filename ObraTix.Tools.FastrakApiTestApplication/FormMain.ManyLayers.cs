@@ -71,7 +71,7 @@ namespace ObraTix.Tools.FastrakApiTestApplication {
             }
 
         for(int i=0;i<(results.Count);i++){
-            double s=-5;
+            double s;
             // double.TryParse sets s to 0 when the token does not parse, so such lines are dropped
             // like zeros. Convert.ToInt32 rounds to the nearest even value: 0.4 and 0.5 give 0 and
             // are dropped, while 0.6 gives 1 and is kept.
@@ -84,7 +84,7 @@ namespace ObraTix.Tools.FastrakApiTestApplication {
             }
 
             for(int i=0;i<(results.Count);i++){
-                double b=-5;
+                double b;
             double.TryParse(results[i].Split(' ')[1], NumberStyles.Float, CultureInfo.InvariantCulture, out b);
                 int cheh=Convert.ToInt32(b);
                 if(cheh==1){
@@ -512,7 +512,7 @@ namespace ObraTix.Tools.FastrakApiTestApplication {
             // Math.Cos(Math.PI) is exactly -1, while Math.Sin(Math.PI) is about 1.2e-16 rather
             // than 0. The matrix rotates points half a turn about the X axis, so (1, 2, 3) becomes
             // (1, -2, -3) up to that rounding.
-            double aaa = Math.Cos(Math.PI);
+            double cos = Math.Cos(Math.PI);
             double sin = Math.Sin(Math.PI);
             double X = 0;
             double Y = 0;
@@ -527,8 +527,8 @@ namespace ObraTix.Tools.FastrakApiTestApplication {
                 y = Convert.ToDouble(dataGridView2.Rows[i].Cells[3].Value);
                 z = Convert.ToDouble(dataGridView2.Rows[i].Cells[4].Value);
                 X = x * 1 + y * 0 + z * 0;
-                Y = x * 0 + y * aaa + z * (-sin);
-                Z = x * 0 + y * sin + z * aaa;
+                Y = x * 0 + y * cos + z * (-sin);
+                Z = x * 0 + y * sin + z * cos;
                 dataGridView2.Rows[i].Cells[2].Value = X;
                 dataGridView2.Rows[i].Cells[3].Value = Y;
                 dataGridView2.Rows[i].Cells[4].Value = Z;
