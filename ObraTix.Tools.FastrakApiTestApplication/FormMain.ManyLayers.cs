@@ -35,27 +35,27 @@ namespace ObraTix.Tools.FastrakApiTestApplication {
             List<Point3D> listpointultima = new List<Point3D>();
             List<Point3D> litapointgrt = new List<Point3D>();
 
-            // With no "Stem" rows, lye stays 999 and ye stays 1, so the layer loop below runs zero
-            // times and an empty surface is shown.
-            int lye = 999, ye = 1;
+            // With no "Stem" rows, layerMin stays 999 and layerMax stays 1, so the layer loop below
+            // runs zero times and an empty surface is shown.
+            int layerMin = 999, layerMax = 1;
             if (dataGridView1.Columns["Caption"] != null)
             {
                 foreach (DataGridViewRow z in dataGridView1.Rows) {
                     if (z.Cells["Caption"].Value != null && z.Cells["Caption"].Value.ToString() == "Stem") {
-                        if (Convert.ToInt32(z.Cells["layer"].Value) < lye) {
-                            lye = Convert.ToInt32(z.Cells["layer"].Value);
+                        if (Convert.ToInt32(z.Cells["layer"].Value) < layerMin) {
+                            layerMin = Convert.ToInt32(z.Cells["layer"].Value);
                         }
-                        if (Convert.ToInt32(z.Cells["layer"].Value) > ye) {
+                        if (Convert.ToInt32(z.Cells["layer"].Value) > layerMax) {
 
-                            ye = Convert.ToInt32(z.Cells["layer"].Value);
+                            layerMax = Convert.ToInt32(z.Cells["layer"].Value);
                         }
                     }
                 }
             }
             else
             {
-                lye=1;
-                ye=7;
+                layerMin=1;
+                layerMax=7;
             }
             for(int i=0;i<results.Count;i++){
                 if(results[i].IndexOf("w")>=0){
@@ -98,9 +98,9 @@ namespace ObraTix.Tools.FastrakApiTestApplication {
                 Counter = 0;
                 int q = -2;
                 int m = -1;
-            // Each pass joins layer con to layer con+1, so ye is only ever the upper layer of the
-            // last pair.
-            for (int con = lye; con < ye; con++) {
+            // Each pass joins layer con to layer con+1, so layerMax is only ever the upper layer of
+            // the last pair.
+            for (int con = layerMin; con < layerMax; con++) {
                 list.Clear();
                 y.Clear();
                 lista.Clear();
@@ -449,29 +449,29 @@ namespace ObraTix.Tools.FastrakApiTestApplication {
         }
         private void manyLayersToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            int lye = 999, ye = 1;
+            int layerMin = 999, layerMax = 1;
             if (dataGridView1.Columns["Caption"] != null)
             {
                 foreach (DataGridViewRow z in dataGridView1.Rows)
                 {
                     if (z.Cells["Caption"].Value != null && z.Cells["Caption"].Value.ToString() == "Stem")
                     {
-                        if (Convert.ToInt32(z.Cells["layer"].Value) < lye)
+                        if (Convert.ToInt32(z.Cells["layer"].Value) < layerMin)
                         {
-                            lye = Convert.ToInt32(z.Cells["layer"].Value);
+                            layerMin = Convert.ToInt32(z.Cells["layer"].Value);
                         }
-                        if (Convert.ToInt32(z.Cells["layer"].Value) > ye)
+                        if (Convert.ToInt32(z.Cells["layer"].Value) > layerMax)
                         {
 
-                            ye = Convert.ToInt32(z.Cells["layer"].Value);
+                            layerMax = Convert.ToInt32(z.Cells["layer"].Value);
                         }
                     }
                 }
             }
             else
             {
-                lye = 1;
-                ye = 7;
+                layerMin = 1;
+                layerMax = 7;
             }
             // The combined file is opened in Append mode below, so a leftover file from an earlier
             // run has to be deleted first.
@@ -479,7 +479,7 @@ namespace ObraTix.Tools.FastrakApiTestApplication {
                         {
                             File.Delete("c:\\temp\\mywork\\digit\\okinawa\\itaji\\out\\riesko.sol");
                         }
-            for (int con = lye; con < ye; con++)
+            for (int con = layerMin; con < layerMax; con++)
             {
                 
                 // All pairs share one .lp path, which is overwritten on each pass, while each
