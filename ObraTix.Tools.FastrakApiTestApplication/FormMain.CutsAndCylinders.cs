@@ -47,7 +47,7 @@ namespace ObraTix.Tools.FastrakApiTestApplication
                     }
                 }
                 int max = (int)Math.Floor(maxZ);
-                int fff = 1;
+                int cut = 1;
                 // Cut rows write a caption into column 8, so the column is added when the table is
                 // narrower than that.
                 if (ds.Tables[0].Columns.Count < 9)
@@ -94,7 +94,7 @@ namespace ObraTix.Tools.FastrakApiTestApplication
                             dr[0] = row;
                             // Each cut becomes its own layer, numbered 201, 202 and so on, in cut
                             // order from the bottom up.
-                            dr[1] = 200 + fff;
+                            dr[1] = 200 + cut;
                             dr[2] = sec[0][j].X;
                             dr[3] = sec[0][j].Y;
                             dr[4] = sec[0][j].Z;
@@ -111,7 +111,7 @@ namespace ObraTix.Tools.FastrakApiTestApplication
                         }
                     }
 
-                    fff++;
+                    cut++;
                 }
 
                 RedrawPoints(LayerToShow);
@@ -123,7 +123,7 @@ namespace ObraTix.Tools.FastrakApiTestApplication
 
 
 
-                int fff = 1;
+                int cut = 1;
                 // The lowest and highest layer numbers among rows captioned "Stem" set the height
                 // range. Without a Caption column, layers 1 to 7 are used.
                 int min = 999, max = 1;
@@ -195,7 +195,7 @@ namespace ObraTix.Tools.FastrakApiTestApplication
                         {
                             DataRow dr = ds.Tables[0].NewRow();
                             dr[0] = row;
-                            dr[1] = 200 + fff;
+                            dr[1] = 200 + cut;
                             dr[2] = sec[0][j].X;
                             dr[3] = sec[0][j].Y;
                             dr[4] = sec[0][j].Z;
@@ -212,7 +212,7 @@ namespace ObraTix.Tools.FastrakApiTestApplication
                         }
                     }
 
-                    fff++;
+                    cut++;
                 }
 
                 RedrawPoints(LayerToShow);
@@ -262,22 +262,22 @@ namespace ObraTix.Tools.FastrakApiTestApplication
 
         private void removeToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            List<DataRow> rr = new List<DataRow>();
+            List<DataRow> rowsToRemove = new List<DataRow>();
             // Matching rows are gathered first and removed afterwards, because a DataTable row
             // collection cannot be changed while it is being enumerated.
             foreach (DataRow dr in ds2.Tables[0].Rows)
             {
-                double ff = Convert.ToDouble(dr[8]);
+                double diameter = Convert.ToDouble(dr[8]);
                 // Column 8 is read as the diameter. Rows equal to the threshold are removed too.
-                if (ff <= diameterToRemove)
+                if (diameter <= diameterToRemove)
                 {
-                    rr.Add(dr);
+                    rowsToRemove.Add(dr);
                 }
             }
-            MessageBox.Show(rr.Count.ToString());
-            foreach (DataRow rrr in rr)
+            MessageBox.Show(rowsToRemove.Count.ToString());
+            foreach (DataRow row in rowsToRemove)
             {
-                ds2.Tables[0].Rows.Remove(rrr);
+                ds2.Tables[0].Rows.Remove(row);
             }
             RedrawCylinders(0, SelectedIDsList.IDlist, 0);
             // The threshold grows by 0.2 on each click. Starting from 0.5, repeated clicks remove
@@ -300,10 +300,6 @@ namespace ObraTix.Tools.FastrakApiTestApplication
             if (openFileDialog1.ShowDialog() == DialogResult.OK)
             {
 
-                // This local ds hides the point table field of the same name within this method.
-                DataSet ds = new DataSet();
-
-
                 //tady natahnu data
                 apendingDS.Clear();
                 // The appended table takes the schema of the cylinder table so that the merge in
@@ -313,7 +309,8 @@ namespace ObraTix.Tools.FastrakApiTestApplication
                 apendingDS = ds2.Clone();
 
 
-                ds = TextToDataSet.Convert(openFileDialog1.FileName.ToString(), "MyNewTable", "\t");
+                // This local ds hides the point table field of the same name within this method.
+                DataSet ds = TextToDataSet.Convert(openFileDialog1.FileName.ToString(), "MyNewTable", "\t");
                 int maxRow = 0;
                 for (int i = 0; i < ds2.Tables[0].Rows.Count; i++)
                 {
@@ -699,7 +696,7 @@ namespace ObraTix.Tools.FastrakApiTestApplication
                     if ((en.GetType() == typeof(Joint) || en.GetType() == typeof(Bar)) && en.EntityData != null && en.EntityData.GetType() == typeof(SegmentData))
                     {
                         SegmentData dt = (SegmentData)en.EntityData;
-                        uint ddid = (uint)dt.id;
+                        uint ddid = dt.id;
                         if (ddid == Convert.ToInt32(row.Cells[0].Value))
                             en.Selected = true;
                     }
