@@ -85,7 +85,7 @@ namespace ObraTix.Tools.FastrakApiTestApplication
                             if (ds.Tables.CanRemove(dt))
                                 ds.Tables.Remove(dt);
                             else
-                                System.Windows.Forms.MessageBox.Show("Cannot remove tables from Dataset");
+                                MessageBox.Show("Cannot remove tables from Dataset");
                         }
 
                         // Later code reads columns by position: 1 is layer, 4 is Z and 8 is the
@@ -236,7 +236,7 @@ namespace ObraTix.Tools.FastrakApiTestApplication
                             Point3D v2 = surface.Vertices[t.V2];
                             Point3D v3 = surface.Vertices[t.V3];
 
-                            sumArea += devDept.Eyeshot.Entities.Triangle.Area(v1, v2, v3);
+                            sumArea += Triangle.Area(v1, v2, v3);
                         }
 
 
@@ -345,7 +345,6 @@ namespace ObraTix.Tools.FastrakApiTestApplication
                 ReadOBJ readOBJ = new ReadOBJ(openFileDialog1.FileName);
                 // DoWork runs the reader, and its entities are only ready to add after it returns.
                 singleViewportLayout1.DoWork(readOBJ);
-                Entity[] ents = readOBJ.Entities;
                 readOBJ.AddToScene(singleViewportLayout1);
 
                 // The title takes the model's file name and the view switches to object mode.
@@ -363,8 +362,6 @@ namespace ObraTix.Tools.FastrakApiTestApplication
         private void objectVolumeToolStripMenuItem_Click(object sender, EventArgs e)
         {
             double sumArea = 0;
-            int totalTriangles = 0;
-            totalTriangles = singleViewportLayout1.Entities.Count();
             foreach (Entity entity in singleViewportLayout1.Entities)
             {
                 // The exact type test skips classes derived from Mesh. Each matching mesh gets the
@@ -378,7 +375,7 @@ namespace ObraTix.Tools.FastrakApiTestApplication
                     sumArea = 0;
                     foreach (IndexTriangle t in msh.Triangles)
                     {
-                        sumArea += devDept.Eyeshot.Entities.Triangle.Area(msh.Vertices[t.V1], msh.Vertices[t.V2], msh.Vertices[t.V3]);
+                        sumArea += Triangle.Area(msh.Vertices[t.V1], msh.Vertices[t.V2], msh.Vertices[t.V3]);
                     }
 
                     VolumeProperties vp = new VolumeProperties(msh.Vertices, msh.Triangles);
@@ -466,9 +463,9 @@ namespace ObraTix.Tools.FastrakApiTestApplication
                     // 30 new rows give ids 121 to 150, and an empty ds starts them at 1.
                     for (int y = 0; y < ds.Tables[0].Rows.Count; y++)
                     {
-                        Int32 dx = Convert.ToInt32(ds.Tables[0].Rows[y][0]);
-                        if (dx >= maxNameIndex)
-                            maxNameIndex = dx;
+                        Int32 id = Convert.ToInt32(ds.Tables[0].Rows[y][0]);
+                        if (id >= maxNameIndex)
+                            maxNameIndex = id;
                     }
                 }
                 for (int y = 0; y < dsExt.Tables[0].Rows.Count; y++)
@@ -608,7 +605,7 @@ namespace ObraTix.Tools.FastrakApiTestApplication
 
                 // The file is read once to count lines and size coloredPoints, then again to parse
                 // them. A blank line still counts and fails on parse.
-                int count_line = System.IO.File.ReadLines(openFileDialog1.FileName).Count();
+                int count_line = File.ReadLines(openFileDialog1.FileName).Count();
                 //
                 Array.Resize(ref coloredPoints, count_line);
                 //
@@ -642,8 +639,7 @@ namespace ObraTix.Tools.FastrakApiTestApplication
 
                 foreach (Point3D p in coloredPoints)
                 {
-                    Joint joint;
-                    joint = new Joint(p, 0.01, 1);
+                    Joint joint = new Joint(p, 0.01, 1);
                     singleViewportLayout1.Entities.Add(joint);
                 }
 
@@ -666,7 +662,7 @@ namespace ObraTix.Tools.FastrakApiTestApplication
                     double maxix = entity.BoxMax.Z;
                     double minix = entity.BoxMin.Z;
 
-                    System.Windows.Forms.MessageBox.Show("Min Z: " + minix.ToString() + ", Max Z: " + maxix.ToString());
+                    MessageBox.Show("Min Z: " + minix.ToString() + ", Max Z: " + maxix.ToString());
                 }
             }
         }
@@ -687,17 +683,17 @@ namespace ObraTix.Tools.FastrakApiTestApplication
 
             // One LLayers is made per distinct layer holding a Stem row. avgheight takes the Z of
             // the first Stem row met for that layer.
-            List<LLayers> words = new List<LLayers>();
-            int z1;
+            List<LLayers> layers = new List<LLayers>();
+            int layer;
             Boolean tagged;
             //
             foreach (DataRow row in ds.Tables[0].Rows)
             {
                 // Convert.ToInt16 limits layer numbers to -32768..32767.
-                z1 = Convert.ToInt16(row[1]);
+                layer = Convert.ToInt16(row[1]);
                 tagged = false;
 
-                foreach (LLayers lay1 in words)
+                foreach (LLayers lay1 in layers)
                 {
                     if (lay1.Value == Convert.ToInt16(row[1]))
                         tagged = true;
@@ -706,24 +702,23 @@ namespace ObraTix.Tools.FastrakApiTestApplication
                 {
 
                     LLayers lay1 = new LLayers();
-                    lay1.Value = z1;
+                    lay1.Value = layer;
                     double z2 = Convert.ToDouble(row[4]);
                     lay1.avgheight = z2;
-                    words.Add(lay1);
+                    layers.Add(lay1);
                 }
             }
 
 
             // Layers are ordered highest first, so the top stem layer becomes layer 1.
-            var sortedWords1 = words
+            var sortedLayers = layers
                 .OrderByDescending(llayers => llayers.avgheight)
                 .ToList();
 
             {
                 // The new order is built in a clone and ds is cleared only afterwards, so a
                 // conversion error while building leaves ds untouched.
-                DataSet dsExt = new DataSet();
-                dsExt = ds.Clone();
+                DataSet dsExt = ds.Clone();
                 {
 
                     // For example, stem layers at heights 0.5, 2.0 and 1.2 become layers 3, 1 and
@@ -733,13 +728,13 @@ namespace ObraTix.Tools.FastrakApiTestApplication
                     int y2 = 1;
 
                     //2nd phase - the ordered stem is copied first
-                    for (int y1 = 0; y1 < sortedWords1.Count; y1++)
+                    for (int y1 = 0; y1 < sortedLayers.Count; y1++)
                     {
                         // Every row of a stem layer is copied here, whatever its caption.
                         foreach (DataRow row in ds.Tables[0].Rows)
                         {
                             Int16 xl = Convert.ToInt16(row[1]);
-                            if (xl == sortedWords1[y1].Value)
+                            if (xl == sortedLayers[y1].Value)
                             {
                                 dsExt.Tables[0].ImportRow(row);
                                 dsExt.Tables[0].Rows[dsExt.Tables[0].Rows.Count - 1][0] = y2;
@@ -754,7 +749,7 @@ namespace ObraTix.Tools.FastrakApiTestApplication
                     // without a Stem row, which the 2nd phase did not copy)
                     foreach (DataRow row in ds.Tables[0].Rows)
                     {
-                        if (!words.Exists(lay1 => lay1.Value == Convert.ToInt16(row[1])))
+                        if (!layers.Exists(lay1 => lay1.Value == Convert.ToInt16(row[1])))
                         {
                             dsExt.Tables[0].ImportRow(row);
                             dsExt.Tables[0].Rows[dsExt.Tables[0].Rows.Count - 1][0] = y2;
