@@ -73,7 +73,7 @@ namespace ObraTix.Tools.FastrakApiTestApplication
 
             // This is the size of every chunk except the last. For example, 10 points with c = 8
             // gives half = 1, and the eighth chunk gets 10 - 7 = 3 points.
-            half = (int)Math.Floor(((double)PointsOnStem / (double)c));
+            half = (int)Math.Floor((double)PointsOnStem / c);
 
             //pontos pertencentes ao modelo
             VerticesList = new List<Point3D>();
@@ -81,7 +81,7 @@ namespace ObraTix.Tools.FastrakApiTestApplication
 
             #region [Passagem de entidades para listas]
 
-            foreach (devDept.Eyeshot.Entities.Entity ent in singleViewportLayout1.Entities)
+            foreach (Entity ent in singleViewportLayout1.Entities)
             {
                 // This is an exact type match, so entities of a class derived from Mesh are
                 // skipped.
@@ -193,7 +193,7 @@ namespace ObraTix.Tools.FastrakApiTestApplication
             #endregion
 
             //escreve os resultados no ficheiro txt "pitorito.txt"
-            StreamWriter file2 = new System.IO.StreamWriter("pitorito.txt");
+            StreamWriter file2 = new StreamWriter("pitorito.txt");
             // The file goes to the current working directory and is overwritten on each run. The
             // header columns must stay in the same order as the values written for each row.
             file2.WriteLine("height   azimuth    amountofCameras    error   Caption");
@@ -407,8 +407,7 @@ namespace ObraTix.Tools.FastrakApiTestApplication
 
             for (int j = start; j < end; j++)
             {
-                Point3D pv = new Point3D();
-                pv = inputVerticalList[j];
+                Point3D pv = inputVerticalList[j];
 
                 //1ª Parte: determinar a distância do ponto medido aos vértices do modelo
 
@@ -523,7 +522,7 @@ namespace ObraTix.Tools.FastrakApiTestApplication
 
             #region [Passagem de entidades para listas]
 
-            foreach (devDept.Eyeshot.Entities.Entity ent in singleViewportLayout1.Entities)
+            foreach (Entity ent in singleViewportLayout1.Entities)
             {
                 if (ent.GetType() == typeof(Mesh))
                 {
@@ -578,8 +577,7 @@ namespace ObraTix.Tools.FastrakApiTestApplication
             {
                 // VerticalList holds only the Stem rows, so each of its points is measured.
                 {
-                    Point3D pv = new Point3D();
-                    pv = VerticalList[j];
+                    Point3D pv = VerticalList[j];
 
                     //1ª Parte: determinar a distância do ponto medido aos vértices do modelo
 
