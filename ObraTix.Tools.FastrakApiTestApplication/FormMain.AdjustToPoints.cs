@@ -152,7 +152,6 @@ namespace ObraTix.Tools.FastrakApiTestApplication
                             // workers gives 3.
                             myMU.half = (int)Math.Floor((double)VerticalPoints.Count / nrThreads);
                     
-                            double rotationAngle2DX = 0;
                             double totalDistance = 0;
                             double totalSquaredDistances = 0;
                    
@@ -276,12 +275,11 @@ namespace ObraTix.Tools.FastrakApiTestApplication
                                 totalSquaredDistances = totalSquaredDistances + myMU.SquaredDistances[3];
                             }
 
-                            rotationAngle2DX = totalDistance;
                             // Because of <=, a tie goes to the later candidate, which is the
                             // larger j and then the larger k.
-                            if (rotationAngle2DX <= xRotation)
+                            if (totalDistance <= xRotation)
                             {
-                                xRotation = yRotation = rotationAngle2DX;
+                                xRotation = yRotation = totalDistance;
                                 minrotationX = j;
                                 minrotationY = k;
                             }
@@ -435,7 +433,6 @@ namespace ObraTix.Tools.FastrakApiTestApplication
                             // workers gives 2.
                             myMU.half = (int)Math.Floor((double)VerticalPoints.Count / nrThreads);
                     
-                            double rotationAngle2DX = 0;
                             double totalDistance = 0;
                             double totalSquaredDistances = 0;
                    
@@ -554,11 +551,10 @@ namespace ObraTix.Tools.FastrakApiTestApplication
                                 totalSquaredDistances = totalSquaredDistances + myMU.SquaredDistances[3];
                             }
 
-                            rotationAngle2DX = totalDistance;
                             // A tie goes to the later candidate, as in the coarse search.
-                            if (rotationAngle2DX <= xRotation)
+                            if (totalDistance <= xRotation)
                             {
-                                xRotation = yRotation = rotationAngle2DX;
+                                xRotation = yRotation = totalDistance;
                                 minrotationX = j;
                                 minrotationY = k;
                             }
