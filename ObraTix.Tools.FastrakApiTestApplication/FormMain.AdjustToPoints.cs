@@ -90,7 +90,7 @@ namespace ObraTix.Tools.FastrakApiTestApplication
             PointsOnStem = VerticalPoints.Count;
 
 
-            double xRotation = Double.MaxValue, minrotationX = 0, yRotation = Double.MaxValue, minrotationY = 0;
+            double bestErrorX = Double.MaxValue, minrotationX = 0, bestErrorY = Double.MaxValue, minrotationY = 0;
             // Tilt candidates step 0.01 from -0.05 towards 0.05, nominally 11 values per axis and
             // 121 pairs. The step is added repeatedly, so rounding decides whether the end value
             // itself is tried.
@@ -277,9 +277,9 @@ namespace ObraTix.Tools.FastrakApiTestApplication
 
                             // Because of <=, a tie goes to the later candidate, which is the
                             // larger j and then the larger k.
-                            if (totalDistance <= xRotation)
+                            if (totalDistance <= bestErrorX)
                             {
-                                xRotation = yRotation = totalDistance;
+                                bestErrorX = bestErrorY = totalDistance;
                                 minrotationX = j;
                                 minrotationY = k;
                             }
@@ -297,8 +297,8 @@ namespace ObraTix.Tools.FastrakApiTestApplication
                     }
                 }
             }
-            MessageBox.Show("best error X: " + xRotation.ToString() + ", at rotation X: " + minrotationX.ToString());
-            MessageBox.Show("best error Y: " + yRotation.ToString() + ", at rotation Y: " + minrotationY.ToString());
+            MessageBox.Show("best error X: " + bestErrorX.ToString() + ", at rotation X: " + minrotationX.ToString());
+            MessageBox.Show("best error Y: " + bestErrorY.ToString() + ", at rotation Y: " + minrotationY.ToString());
 
             // Applies the chosen tilt to every Mesh in the viewport, about the same centroid used
             // during the search.
@@ -383,7 +383,7 @@ namespace ObraTix.Tools.FastrakApiTestApplication
             PointsOnStem = VerticalPoints.Count;
 
 
-            double xRotation = Double.MaxValue, minrotationX = 0, yRotation = Double.MaxValue, minrotationY = 0;
+            double bestErrorX = Double.MaxValue, minrotationX = 0, bestErrorY = Double.MaxValue, minrotationY = 0;
             // Steps 0.001 from -0.005 towards 0.005. That is at most 11 values per axis, spanning
             // one coarse step around the current pose.
             for (double j = -0.005; j <= 0.005; j = j + 0.001)
@@ -552,9 +552,9 @@ namespace ObraTix.Tools.FastrakApiTestApplication
                             }
 
                             // A tie goes to the later candidate, as in the coarse search.
-                            if (totalDistance <= xRotation)
+                            if (totalDistance <= bestErrorX)
                             {
-                                xRotation = yRotation = totalDistance;
+                                bestErrorX = bestErrorY = totalDistance;
                                 minrotationX = j;
                                 minrotationY = k;
                             }
@@ -574,8 +574,8 @@ namespace ObraTix.Tools.FastrakApiTestApplication
                     }
                 }
             }
-            MessageBox.Show("best error X: " + xRotation.ToString() + ", at rotation X: " + minrotationX.ToString());
-            MessageBox.Show("best error Y: " + yRotation.ToString() + ", at rotation Y: " + minrotationY.ToString());
+            MessageBox.Show("best error X: " + bestErrorX.ToString() + ", at rotation X: " + minrotationX.ToString());
+            MessageBox.Show("best error Y: " + bestErrorY.ToString() + ", at rotation Y: " + minrotationY.ToString());
 
             // The fine tilt is added on top of whatever pose the mesh already has.
             foreach (Entity tempEntity in singleViewportLayout1.Entities)
