@@ -90,7 +90,7 @@ namespace ObraTix.Tools.FastrakApiTestApplication
             PointsOnStem = VerticalPoints.Count;
 
 
-            double xRotation = Double.MaxValue, minrotationX = 0, yRotation = Double.MaxValue, minrotationY = 0;
+            double bestErrorX = Double.MaxValue, minrotationX = 0, bestErrorY = Double.MaxValue, minrotationY = 0;
             // Tilt candidates step 0.01 from -0.05 towards 0.05, nominally 11 values per axis and
             // 121 pairs. The step is added repeatedly, so rounding decides whether the end value
             // itself is tried.
@@ -152,7 +152,6 @@ namespace ObraTix.Tools.FastrakApiTestApplication
                             // workers gives 3.
                             myMU.half = (int)Math.Floor((double)VerticalPoints.Count / nrThreads);
                     
-                            double rotationAngle2DX = 0;
                             double totalDistance = 0;
                             double totalSquaredDistances = 0;
                    
@@ -276,12 +275,11 @@ namespace ObraTix.Tools.FastrakApiTestApplication
                                 totalSquaredDistances = totalSquaredDistances + myMU.SquaredDistances[3];
                             }
 
-                            rotationAngle2DX = totalDistance;
                             // Because of <=, a tie goes to the later candidate, which is the
                             // larger j and then the larger k.
-                            if (rotationAngle2DX <= xRotation)
+                            if (totalDistance <= bestErrorX)
                             {
-                                xRotation = yRotation = rotationAngle2DX;
+                                bestErrorX = bestErrorY = totalDistance;
                                 minrotationX = j;
                                 minrotationY = k;
                             }
@@ -299,8 +297,8 @@ namespace ObraTix.Tools.FastrakApiTestApplication
                     }
                 }
             }
-            MessageBox.Show("best error X: " + xRotation.ToString() + ", at rotation X: " + minrotationX.ToString());
-            MessageBox.Show("best error Y: " + yRotation.ToString() + ", at rotation Y: " + minrotationY.ToString());
+            MessageBox.Show("best error X: " + bestErrorX.ToString() + ", at rotation X: " + minrotationX.ToString());
+            MessageBox.Show("best error Y: " + bestErrorY.ToString() + ", at rotation Y: " + minrotationY.ToString());
 
             // Applies the chosen tilt to every Mesh in the viewport, about the same centroid used
             // during the search.
@@ -385,7 +383,7 @@ namespace ObraTix.Tools.FastrakApiTestApplication
             PointsOnStem = VerticalPoints.Count;
 
 
-            double xRotation = Double.MaxValue, minrotationX = 0, yRotation = Double.MaxValue, minrotationY = 0;
+            double bestErrorX = Double.MaxValue, minrotationX = 0, bestErrorY = Double.MaxValue, minrotationY = 0;
             // Steps 0.001 from -0.005 towards 0.005. That is at most 11 values per axis, spanning
             // one coarse step around the current pose.
             for (double j = -0.005; j <= 0.005; j = j + 0.001)
@@ -435,7 +433,6 @@ namespace ObraTix.Tools.FastrakApiTestApplication
                             // workers gives 2.
                             myMU.half = (int)Math.Floor((double)VerticalPoints.Count / nrThreads);
                     
-                            double rotationAngle2DX = 0;
                             double totalDistance = 0;
                             double totalSquaredDistances = 0;
                    
@@ -554,11 +551,10 @@ namespace ObraTix.Tools.FastrakApiTestApplication
                                 totalSquaredDistances = totalSquaredDistances + myMU.SquaredDistances[3];
                             }
 
-                            rotationAngle2DX = totalDistance;
                             // A tie goes to the later candidate, as in the coarse search.
-                            if (rotationAngle2DX <= xRotation)
+                            if (totalDistance <= bestErrorX)
                             {
-                                xRotation = yRotation = rotationAngle2DX;
+                                bestErrorX = bestErrorY = totalDistance;
                                 minrotationX = j;
                                 minrotationY = k;
                             }
@@ -578,8 +574,8 @@ namespace ObraTix.Tools.FastrakApiTestApplication
                     }
                 }
             }
-            MessageBox.Show("best error X: " + xRotation.ToString() + ", at rotation X: " + minrotationX.ToString());
-            MessageBox.Show("best error Y: " + yRotation.ToString() + ", at rotation Y: " + minrotationY.ToString());
+            MessageBox.Show("best error X: " + bestErrorX.ToString() + ", at rotation X: " + minrotationX.ToString());
+            MessageBox.Show("best error Y: " + bestErrorY.ToString() + ", at rotation Y: " + minrotationY.ToString());
 
             // The fine tilt is added on top of whatever pose the mesh already has.
             foreach (Entity tempEntity in singleViewportLayout1.Entities)
