@@ -29,11 +29,11 @@ namespace ObraTix.Tools.FastrakApiTestApplication
             // from eight processors up.
             var numberOfProcs = 4;
 
-            if (System.Environment.ProcessorCount >= 4)
+            if (Environment.ProcessorCount >= 4)
             {
                 numberOfProcs = 4;
             }
-            if (System.Environment.ProcessorCount >= 8)
+            if (Environment.ProcessorCount >= 8)
             {
                 numberOfProcs = 8;
             }
@@ -249,7 +249,7 @@ namespace ObraTix.Tools.FastrakApiTestApplication
             for (int j = 2; j < 30; j++)
             {
                 string fileName = "";
-                if (System.IO.File.Exists(@"c:\temp\MyWork\digit\Chiba\Objects\Tree" + j + "withpoints.OBJ"))
+                if (File.Exists(@"c:\temp\MyWork\digit\Chiba\Objects\Tree" + j + "withpoints.OBJ"))
                 {
                     // The table is cleared before loading, so the cut rows below come only from
                     // this tree.
@@ -258,7 +258,7 @@ namespace ObraTix.Tools.FastrakApiTestApplication
                     singleViewportLayout1.Invalidate();
                     // The rotated export is preferred, but it is only looked for when the plain
                     // export exists.
-                    if (System.IO.File.Exists(@"c:\temp\MyWork\digit\Chiba\Objects\Tree" + j + "withpointsRotated.OBJ"))
+                    if (File.Exists(@"c:\temp\MyWork\digit\Chiba\Objects\Tree" + j + "withpointsRotated.OBJ"))
                     {
                         fileName = @"c:\temp\MyWork\digit\Chiba\Objects\Tree" + j + "withpointsRotated.OBJ";
                     }
@@ -268,9 +268,8 @@ namespace ObraTix.Tools.FastrakApiTestApplication
                     }
                     ReadOBJ objReader = new ReadOBJ(fileName);
                     singleViewportLayout1.DoWork(objReader);
-                    List<Entity> tempMesh = objReader.Entities;
                     objReader.AddToScene(singleViewportLayout1);
-                    this.Text = fileName.ToString();
+                    this.Text = fileName;
 
                     WorkingWithObjects = true;
                     WorkingWithPoints = false;
@@ -284,7 +283,7 @@ namespace ObraTix.Tools.FastrakApiTestApplication
                     processOneToolStripMenuItem.PerformClick();
 
                     List<int> ListCuts = new List<int>();
-                    foreach (System.Data.DataRow row in ds.Tables[0].Rows)
+                    foreach (DataRow row in ds.Tables[0].Rows)
                     {
                         // Each layer is collected once if any of its rows is marked Cut. All rows
                         // of that layer are then used below, whatever their marker.
@@ -298,7 +297,7 @@ namespace ObraTix.Tools.FastrakApiTestApplication
                     foreach (int clist in ListCuts)
                     {
                         pListT.Clear();
-                        foreach (System.Data.DataRow rowone in ds.Tables[0].Rows)
+                        foreach (DataRow rowone in ds.Tables[0].Rows)
                         {
                             if (Convert.ToInt32(rowone[1]) == clist)
                             {
@@ -325,7 +324,7 @@ namespace ObraTix.Tools.FastrakApiTestApplication
 
                 // This is checked independently of the OBJ block, so one tree number can add lines
                 // from both sources.
-                if (System.IO.File.Exists(@"c:\temp\MyWork\digit\Chiba\out\tree" + j + "N_points.xml"))
+                if (File.Exists(@"c:\temp\MyWork\digit\Chiba\out\tree" + j + "N_points.xml"))
                 {
                     fileName = @"c:\temp\MyWork\digit\Chiba\out\tree" + j + "N_points.xml";
                     WorkingWithPoints = true;
@@ -392,14 +391,14 @@ namespace ObraTix.Tools.FastrakApiTestApplication
                     singleViewportLayout1.ActionMode = actionType.SelectVisibleByPick;
 
                     singleViewportLayout1.ZoomFit();
-                    this.Text = fileName.ToString();
+                    this.Text = fileName;
 
                     // The mesh step runs to completion before processing starts, in this order.
                     createMesh3ToolStripMenuItem.PerformClick();
                     processOneToolStripMenuItem.PerformClick();
 
                     List<int> Qlist = new List<int>();
-                    foreach (System.Data.DataRow row in ds.Tables[0].Rows)
+                    foreach (DataRow row in ds.Tables[0].Rows)
                     {
                         if (Qlist.IndexOf(Convert.ToInt32(row[1])) == -1 && row[8].ToString() == "Cut")
                         {
@@ -411,7 +410,7 @@ namespace ObraTix.Tools.FastrakApiTestApplication
                     foreach (int cList in Qlist)
                     {
                         pList.Clear();
-                        foreach (System.Data.DataRow rowone in ds.Tables[0].Rows)
+                        foreach (DataRow rowone in ds.Tables[0].Rows)
                         {
                             if (Convert.ToInt32(rowone[1]) == cList)
                             {
@@ -480,7 +479,7 @@ namespace ObraTix.Tools.FastrakApiTestApplication
                 {
                     zlayer = LongestoStem;
                 }
-                foreach (System.Data.DataRow row in ds.Tables[0].Rows)
+                foreach (DataRow row in ds.Tables[0].Rows)
                 {
                     if (Convert.ToInt32(row[1]) == LayersList[layerIterator] &&
                         Convert.ToDouble(row[4]) > zlayer)
@@ -500,7 +499,7 @@ namespace ObraTix.Tools.FastrakApiTestApplication
                     nzlayer = ShortestStem;
                 }
 
-                foreach (System.Data.DataRow row in ds.Tables[0].Rows)
+                foreach (DataRow row in ds.Tables[0].Rows)
                 {
                     // The band includes both ends. A point lying exactly on a boundary Z falls in
                     // two neighbouring bands and keeps the angle written by the later one.
@@ -588,7 +587,7 @@ namespace ObraTix.Tools.FastrakApiTestApplication
 
                     // Rows are matched by the id column, so every row sharing an id gets this
                     // angle. The result overwrites column 5 (az).
-                    foreach (System.Data.DataRow row in ds.Tables[0].Rows)
+                    foreach (DataRow row in ds.Tables[0].Rows)
                     {
                         if (Convert.ToInt32(row[0]) == PLfrom.ID)
                         {
