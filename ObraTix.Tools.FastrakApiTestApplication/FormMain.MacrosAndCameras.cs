@@ -103,7 +103,7 @@ namespace ObraTix.Tools.FastrakApiTestApplication
                      RedrawPoints(0);
                      singleViewportLayout1.ActionMode = actionType.ZoomWindow;
                      singleViewportLayout1.ZoomFit();
-                     this.Text = openingPath.ToString();
+                     this.Text = openingPath;
 
                     {
                         string readPathsString = openingPath;
@@ -123,9 +123,8 @@ namespace ObraTix.Tools.FastrakApiTestApplication
 
                             ReadOBJ objects = new ReadOBJ(readPathsString);
                             singleViewportLayout1.DoWork(objects);
-                            EntityList ent = objects.Entities;
                             objects.AddToScene(singleViewportLayout1);
-                            this.Text = readPathsString.ToString();
+                            this.Text = readPathsString;
 
                             WorkingWithObjects = true;
                             WorkingWithPoints = false;
@@ -150,10 +149,10 @@ namespace ObraTix.Tools.FastrakApiTestApplication
                             // branch below starts eight threads only when the count is 8, and four
                             // threads otherwise.
                             int threads = 4;
-                            if (System.Environment.ProcessorCount >= 4
+                            if (Environment.ProcessorCount >= 4
                                 ) { threads = 4; }
 
-                            if (System.Environment.ProcessorCount >= 8
+                            if (Environment.ProcessorCount >= 8
                                 ) { threads = 8; }
 
 
@@ -178,7 +177,7 @@ namespace ObraTix.Tools.FastrakApiTestApplication
                             // Each thread gets `half` stem points and the last one also takes the
                             // remainder. Example: 30 stem points on 4 threads gives half = 7, so
                             // the ranges are 0–7, 7–14, 14–21 and 21–30.
-                            int half = (int)Math.Floor((double)PointsOnStem / (double)threads);
+                            int half = (int)Math.Floor((double)PointsOnStem / threads);
 
 
                             var VerticesList = new List<Point3D>();
@@ -385,7 +384,7 @@ namespace ObraTix.Tools.FastrakApiTestApplication
                      RedrawPoints(0);
                      singleViewportLayout1.ActionMode = actionType.ZoomWindow;
                      singleViewportLayout1.ZoomFit();
-                     this.Text = openingPath.ToString();
+                     this.Text = openingPath;
 
                      // PerformClick runs the polar-coordinate handler synchronously on this
                      // thread. Its changes to ds are therefore in place before the table is
@@ -431,7 +430,7 @@ namespace ObraTix.Tools.FastrakApiTestApplication
                 data.Tables[0].Columns.Add("roll", typeof(double));
 
                 string line; 
-                System.IO.StreamReader file = new System.IO.StreamReader(openFileDialog1.FileName);
+                StreamReader file = new StreamReader(openFileDialog1.FileName);
                 Counter = 1;
                 while ((line = file.ReadLine()) != null)
                 {
@@ -439,13 +438,13 @@ namespace ObraTix.Tools.FastrakApiTestApplication
                     string[] substrings = line.Split(new char[] { ',', ' ', '\t' });
    
 
-                    double x2 = Convert.ToDouble(substrings[0]);
-                    double x3 = Convert.ToDouble(substrings[1]);
-                    double x4 = Convert.ToDouble(substrings[2]);
+                    double x = Convert.ToDouble(substrings[0]);
+                    double y = Convert.ToDouble(substrings[1]);
+                    double z = Convert.ToDouble(substrings[2]);
 
-                    double x6 = Convert.ToDouble(substrings[3]);
-                    double x8 = Convert.ToDouble(substrings[4]);
-                    double x10 = Convert.ToDouble(substrings[5]);
+                    double az = Convert.ToDouble(substrings[3]);
+                    double el = Convert.ToDouble(substrings[4]);
+                    double roll = Convert.ToDouble(substrings[5]);
 
                     DataRow row = data.Tables[0].NewRow();
                     // Every imported row gets layer 99. The id set here is replaced later by MaxId
@@ -455,12 +454,12 @@ namespace ObraTix.Tools.FastrakApiTestApplication
 
      
 
-                    row[2] = x2;
-                    row[3] = x3;
-                    row[4] = x4;
-                    row[5] = x6;
-                    row[6] = x8;
-                    row[7] = x10;
+                    row[2] = x;
+                    row[3] = y;
+                    row[4] = z;
+                    row[5] = az;
+                    row[6] = el;
+                    row[7] = roll;
                     Counter++;
 
                     data.Tables[0].Rows.Add(row);
@@ -732,8 +731,6 @@ namespace ObraTix.Tools.FastrakApiTestApplication
                         Point3D ptPoint = new Point3D(x, y, z);
                         bool IncludeI = cone.IsPointInside(ptPoint);
                         Segment3D segment = new Segment3D(ptPoint, new Point3D(fmPoint.X, fmPoint.Y, fmPoint.Z));
-
-                        Bar testBar = new Bar(ptPoint, new Point3D(fmPoint.X , fmPoint.Y, fmPoint.Z ), 2, 5);
 
                         List<Point3D> VerticesList1 = new List<Point3D>();
                         List<IndexTriangle> MeshTriangles1 = new List<IndexTriangle>();
